@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class GunCtrl : MonoBehaviour
+{
+    public GameObject bulletPre;
+    public Transform initPos;
+    public void Fire()
+    {
+        // Each Fire spawns a new bullet and places it at initPos before activating it.
+        GameObject zidan = Instantiate(bulletPre);
+        zidan.transform.position = initPos.position;
+        zidan.SetActive(true);
+    }
+}

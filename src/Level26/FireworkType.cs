@@ -1,0 +1,10 @@
+namespace Level26
+{
+    public enum FireworkType
+    {
+        chongtianlei,
+        dimianpenshe,
+        moshudan,
+        xiannvban
+    }
+}

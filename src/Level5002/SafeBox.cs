@@ -1,0 +1,151 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.Events;
+using Random = UnityEngine.Random;
+
+namespace Level5002
+{
+    /// <summary>
+    /// Safe level: zooming the camera onto the dial face, turning each dial in steps set by its own
+    /// name, and checking that every dial sits at zero when "open" is pressed.
+    /// </summary>
+    public class SafeBox : MonoBehaviour
+    {
+        private bool isDrag;
+        /// <summary>
+        /// Zoom state: 0 zoomed out, 1 camera tween running, 2 zoomed in. Clicks that would start a
+        /// zoom are ignored while it is 1.
+        /// </summary>
+        private int isBlowUp;
+        private Transform currDial;
+        
+        public GameObject dial;
+        public Camera camera;
+        public Vector3 initCameraPos;
+        private Transform dialTrigger;
+        public Animation anim;
+        private float startAngle;
+        private bool gameOver;
+        
+        private void Start()
+        {
+            initCameraPos = camera.transform.position;
+            Vector3 v3 = new Vector3();
+            for (int i = 0; i < dial.transform.childCount; i++)
+            {
+                var dial = this.dial.transform.GetChild(i);
+                // Each dial child must be named by a whole number of degrees per step. A
+                // non-numeric name throws here, and a name of "0" divides by zero below.
+                var num = int.Parse(dial.gameObject.name);
+                v3.x = dial.eulerAngles.x;
+                v3.y = dial.eulerAngles.y;
+                // Integer division snaps the random start to a multiple of the step. For example,
+                // with step 45 and a roll of 100, 100 / 45 * 45 = 90.
+                v3.z = Random.Range(0, 360) / num * num;
+                dial.eulerAngles = v3;
+            }
+        }
+
+        private void Update()
+        {
+            if (gameOver) return;
+            if (!isDrag && Input.GetMouseButtonDown(0))
+            {
+                var hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector3.forward);
+                if (hit.collider == null)
+                {
+                    // A click on empty space while zoomed in zooms back out. It divides by 0.6 to
+                    // undo the 0.6 zoom-in factor.
+                    if (isBlowUp == 2)
+                    {
+                        isBlowUp = 1;
+                        camera.transform.DOMove(initCameraPos, 0.5f);
+                        camera.DOOrthoSize(camera.orthographicSize / 0.6f, 0.5f).onComplete = () =>
+                        {
+                            isBlowUp = 0;
+                            // The trigger is re-enabled only after the zoom-out finishes, so it
+                            // cannot be clicked again mid-tween.
+                            dialTrigger.gameObject.SetActive(true);
+                        };
+                    }
+
+                    return;
+                }
+                // Zooming in is allowed only from the fully zoomed-out state. The trigger is
+                // hidden once the camera arrives so that later clicks reach the dials behind it.
+                if (hit.collider.transform.gameObject.name.Equals("dialTrigger") && isBlowUp == 0)
+                {
+                    isBlowUp = 1;
+                    dialTrigger = hit.collider.transform;
+                    camera.transform.DOMove(hit.collider.transform.position, 0.5f);
+                    camera.DOOrthoSize(camera.orthographicSize * 0.6f, 0.5f).onComplete = () =>
+                    {
+                        isBlowUp = 2;
+                        dialTrigger.gameObject.SetActive(false);
+                    };
+                    return;
+                }
+                if (hit.collider.transform.parent == dial.transform)
+                {
+                    isDrag = true;
+                    currDial = hit.collider.transform;
+                    // This stores the pointer angle plus the dial's current angle. The drag is
+                    // then measured against it, so the dial continues from where it was.
+                    startAngle = Vector2.SignedAngle(dial.transform.position - Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.up) + currDial.eulerAngles.z;
+                }
+                else if (hit.collider.transform.gameObject.name.Equals("open"))
+                {
+                    check();
+                }
+            }
+            else if (isDrag && Input.GetMouseButton(0))
+            {
+                // The step size is read again from the dial's name on every frame of the drag.
+                turnDail(int.Parse(currDial.gameObject.name));
+            }
+            else if (isDrag && Input.GetMouseButtonUp(0))
+            {
+                isDrag = false;
+                currDial = null;
+            }
+        }
+
+        private void turnDail(int offset)
+        {
+            var angle = Vector2.SignedAngle(dial.transform.position - Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.up) - startAngle;
+            // Casting to int truncates toward zero, so the turn snaps to whole steps. For example,
+            // with step 30, 75 becomes 60 and -75 becomes -60.
+            angle = (int)(angle / offset) * offset;
+            currDial.eulerAngles = -currDial.forward * angle;
+        }
+
+        private void check()
+        {
+            bool isTrue = true;
+            for (int i = 0; i < dial.transform.childCount; i++)
+            {
+                // A dial counts as correct only when its z angle floors to 0. With snapped steps,
+                // a dial sitting just below 360 floors to 359 and does not pass.
+                int value = (int) Mathf.Abs(Mathf.Floor(dial.transform.GetChild(i).eulerAngles.z % 360));
+                if (value != 0)
+                {
+                    isTrue = false;
+                    break;
+                }
+            }
+
+            if (isTrue)
+            {
+                anim.Play("open_right");
+                gameOver = true;
+                // Gameplay freezes at once, and the victory result follows after the scheduled
+                // delay of 500 so the open animation can play.
+                ModuleManager.Instance.timeManager.AddSchedule(new TimeManager.TaskEvent(() => { StaticConstVariable.baseLevelMgr.GameResultAction(GameResult.Victory0); }),500);
+            }
+            else
+            {
+                anim.Play("open_err");
+            }
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class MoshuDanCreate : MonoBehaviour
+{
+    public GameObject prefab;
+
+    void Start()
+    {
+        var mgo = Instantiate(prefab);
+        mgo.SetActive(true);
+        // SetParent keeps the world position by default, so the next line puts the effect on this
+        // object's origin.
+        mgo.transform.SetParent(this.transform);
+        mgo.transform.localPosition = Vector3.zero;
+        MonoSingleton<ModuleManager>.Instance.audioManger.Play_moshudan();
+    }
+
+    public float speed = 2;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class NoadMgr : MonoBehaviour
+{
+    void Start()
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ToastManager : SingletonMono<ToastManager>
+{
+	public void ShowToast(string msg)
+    {
+    }
+
+    void Update ()
+    {
+	}
+}
