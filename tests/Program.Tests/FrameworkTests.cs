@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class FrameworkTests : GameTest
+{
+    [Fact]
+    public void GameDataAndSettingsSaveAndReadBack()
+    {
+        ModuleManager.Instance.Init();
+        Assert.Equal(30, StaticConstVariable.gameData.power);
+        Assert.Equal(1, StaticConstVariable.gameData.springUnlockLevel);
+        bool music = StaticConstVariable.settings.isBG;
+        StaticConstVariable.gameData.power = 7;
+        ModuleManager.Instance.gameDataMgr.Write();
+        StaticConstVariable.settings.isBG = !music;
+        ModuleManager.Instance.settingsManager.Write();
+
+        Restart();
+        StaticConstVariable.gameData = null;
+        ModuleManager.Instance.Init();
+        Assert.Equal(7, StaticConstVariable.gameData.power);
+        Assert.Equal(!music, StaticConstVariable.settings.isBG);
+
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "gameData.json"), "{not json");
+        Restart();
+        ModuleManager.Instance.Init();
+        Assert.Equal(30, StaticConstVariable.gameData.power);
+    }
+
+    [Fact]
+    public void SelectLevelProgressRules()
+    {
+        ModuleManager.Instance.Init();
+        SelectLevelMgr levels = ModuleManager.Instance.selectLevelMgr;
+        StaticConstVariable.gameType = GameType.SafeBox;
+        Assert.Equal(2, levels.GetLevelCount());
+
+        levels.SetCurrentLevel(1);
+        Assert.Equal("Level5001", levels.GetLevelItem().levelName);
+        Assert.False(levels.GetLevelItem().isLastLevel);
+        levels.UnLockNextLevel();
+        Assert.Equal(2, StaticConstVariable.gameData.safeBoxUnlockLevel);
+        levels.UnLockNextLevel();
+        Assert.Equal(2, StaticConstVariable.gameData.safeBoxUnlockLevel);
+
+        levels.NextLevel();
+        Assert.Equal("Level5002", levels.GetLevelItem().levelName);
+        Assert.True(levels.GetLevelItem().isLastLevel);
+
+        levels.SetCurrentLevel(1, true);
+        Assert.Equal(1, StaticConstVariable.gameData.safeBoxUnlockLevel);
+        Assert.Equal("", levels.GetLevelName("3"));
+
+        levels.SaveFinishLevel("Level5001");
+        Restart();
+        ModuleManager.Instance.Init();
+        Assert.True(ModuleManager.Instance.selectLevelMgr.isFinishByLevelName("Level5001"));
+        Assert.False(ModuleManager.Instance.selectLevelMgr.isFinishByLevelName("Level5002"));
+    }
+
+    [Fact]
+    public void TimeManagerRunsDelayedTasksInTheLoopAndRemovesThem()
+    {
+        TimeManager time = ModuleManager.Instance.timeManager;
+        List<string> log = new List<string>();
+        time.AddSchedule(() => log.Add("a"), 100);
+        int removed = time.AddSchedule(new TimeManager.TaskEvent(() => log.Add("b")), 200);
+        time.AddSchedule(new TimeManager.TaskEvent(() =>
+        {
+            log.Add("c");
+            time.AddSchedule(() => log.Add("d"), 100);
+        }, 300));
+
+        Run(0.05f);
+        Assert.Empty(log);
+        time.Remove(removed);
+        Run(0.3f);
+        Assert.Equal(new[] { "a", "c" }, log);
+        Run(0.2f);
+        Assert.Equal(new[] { "a", "c", "d" }, log);
+
+        time.AddSchedule(() => log.Add("e"), 100);
+        time.RemoveEvent();
+        Run(0.5f);
+        Assert.Equal(3, log.Count);
+    }
+}
