@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.EventSystems: pointer and drag handlers, event data and an EventSystem that takes the
 // host's taps and drags. There is no layout or raycasting, so the UI object under the pointer is the one the host
 // names. Not the real engine.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -146,7 +147,7 @@ namespace UnityEngine.EventSystems
             Input.SetMousePosition(fromScreen);
             foreach (IBeginDragHandler h in On<IBeginDragHandler>(dragged))
             {
-                h.OnBeginDrag(data);
+                Safely(() => h.OnBeginDrag(data));
             }
             for (int i = 1; i <= steps; i++)
             {
@@ -156,14 +157,14 @@ namespace UnityEngine.EventSystems
                 Input.SetMousePosition(next);
                 foreach (IDragHandler h in On<IDragHandler>(dragged))
                 {
-                    h.OnDrag(data);
+                    Safely(() => h.OnDrag(data));
                 }
             }
             data.position = toScreen;
             Input.SetMousePosition(toScreen);
             foreach (IEndDragHandler h in On<IEndDragHandler>(dragged))
             {
-                h.OnEndDrag(data);
+                Safely(() => h.OnEndDrag(data));
             }
             over = null;
             return true;
@@ -185,15 +186,28 @@ namespace UnityEngine.EventSystems
             PointerEventData data = new PointerEventData(current) { position = at, pressPosition = at };
             foreach (IPointerDownHandler h in Receivers<IPointerDownHandler>(target))
             {
-                h.OnPointerDown(data);
+                Safely(() => h.OnPointerDown(data));
             }
             foreach (IPointerUpHandler h in Receivers<IPointerUpHandler>(target))
             {
-                h.OnPointerUp(data);
+                Safely(() => h.OnPointerUp(data));
             }
             foreach (IPointerClickHandler h in Receivers<IPointerClickHandler>(target))
             {
-                h.OnPointerClick(data);
+                Safely(() => h.OnPointerClick(data));
+            }
+        }
+
+        // A handler's exception is logged and the event goes on, as Unity's event system does.
+        private static void Safely(Action handler)
+        {
+            try
+            {
+                handler();
+            }
+            catch (Exception e)
+            {
+                Engine.Report(e);
             }
         }
 

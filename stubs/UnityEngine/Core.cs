@@ -307,6 +307,7 @@ namespace UnityEngine
                 return r;
             }
             Component c = (Component)Activator.CreateInstance(type, true);
+            Cloner.FillSerializedDefaults(c, 0);
             c.gameObject = this;
             components.Add(c);
             if (c is MonoBehaviour mb)

@@ -447,6 +447,49 @@ namespace UnityEngine
             return g;
         }
 
+        /// <summary>As Unity's serializer does for a new component of the game: a null serialized string becomes "",
+        /// a null list or array an empty one, a null serializable class (a UnityEvent among them) a new instance.</summary>
+        internal static void FillSerializedDefaults(object obj, int depth)
+        {
+            for (Type t = obj.GetType(); t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+            {
+                if (t.Assembly == typeof(Object).Assembly)
+                {
+                    continue;
+                }
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly || !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null
+                        || f.GetValue(obj) != null)
+                    {
+                        continue;
+                    }
+                    Type ft = f.FieldType;
+                    if (ft == typeof(string))
+                    {
+                        f.SetValue(obj, "");
+                    }
+                    else if (ft.IsArray && ft.GetArrayRank() == 1)
+                    {
+                        f.SetValue(obj, Array.CreateInstance(ft.GetElementType(), 0));
+                    }
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+                    {
+                        f.SetValue(obj, Activator.CreateInstance(ft));
+                    }
+                    else if (depth < 7 && ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+                        && (ft.Attributes & TypeAttributes.Serializable) != 0)
+                    {
+                        object v = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(ft);
+                        ConstructorInfo ctor = ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                        ctor?.Invoke(v, null);
+                        FillSerializedDefaults(v, depth + 1);
+                        f.SetValue(obj, v);
+                    }
+                }
+            }
+        }
+
         private static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth)
         {
             for (Type t = src.GetType(); t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)

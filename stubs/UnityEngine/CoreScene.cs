@@ -71,6 +71,7 @@ namespace UnityEngine.SceneManagement
 
         internal static void ResetScenes()
         {
+            sceneLoaded = null;
             active = "Main";
             pending = null;
             pendingOp = null;
