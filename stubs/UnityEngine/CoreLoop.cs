@@ -448,7 +448,8 @@ namespace UnityEngine
         }
 
         /// <summary>As Unity's serializer does for a new component of the game: a null serialized string becomes "",
-        /// a null list or array an empty one, a null serializable class (a UnityEvent among them) a new instance.</summary>
+        /// a null list or one-dimensional array an empty one (other arrays are not serialized and stay null), a null
+        /// serializable class (a UnityEvent among them) a new instance.</summary>
         internal static void FillSerializedDefaults(object obj, int depth)
         {
             for (Type t = obj.GetType(); t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
@@ -477,7 +478,7 @@ namespace UnityEngine
                     {
                         f.SetValue(obj, Activator.CreateInstance(ft));
                     }
-                    else if (depth < 7 && ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+                    else if (depth < 7 && ft.IsClass && !ft.IsAbstract && !ft.IsArray && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
                         && (ft.Attributes & TypeAttributes.Serializable) != 0)
                     {
                         object v = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(ft);
