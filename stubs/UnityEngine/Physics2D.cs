@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine's 2D physics: box, circle and polygon colliders in world space (from the transform),
-// point/ray/box/circle queries, Rigidbody2D motion under gravity and OnTrigger*2D messages. No collision response.
-// Not the real engine.
+// point/ray/box/circle queries, Rigidbody2D motion under gravity with linear drag and sleep, OnTrigger*2D messages, and a
+// plain contact response between solid colliders (closing speed removed along the line between centres: bounciness 0,
+// no friction, no push-out, equal masses). Not the real engine.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -100,10 +101,12 @@ namespace UnityEngine
         }
 
         private Vector2 force;
+        private float still;
 
         public Vector2 velocity { get; set; }
         public float angularVelocity { get; set; }
         public float gravityScale { get; set; } = 1f;
+        public float drag { get; set; }
         public bool simulated { get; set; } = true;
 
         // Mass 1: the force is applied over the next physics step.
@@ -112,7 +115,14 @@ namespace UnityEngine
         internal void Integrate(float dt)
         {
             velocity += (Physics2D.gravity * gravityScale + force) * dt;
+            velocity *= 1f / (1f + dt * drag);
             force = Vector2.zero;
+            // A body slower than the sleep tolerance (0.01) for half a second falls asleep: its velocity is zero.
+            still = velocity.sqrMagnitude < 0.0001f ? still + dt : 0f;
+            if (still >= 0.5f)
+            {
+                velocity = Vector2.zero;
+            }
             transform.position += (Vector3)(velocity * dt);
             if (angularVelocity != 0f)
             {
@@ -232,6 +242,11 @@ namespace UnityEngine
                 {
                     Collider2D a = all[i];
                     Collider2D b = all[j];
+                    if (!a.isTrigger && !b.isTrigger && (bodies[i] != null || bodies[j] != null) && bodies[i] != bodies[j]
+                        && Shape2D.Overlaps(shapes[i], shapes[j]))
+                    {
+                        Contact(shapes[i], shapes[j], bodies[i], bodies[j]);
+                    }
                     if ((a.isTrigger || b.isTrigger) && (bodies[i] != null || bodies[j] != null) && bodies[i] != bodies[j]
                         && a.gameObject != b.gameObject && Shape2D.Overlaps(shapes[i], shapes[j]))
                     {
@@ -253,6 +268,34 @@ namespace UnityEngine
                 {
                     Send("OnTriggerExit2D", pair.Value.a, pair.Value.b);
                 }
+            }
+        }
+
+        // Takes out the speed at which two solid colliders close along the line between their centres: two bodies
+        // share it, a collider without a body stops the other one.
+        private static void Contact(Shape2D sa, Shape2D sb, Rigidbody2D a, Rigidbody2D b)
+        {
+            Vector2 n = ((Vector2)(Shape2D.BoundsOf(sb, 0f).center - Shape2D.BoundsOf(sa, 0f).center)).normalized;
+            Vector2 va = a != null ? a.velocity : Vector2.zero;
+            Vector2 vb = b != null ? b.velocity : Vector2.zero;
+            float closing = Vector2.Dot(vb - va, n);
+            if (n == Vector2.zero || closing >= 0f)
+            {
+                return;
+            }
+            Vector2 dv = n * closing;
+            if (a != null && b != null)
+            {
+                a.velocity += dv / 2f;
+                b.velocity -= dv / 2f;
+            }
+            else if (a != null)
+            {
+                a.velocity += dv;
+            }
+            else
+            {
+                b.velocity -= dv;
             }
         }
 

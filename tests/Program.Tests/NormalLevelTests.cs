@@ -396,4 +396,136 @@ public class NormalLevelTests : GameTest
         Assert.False(cb.box.activeSelf);
         Ends(GameResult.Victory0, "victory 0", 8, "Level2004");
     }
+
+    [Fact]
+    public void Level2005ItemsCombineIntoTheSpitballAndTheBasketballBoard()
+    {
+        Scene(9, "Level2005", 1, "knife_book", "pencil_eraser", "pencil_book", "type_brokenBook", "type_basketballBoardFinish", "shoot");
+        Level2005.CallBackClass cb = new GameObject("CallBack").AddComponent<Level2005.CallBackClass>();
+        GameObject Hidden(GameObject go)
+        {
+            go.SetActive(false);
+            return go;
+        }
+        cb.book = LevelScene.Sprite("book", -2, 0);
+        cb.eraser = LevelScene.Sprite("eraser", -1, 0);
+        cb.books_broken = Hidden(LevelScene.Sprite("books_broken", 0, 0));
+        cb.type_basketBoard_trigger = Hidden(LevelScene.Sprite("trigger", 1, 0));
+        cb.basketball_board = Hidden(LevelScene.Sprite("basketball_board", 0, 3));
+        cb.basketball_board_pencil = Hidden(LevelScene.Sprite("board_pencil", 0, 3));
+        cb.basketball_board_pencil.GetComponent<Collider2D>().enabled = false;
+        cb.basketballFinish_type = Hidden(new GameObject("finish_type"));
+        cb.knife = Item("knife", -2, -4, EquiptType.Drag, 1, null, Clip("book", "knife_book", cb.knife_book_start, cb.knife_book)).gameObject;
+        cb.pencil = Item("pencil", -1, -4, EquiptType.Drag, 1, null, Clip("eraser", "pencil_eraser", cb.pencil_eraser_start, cb.pencil_eraser)).gameObject;
+        cb.type = Item("type", 0, -4, EquiptType.Drag, 2, null, Clip("books_broken", "type_brokenBook", cb.type_brokenBook_start, cb.type_brokenBook),
+            Clip("trigger", "type_basketballBoardFinish", cb.type_basketballBoardFinish_start, cb.type_basketballBoardFinish)).gameObject;
+        cb.pencil_down = Hidden(Item("pencil_down", 1, -4, EquiptType.Drag, 1, null, Clip("basketball_board", "pencil_book", cb.pencil_book_start, cb.pencil_book)).gameObject);
+        cb.spitball = Hidden(Item("spitball", 2, -4, EquiptType.Drag, 2, null, On("board_pencil", GameResult.Victory0, "shoot")).gameObject);
+        Run(0.2f);
+
+        Drop(cb.knife, cb.book);
+        Assert.True(cb.books_broken.activeSelf);
+        Drop(cb.pencil, cb.eraser);
+        Drop(cb.pencil_down, cb.basketball_board);
+        Assert.True(cb.basketball_board_pencil.activeSelf);
+        Assert.False(cb.basketball_board.activeSelf);
+        Drop(cb.type, cb.books_broken);
+        Assert.True(cb.spitball.activeSelf);
+        Drop(cb.spitball, cb.basketball_board_pencil);
+        Assert.Equal(GameResult.Playing, LevelScene.Result);
+        Drop(cb.type, cb.type_basketBoard_trigger);
+        Assert.True(cb.basketballFinish_type.activeSelf);
+        Drop(cb.spitball, cb.basketball_board_pencil);
+        Ends(GameResult.Victory0, "victory 0", 9, "Level2005");
+    }
+
+    [Fact]
+    public void Level2006TheThirdNoteTakenAfterAPassIsRefused()
+    {
+        GameAnimationMgr anim = Scene(10, "Level2006", 1, "left_pass_note", "left_take_note", "right_pass_note", "right_take_note",
+            "me_1", "me_2", "me_3", "left_refuse", "right_refuse");
+        Level2006.CallBackClass cb = new GameObject("CallBack").AddComponent<Level2006.CallBackClass>();
+        anim.playAnimationEndEvent.AddListener(cb.StartAni);
+        CallbackData Pass(string side)
+        {
+            CallbackData d = On(side, GameResult.None, side + "_take_note", side + "_pass_note");
+            d.playAnimationStartEvent.AddListener(cb.StartAni);
+            d.playAnimationEndEvent.AddListener(cb.EndAni);
+            return d;
+        }
+        cb.spitball = Item("spitball", 0, -1, EquiptType.Drag, 9, null, Pass("left"), Pass("right")).gameObject;
+        CallbackData take = On("");
+        take.triggerEvent.AddListener(cb.me_take_note);
+        EquiptNode me = Item("me", 0, -3, EquiptType.Click, 9, null, take);
+        cb.meCollider2D = me.GetComponent<Collider2D>();
+        GameObject left = LevelScene.Sprite("left", -2, 1);
+        GameObject right = LevelScene.Sprite("right", 2, 1);
+        Run(0.2f);
+
+        Assert.Equal("left_pass_note", anim.mAnimator.currentStateName);
+        LevelScene.Tap(me.gameObject);
+        Run(0.1f);
+        Assert.True(cb.spitball.activeSelf);
+        Assert.False(cb.meCollider2D.enabled);
+        Drop(cb.spitball, right);
+        Assert.True(cb.meCollider2D.enabled);
+        LevelScene.Tap(me.gameObject);
+        Drop(cb.spitball, left);
+        LevelScene.Tap(me.gameObject);
+        Run(0.1f);
+        Assert.Equal("left_refuse", anim.mAnimator.currentStateName);
+        Ends(GameResult.Victory0, "victory 0", 10, "Level2006");
+    }
+
+    [Fact]
+    public void Level3001SlingshotPushesTheEnemyOffAndTheTapeMustStayOnScreen()
+    {
+        Level3001.TapePlayer player = null;
+        void Build()
+        {
+            GameAnimationMgr anim = Scene(11, "Level3001", 1);
+            Level3001.CallBackClass cb = new GameObject("CallBack").AddComponent<Level3001.CallBackClass>();
+            anim.playAnimationEndEvent.AddListener(cb.StartGame);
+            GameObject enemy = new GameObject("enemy", typeof(CircleCollider2D), typeof(Level3001.FallCheck));
+            enemy.AddComponent<Rigidbody2D>().gravityScale = 0;
+            enemy.transform.SetParent((cb.enemys = new GameObject("enemys")).transform, false);
+            enemy.transform.position = new Vector3(0, -1, 0);
+            GameObject tape = new GameObject("tape", typeof(CircleCollider2D));
+            tape.transform.position = new Vector3(0, -3, 0);
+            Rigidbody2D body = tape.AddComponent<Rigidbody2D>();
+            body.gravityScale = 0;
+            body.drag = 2;
+            GameObject aim = Child("aim", null, false);
+            Child("arrow", aim.transform);
+            GameObject hand = Child("hand", null, false);
+            for (int i = 0; i < 3; i++)
+            {
+                Child("hand" + i, hand.transform);
+            }
+            cb.player = player = LevelScene.Add<Level3001.TapePlayer>(tape, p =>
+            {
+                p.rig2d = body;
+                p.force = 3000;
+                p.aimNode = aim.transform;
+                p.handNode = hand.transform;
+            });
+            Run(0.2f);
+        }
+
+        Build();
+        LevelScene.Drag(new Vector3(0, -3, 0), new Vector3(0, -6, 0));
+        Assert.Equal(0, player.shotNum);
+        Run(4f);
+        Assert.Null(LevelScene.Find("enemy"));
+        Assert.Equal(Vector2.zero, player.rig2d.velocity);
+        Ends(GameResult.Victory0, "victory 0", 11, "Level3001");
+
+        Restart();
+        Build();
+        LevelScene.Drag(new Vector3(0, -3, 0), new Vector3(0, -10, 0));
+        Run(2f);
+        Assert.Null(LevelScene.Find("enemy"));
+        Assert.True(player == null);
+        Ends(GameResult.GameDefeat0, "defeat 0");
+    }
 }
