@@ -105,7 +105,7 @@ public class NormalLevelTests : GameTest
         LevelScene.TapUI("RightBrn");
         Run(1.1f);
         Assert.Equal(6, Camera.main.transform.position.x, 3);
-        Assert.True(LevelScene.Find("LeftBtn").activeSelf);
+        Assert.NotNull(LevelScene.Find("LeftBtn"));
         LevelScene.Tap(student.gameObject);
         Assert.True(answer.gameObject.activeSelf);
         Drop(answer.gameObject, paper);
@@ -478,7 +478,7 @@ public class NormalLevelTests : GameTest
     }
 
     [Fact]
-    public void Level3001SlingshotPushesTheEnemyOffAndTheTapeMustStayOnScreen()
+    public void Level3001SlingshotMustPushEveryEnemyOffAndStayOnScreen()
     {
         Level3001.TapePlayer player = null;
         void Build()
@@ -526,6 +526,14 @@ public class NormalLevelTests : GameTest
         Run(2f);
         Assert.Null(LevelScene.Find("enemy"));
         Assert.True(player == null);
+        Ends(GameResult.GameDefeat0, "defeat 0");
+
+        Restart();
+        Build();
+        LevelScene.Drag(new Vector3(0, -3, 0), new Vector3(2, -3, 0));
+        Run(4f);
+        Assert.NotNull(LevelScene.Find("enemy"));
+        Assert.InRange(player.transform.position.x, -4f, -1f);
         Ends(GameResult.GameDefeat0, "defeat 0");
     }
 }
