@@ -477,7 +477,7 @@ namespace UnityEngine
                     {
                         f.SetValue(obj, Activator.CreateInstance(ft));
                     }
-                    else if (depth < 7 && ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+                    else if (depth < 7 && ft.IsClass && !ft.IsArray && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
                         && (ft.Attributes & TypeAttributes.Serializable) != 0)
                     {
                         object v = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(ft);
