@@ -69,6 +69,8 @@ public class AdvManager : MonoSingleton<AdvManager>
             Print.Log("AdvManager: no ad SDK, rewarded video not shown");
             return;
         }
+        // The callers count the video in today's record.
+        StartNewDayRecord();
         GromoreAdManager.Instance.ShowVideo(onShowOrFail, onReward);
     }
 
@@ -122,19 +124,27 @@ public class AdvManager : MonoSingleton<AdvManager>
     }
 
     /// <summary>
-    /// Restarts the gap timer and counts the video in today's record, starting a new record when
-    /// the day has changed since it was read.
+    /// Restarts the gap timer and counts the video in today's record.
     /// </summary>
     private void OnFullVideoShown()
     {
         InterstialTimerMgr.Instance.ResetTimer();
+        IntersitialRewardMgr rewardMgr = StartNewDayRecord();
+        StaticConstVariable.interstitialReward.wathcInterstitial++;
+        rewardMgr.Write();
+    }
+
+    /// <summary>
+    /// Starts a new daily record when the day has changed since the record was read.
+    /// </summary>
+    private IntersitialRewardMgr StartNewDayRecord()
+    {
         // Instance first: it reads the record when it is created.
         IntersitialRewardMgr rewardMgr = IntersitialRewardMgr.Instance;
         if (StaticConstVariable.interstitialReward.today != DateTime.Now.ToString("yyyy-MM-dd"))
         {
             StaticConstVariable.interstitialReward = new InterstitialReward();
         }
-        StaticConstVariable.interstitialReward.wathcInterstitial++;
-        rewardMgr.Write();
+        return rewardMgr;
     }
 }

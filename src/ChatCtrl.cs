@@ -11,6 +11,8 @@ public class ChatCtrl : MonoBehaviour
     /// <param name="position"> 位置 </param>
     public void Init(string content, Vector3 position )
     {
+        transform.position = position;
+        GetComponentInChildren<Text>().text = content;
     }
 
     /// <summary>

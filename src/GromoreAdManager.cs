@@ -120,6 +120,7 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
 
     public void ShowFullVideo()
     {
+        ABUFullScreenVideoAd.ShowFullScreenVideoAd(new FullScreenVideoAdInteractionCallback(this));
     }
 
     /// <summary>
@@ -176,7 +177,8 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
     public void ShowVideo(UnityAction action)
     {
         rewardVideoAdCallback = action;
-        action.Invoke();
+        LoadVideo();
+        ABURewardVideoAd.ShowRewardVideoAd(new RewardAdInteractionListener(this));
     }
 
     public void LoadNative()

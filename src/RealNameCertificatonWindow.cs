@@ -132,7 +132,7 @@ public class RealNameCertificatonWindow : BaseWindow
         postData.Add("extras", extras);//extras 内参数
         data.Add("data", postData);
         byte[] bytes = System.Text.Encoding.Default.GetBytes(ModuleManager.Instance.jsonManager.ObjectToJson(data));
-        string url = "https://static-yksdk.yigomob.com/api/v1/idCheck/index";
+        string url = Environment.GetEnvironmentVariable("ID_CHECK_URL") ?? "https://static-yksdk.yigomob.com/api/v1/idCheck/index";
         ModuleManager.Instance.monoMgr.StartCoroutine
                  (
                           ModuleManager.Instance.netWorkMamager.PostByString(url, bytes, action, faiHandle)

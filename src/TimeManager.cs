@@ -5,8 +5,8 @@ using UnityEngine.Events;
 /// <summary>
 /// Runs callbacks once after a delay in milliseconds of game time (scaled by Time.timeScale),
 /// counted from the first frame that starts after the call. Due callbacks run in Update, each after
-/// it has left the list, so a callback may schedule more or cancel the others; one that throws is
-/// logged and the rest still run.
+/// it has left the list, so a callback may schedule more or cancel the others; if one throws, the
+/// rest run on the next frame.
 /// </summary>
 public class TimeManager : MonoSingleton<TimeManager>
 {
@@ -125,14 +125,7 @@ public class TimeManager : MonoSingleton<TimeManager>
             }
             schedule.removed = true;
             schedules.Remove(schedule);
-            try
-            {
-                schedule.callback?.Invoke();
-            }
-            catch (System.Exception e)
-            {
-                Debug.LogError(e);
-            }
+            schedule.callback?.Invoke();
         }
     }
 }

@@ -20,16 +20,23 @@ public class Unity2AndroidManager : MonoSingleton<Unity2AndroidManager>
     AndroidJavaObject _ajc;
     public void Shake()
     {
+        _ajc.Call("Shake");
     }
     void Awake()
     {
+        _ajc = new AndroidJavaObject("com.unity3d.player.Unity2Android");
     }
 
+    /// <summary>
+    /// The Android side's answer to the request in Start, sent to this object by name.
+    /// </summary>
     public void GetChannelId(string channelId)
     {
+        ChannelId = channelId;
     }
 
     void Start()
     {
+        _ajc.Call("GetChannelId", gameObject.name);
     }
 }

@@ -16,6 +16,13 @@ public static class Start
 
     public static void Main()
     {
+        if (Environment.GetEnvironmentVariable("ID_CHECK_URL") == null)
+        {
+            // The ID-check service's stand-in, knowing an adult and a minor to certify as.
+            IdCheck.IdCheckServer idCheck = new IdCheck.IdCheckServer(("110105199003071239", "张三"), ("440304201506012346", "李小明"));
+            Environment.SetEnvironmentVariable("ID_CHECK_URL", idCheck.Url);
+            Console.WriteLine("ID check at " + idCheck.Url + ": 张三 110105199003071239, 李小明 440304201506012346");
+        }
         Engine.Reset();
         BootScene.Build();
         Engine.Run(0.2f, Frame);

@@ -1,4 +1,5 @@
-// Stand-in for the GroMore (ByteDance.Union) Unity ad SDK: every ad loads at once and reports through the SDK's callbacks. Not the real SDK.
+// Stand-in for the GroMore (ByteDance.Union) Unity ad SDK: every ad loads at once and reports through the SDK's callbacks;
+// a loaded video plays at once, to the end, and reports so through its interaction callbacks. Not the real SDK.
 using UnityEngine;
 
 namespace ByteDance.Union
@@ -117,7 +118,7 @@ namespace ByteDance.Union
         void OnBannerAdLoad(ABUBannerAd ad);
     }
 
-    // No show API exists at this commit, so nothing calls the interaction callbacks yet.
+    // The game makes no show call for a banner, interstitial or splash ad, so the stand-in calls none of these interaction callbacks.
     public interface ABUBannerAdInteractionCallback
     {
     }
@@ -131,6 +132,10 @@ namespace ByteDance.Union
 
     public interface ABUFullScreenVideoAdInteractionCallback
     {
+        void OnAdShow();
+        void OnVideoComplete();
+        void OnAdClose();
+        void OnAdShowFailed(int errcode, string errorMsg);
     }
 
     public interface ABUInterstitialAdCallback
@@ -152,6 +157,11 @@ namespace ByteDance.Union
 
     public interface ABURewardAdInteractionCallback
     {
+        void OnAdShow();
+        void OnVideoComplete();
+        void OnRewardVerify(bool rewardVerify);
+        void OnAdClose();
+        void OnAdShowFailed(int errcode, string errorMsg);
     }
 
     public interface ABUSplashAdListener
@@ -196,6 +206,8 @@ namespace ByteDance.Union
     public class ABUFullScreenVideoAd
     {
         public ABUAdUnit AdUnit { get; }
+        // The video loaded and not yet shown, if any.
+        private static ABUFullScreenVideoAd loaded;
 
         private ABUFullScreenVideoAd(ABUAdUnit unit)
         {
@@ -204,8 +216,23 @@ namespace ByteDance.Union
 
         public static void LoadFullScreenVideoAd(ABUAdUnit unit, ABUFullScreenVideoAdCallback callback)
         {
-            callback.OnFullScreenVideoAdLoad(new ABUFullScreenVideoAd(unit));
+            loaded = new ABUFullScreenVideoAd(unit);
+            callback.OnFullScreenVideoAdLoad(loaded);
             callback.OnFullScreenVideoAdCached();
+        }
+
+        // Plays the loaded video to the end; with none loaded the show fails.
+        public static void ShowFullScreenVideoAd(ABUFullScreenVideoAdInteractionCallback callback)
+        {
+            if (loaded == null)
+            {
+                callback.OnAdShowFailed(-1, "no full screen video loaded");
+                return;
+            }
+            loaded = null;
+            callback.OnAdShow();
+            callback.OnVideoComplete();
+            callback.OnAdClose();
         }
 
         public static ABUAdnType GetAdNetworkPlaformId() => ABUAdnType.ABUAdnPangle;
@@ -235,6 +262,8 @@ namespace ByteDance.Union
     public class ABURewardVideoAd
     {
         public ABUAdUnit AdUnit { get; }
+        // The video loaded and not yet shown, if any.
+        private static ABURewardVideoAd loaded;
 
         private ABURewardVideoAd(ABUAdUnit unit)
         {
@@ -243,8 +272,24 @@ namespace ByteDance.Union
 
         public static void LoadRewardVideoAd(ABUAdUnit unit, ABURewardVideoAdCallback callback)
         {
-            callback.OnRewardVideoAdLoad(new ABURewardVideoAd(unit));
+            loaded = new ABURewardVideoAd(unit);
+            callback.OnRewardVideoAdLoad(loaded);
             callback.OnRewardVideoAdCached();
+        }
+
+        // Plays the loaded video to the end, so the reward is verified; with none loaded the show fails.
+        public static void ShowRewardVideoAd(ABURewardAdInteractionCallback callback)
+        {
+            if (loaded == null)
+            {
+                callback.OnAdShowFailed(-1, "no reward video loaded");
+                return;
+            }
+            loaded = null;
+            callback.OnAdShow();
+            callback.OnVideoComplete();
+            callback.OnRewardVerify(true);
+            callback.OnAdClose();
         }
 
         public static ABUAdnType GetAdNetworkPlaformId() => ABUAdnType.ABUAdnPangle;
