@@ -34,6 +34,6 @@ public class ChatCtrl : MonoBehaviour
     private void OnDisable()
     {
         // Restores full alpha so a reused bubble starts visible.
-        GetComponentInChildren<CanvasGroup>().alpha = 1;
+        GetComponentInChildren<CanvasGroup>(true).alpha = 1;
     }
 }

@@ -331,6 +331,13 @@ public class ServicesTests : GameTest
         Run(0.5f);
         GameAnimationMgr.isSkip = false;
         Assert.Equal("", opening.GetComponentInChildren<Text>().text);
+
+        ModuleManager.Instance.chatManager.CreateChat("你好", new Vector3(1, 2, 0));
+        ChatCtrl chat = UnityEngine.Object.FindObjectOfType<ChatCtrl>();
+        Assert.Equal("你好", chat.GetComponentInChildren<Text>().text);
+        Assert.Equal(new Vector3(1, 2, 0), chat.transform.position);
+        Run(2.2f);
+        Assert.False(chat.gameObject.activeSelf);
     }
 
     [Fact]
