@@ -165,20 +165,20 @@ public class DefeatWindow : BaseWindow
 
 
             }
-            var levelItem = ModuleManager.Instance.selectLevelMgr.GetLevelItem();
-            // On the last level there is nothing to advance to, so NextBtn is hidden.
-            if (levelItem.isLastLevel)
-            {
-                TransformHelper.FindChildByName(transform, "NextBtn").gameObject.SetActive(false);
-            }
-            Dictionary<string, string> dic = new Dictionary<string, string>();
-            dic.Add("Mode", levelItem.tag);
-            dic.Add("Level", levelItem.currentLevel.ToString());
-            dic.Add("Title", StaticConstVariable.baseLevelMgr.LevelName);
-            // The result value is the literal 失败 string.
-            dic.Add("Result", "失败");
-            ModuleManager.Instance.uploadEventManager.UploadEvent("Game_Result", dic);
         }
+        var levelItem = ModuleManager.Instance.selectLevelMgr.GetLevelItem();
+        // On the last level there is nothing to advance to, so NextBtn is hidden.
+        if (levelItem.isLastLevel)
+        {
+            TransformHelper.FindChildByName(transform, "NextBtn").gameObject.SetActive(false);
+        }
+        Dictionary<string, string> dic = new Dictionary<string, string>();
+        dic.Add("Mode", levelItem.tag);
+        dic.Add("Level", levelItem.currentLevel.ToString());
+        dic.Add("Title", StaticConstVariable.baseLevelMgr.LevelName);
+        // The result value is the literal 失败 string.
+        dic.Add("Result", "失败");
+        ModuleManager.Instance.uploadEventManager.UploadEvent("Game_Result", dic);
     }
 
 

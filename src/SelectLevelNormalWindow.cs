@@ -283,6 +283,8 @@ public class SelectLevelNormalWindow : BaseWindow
                             ModuleManager.Instance.gameDataMgr.Write(true);
                             ModuleManager.Instance.sceneMgr.LoadLevel(false);
                             CloseMyself(AnimationDirection.None, 0.2f);
+                            ModuleManager.Instance.windowManager.CloseWindow(WindowType.BreakThroughPlotWindow, AnimationDirection.None, 0.2f);
+                            ModuleManager.Instance.windowManager.CloseWindow(WindowType.HomeWindow, AnimationDirection.None, 0.2f);
                         }
                         , () => {
                             StaticConstVariable.interstitialReward.wathchRewardVideo++;

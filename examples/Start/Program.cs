@@ -60,13 +60,16 @@ public static class Start
                 Engine.Run(0.1f, Frame);
                 return null;
             default:
-                return "commands: tap NAME, drag NAME X Y, type NAME TEXT, wait SECONDS, quit";
+                return "commands: tap NAME, drag NAME X Y, type NAME TEXT, wait SECONDS, quit (NAME#N: the N-th of that name)";
         }
     }
 
+    /// <summary>The last made active object of that name; NAME#N is the N-th, for items of one name (Level(Clone)#2).</summary>
     static GameObject Find(string name)
     {
-        return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).LastOrDefault(g => g.name == name);
+        string[] parts = name.Split('#');
+        GameObject[] found = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == parts[0]).ToArray();
+        return parts.Length == 2 && int.TryParse(parts[1], out int n) ? found.ElementAtOrDefault(n - 1) : found.LastOrDefault();
     }
 
     static string Tap(GameObject target, string name)
@@ -97,9 +100,9 @@ public static class Start
         }
         Vector3 from = Camera.main.WorldToScreenPoint(target.transform.position);
         Vector3 to = Camera.main.WorldToScreenPoint(new Vector3(x, y, 0));
-        if (target.transform is RectTransform)
+        // A UI object without a drag handler is swiped with the mouse, for code that reads Input (the pickers' paging).
+        if (target.transform is RectTransform && EventSystem.Drag(target, from, to))
         {
-            EventSystem.Drag(target, from, to);
             Engine.Run(0.3f, Frame);
             return null;
         }
@@ -142,11 +145,12 @@ public static class Start
             Button button = t.GetComponent<Button>();
             if (button != null)
             {
-                sb.Append(button.interactable ? " [button]" : " [button, disabled]");
+                sb.Append(button.interactable && button.enabled ? " [button]" : " [button, disabled]");
             }
-            if (toggle != null)
+            UIToggle uiToggle = t.GetComponent<UIToggle>();
+            if (toggle != null || uiToggle != null)
             {
-                sb.Append(toggle.isOn ? " [on]" : " [off]");
+                sb.Append((toggle != null ? toggle.isOn : uiToggle.isOn) ? " [on]" : " [off]");
             }
             if (input != null)
             {
