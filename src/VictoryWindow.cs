@@ -72,6 +72,12 @@ public class VictoryWindow : BaseWindow
                 case "RestartBtn":
                     button.onClick.AddListener(() =>
                     {
+                        // A restart from here costs energy: checked before anything closes, as Next does.
+                        if (!PowerCtrl.Instance.IsPowerEnough)
+                        {
+                            ModuleManager.Instance.windowManager.OpenWindow(WindowType.PurcahsePowerWindow);
+                            return;
+                        }
                         CloseMyself(AnimationDirection.ScaleToSmall);
                         ModuleManager.Instance.windowManager.CloseWindow(WindowType.GameWindow, AnimationDirection.None);
                         ModuleManager.Instance.sceneMgr.LoadLevel();

@@ -86,4 +86,37 @@ public class FrameworkTests : GameTest
         Run(0.5f);
         Assert.Equal(3, log.Count);
     }
+
+    [Fact]
+    public void WindowsOpenOnceResidentOnesKeepTheirViewOthersAreRebuilt()
+    {
+        BootScene.Services();
+        WindowManager windows = ModuleManager.Instance.windowManager;
+        Assert.All(System.Enum.GetValues<WindowType>(), t => Assert.NotNull(windows.GetWindow(t)));
+        BaseWindow settings = windows.OpenWindow(WindowType.SettingsWindow);
+        Transform view = LevelScene.Find("SettingsWindow(Clone)").transform;
+        Assert.Same(settings, windows.OpenWindow(WindowType.SettingsWindow));
+        Run(0.7f);
+        StaticConstVariable.settings.isSound = false;
+        LevelScene.TapUI("QuitBtn");
+        Assert.False(settings.IsVisible());
+        Assert.False(view.gameObject.activeSelf);
+        windows.CloseWindow(WindowType.SettingsWindow);
+        Assert.False(settings.IsVisible());
+        Assert.Same(settings, windows.OpenWindow(WindowType.SettingsWindow));
+        Assert.Same(view, LevelScene.Find("SettingsWindow(Clone)").transform);
+        Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "SettingsWindow(Clone)");
+
+        BaseWindow notice = windows.OpenWindow(WindowType.OldsTipsWindow);
+        GameObject noticeView = LevelScene.Find("OldsTipsWindow(Clone)");
+        windows.CloseWindow(WindowType.OldsTipsWindow);
+        Run(0.1f);
+        Assert.False(noticeView);
+        Assert.NotSame(notice, windows.OpenWindow(WindowType.OldsTipsWindow));
+        Assert.True(LevelScene.Find("OldsTipsWindow(Clone)"));
+
+        Restart();
+        ModuleManager.Instance.Init();
+        Assert.False(StaticConstVariable.settings.isSound);
+    }
 }

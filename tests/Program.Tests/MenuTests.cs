@@ -127,6 +127,11 @@ public class MenuTests : GameTest
         Assert.Equal(0, Object.FindObjectsOfType<Transform>().First(t => t.name == "BodyContainer").localPosition.x, 1);
         Tap("Level3");
         Assert.Equal("Home", Scene());
+        Tap("BackBtn");
+        Run(0.1f);
+        Assert.False(Shown(WindowType.SelectLevelWindow));
+        Assert.True(Shown(WindowType.HomeWindow));
+        Tap("SpringBtn");
 
         Tap("Level2");
         Assert.Equal("Level2", Scene());
@@ -229,6 +234,215 @@ public class MenuTests : GameTest
         Assert.Contains("ContentText \"身份证号码不能为空\"", Screen());
         Run(3f);
         Assert.DoesNotContain("ContentText", Screen());
+    }
+
+    /// <summary>
+    /// From the home menu into a spring level (level 2 is unlocked by a video). Each level scene, when loaded, holds
+    /// a camera and a LevelMgr with its hint and its victory and defeat messages, then what build adds, as the scene
+    /// and its inspector would.
+    /// </summary>
+    static void Play(string level = "Level1", System.Action build = null)
+    {
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (scene.name != "Home")
+            {
+                LevelScene.Level(scene.name).TipsData = new TipsData { content = "看看桌子下面" };
+                build?.Invoke();
+            }
+        };
+        Home();
+        Tap("BreakThroughPlotBtn");
+        Tap("SpringBtn");
+        Tap(level);
+    }
+
+    [Fact]
+    public void HudRestartsTheLevelForFreeAndThePauseMenuFreezesTimeAndLeadsOn()
+    {
+        Play();
+        Assert.Equal("Level1", Scene());
+        Assert.Equal(29, StaticConstVariable.gameData.power);
+        string screen = Screen();
+        Assert.Contains("GameWindow(Clone)\n      TittleText \"第1关  Level1\"\n      ResetBtn [button]\n      TipsBtn [button]\n"
+            + "        TipsAdIcon\n      PuaseBtn [button]\n", screen);
+        Assert.DoesNotContain("Goal", screen);
+        LevelMgr level = (LevelMgr)StaticConstVariable.baseLevelMgr;
+        Tap("ResetBtn");
+        Assert.NotEqual(level, (LevelMgr)StaticConstVariable.baseLevelMgr);
+        Assert.Equal(29, StaticConstVariable.gameData.power);
+        Assert.True(Shown(WindowType.GameWindow));
+
+        Tap("PuaseBtn");
+        Run(0.7f);
+        Assert.Equal(0, Time.timeScale);
+        Assert.Contains("PauseWindow(Clone)\n      BG\n        HomeBtn [button]\n        SelectLevelBtn [button]\n"
+            + "        NextBtn [button]\n          NextAdIcon\n        QuitBtn [button]\n", Screen());
+        Tap("QuitBtn");
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(Shown(WindowType.PauseWindow));
+        Tap("PuaseBtn");
+        Tap("NextBtn");
+        Assert.Equal("Level2", Scene());
+        Assert.Equal(2, StaticConstVariable.gameData.springUnlockLevel);
+        Assert.Equal(28, StaticConstVariable.gameData.power);
+
+        Tap("PuaseBtn");
+        Tap("SelectLevelBtn");
+        Assert.Equal("Home", Scene());
+        Assert.Contains("SelectLevelWindow(Clone)", Screen());
+        Assert.DoesNotContain("PauseWindow", Screen());
+        Tap("Level2");
+        Tap("PuaseBtn");
+        Tap("HomeBtn");
+        Assert.Equal("Home", Scene());
+        Assert.Contains("HomeWindow(Clone)", Screen());
+        Assert.DoesNotContain("GameWindow", Screen());
+        Assert.Equal(1, Time.timeScale);
+    }
+
+    [Fact]
+    public void VictoryUnlocksTheNextLevelAndLeadsToItOrRestartsOrGoesHome()
+    {
+        Play();
+        StaticConstVariable.baseLevelMgr.GameResultAction(GameResult.Victory0);
+        Assert.Contains("VictoryWindow(Clone)\n      Splash\n", Screen());
+        Run(1.7f);
+        string screen = Screen();
+        Assert.Contains("InfoText \"victory 0\"", screen);
+        Assert.Contains("NextBtn [button]\n  Tips", screen);
+        Assert.Equal(2, StaticConstVariable.gameData.springUnlockLevel);
+        Assert.True(ModuleManager.Instance.selectLevelMgr.isFinishByLevelName("Level1"));
+        Assert.Single(Umeng.Analytics.Events, e => e.EventId == "Game_Result" && e.Attributes["Result"] == "胜利");
+
+        StaticConstVariable.gameData.power = 0;
+        foreach (string button in new[] { "RestartBtn", "NextBtn" })
+        {
+            Tap(button);
+            Assert.True(Shown(WindowType.PurcahsePowerWindow));
+            Assert.True(Shown(WindowType.VictoryWindow));
+            Tap("QuitBtn");
+        }
+        Assert.Equal("Level1", Scene());
+        StaticConstVariable.gameData.power = 2;
+        Tap("RestartBtn");
+        Assert.Equal(1, StaticConstVariable.gameData.power);
+        Assert.False(Shown(WindowType.VictoryWindow));
+        Assert.True(Shown(WindowType.GameWindow));
+
+        StaticConstVariable.baseLevelMgr.GameResultAction(GameResult.Victory0);
+        Run(1.7f);
+        Tap("NextBtn");
+        Assert.Equal("Level2", Scene());
+        Assert.Equal(0, StaticConstVariable.gameData.power);
+        Assert.Contains("TittleText \"第2关  Level2\"", Screen());
+
+        StaticConstVariable.baseLevelMgr.GameResultAction(GameResult.Victory0);
+        Run(1.7f);
+        Tap("QuitBtn");
+        Assert.Equal("Home", Scene());
+        Assert.Contains("HomeWindow(Clone)", Screen());
+        Assert.DoesNotContain("GameWindow", Screen());
+        Assert.DoesNotContain("VictoryWindow", Screen());
+    }
+
+    [Fact]
+    public void DefeatRestartsForFreeOrUnlocksTheNextLevelByVideoOrGoesBackToThePicker()
+    {
+        Play();
+        StaticConstVariable.baseLevelMgr.GameResultAction(GameResult.GameDefeat0);
+        Run(0.7f);
+        Assert.Contains("InfoText \"defeat 0\"", Screen());
+        Assert.Contains("NextBtn [button]\n          NextAdIcon\n", Screen());
+        Assert.Single(Umeng.Analytics.Events, e => e.EventId == "Game_Result");
+        Tap("RestartBtn");
+        Assert.Equal(29, StaticConstVariable.gameData.power);
+        Assert.False(Shown(WindowType.DefeatWindow));
+        Assert.True(Shown(WindowType.GameWindow));
+        Assert.Equal(1, StaticConstVariable.gameData.springUnlockLevel);
+
+        StaticConstVariable.baseLevelMgr.GameResultAction(GameResult.GameDefeat0);
+        Tap("NextBtn");
+        Assert.Equal("Level2", Scene());
+        Assert.Equal(2, StaticConstVariable.gameData.springUnlockLevel);
+        Assert.Equal(28, StaticConstVariable.gameData.power);
+        Assert.False(Shown(WindowType.DefeatWindow));
+
+        StaticConstVariable.baseLevelMgr.GameResultAction(GameResult.GameDefeat0);
+        Tap("QuitBtn");
+        Assert.Equal("Home", Scene());
+        Assert.Contains("SelectLevelWindow(Clone)", Screen());
+        Assert.DoesNotContain("GameWindow", Screen());
+    }
+
+    [Fact]
+    public void HintOpensAfterAVideoAndStaysUnlockedUntilThePickerOpens()
+    {
+        Play();
+        Tap("TipsBtn");
+        Assert.Contains("GameTipsWindow(Clone)\n      BG\n        ContentText \"看看桌子下面\"\n", Screen());
+        Assert.DoesNotContain("TipsAdIcon", Screen());
+        Run(0.5f);
+        Assert.Equal(0, Time.timeScale);
+        Tap("QuitBtn");
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(Shown(WindowType.GameTipsWindow));
+
+        Tap("ResetBtn");
+        Assert.DoesNotContain("TipsAdIcon", Screen());
+        Tap("TipsBtn");
+        Assert.True(Shown(WindowType.GameTipsWindow));
+        Tap("QuitBtn");
+        Tap("PuaseBtn");
+        Tap("SelectLevelBtn");
+        Tap("Level1");
+        Assert.Contains("TipsBtn [button]\n        TipsAdIcon\n", Screen());
+    }
+
+    [Fact]
+    public void ScreenArrowsPanTheCameraBetweenTheLevelsTwoScreens()
+    {
+        Play("Level2", () =>
+        {
+            LevelScene.Add<Level2.Mgr>(new GameObject("Mgr"));
+            LevelScene.Animations();
+        });
+        Assert.Contains("LeftRightWindow(Clone)\n      RightBrn [button]\n  Tips", Screen());
+        Tap("RightBrn");
+        Run(1f);
+        Assert.Equal(5, Camera.main.transform.position.x, 3);
+        Assert.Contains("LeftRightWindow(Clone)\n      LeftBtn [button]\n  Tips", Screen());
+        Tap("LeftBtn");
+        Run(1f);
+        Assert.Equal(-5, Camera.main.transform.position.x, 3);
+        Assert.Contains("LeftRightWindow(Clone)\n      RightBrn [button]\n  Tips", Screen());
+    }
+
+    [Fact]
+    public void ItemTappedIntoTheBagIsDraggedOntoItsTargetAndWinsTheLevel()
+    {
+        Play("Level1", () =>
+        {
+            LevelScene.Animations("open");
+            LevelScene.Sprite("box", 2, 0);
+            LevelScene.Add<BaseEquipt>(LevelScene.Sprite("key", -2, 0), e =>
+            {
+                e.equiptType = EquiptType.UIDrag;
+                e.targetTags.Add("box");
+                e.animationClipName.Add("open");
+                e.gameResult = GameResult.Victory0;
+            });
+        });
+        Tap("key");
+        Assert.Contains("EquitmentWindow(Clone)\n      Container\n        Item(Clone)\n          Icon [button]\n", Screen());
+        Assert.False(LevelScene.Find("key"));
+        Swipe("Icon", 0);
+        Assert.Equal(GameResult.Playing, LevelScene.Result);
+        Swipe("Icon", 2);
+        Assert.Equal(GameResult.Victory0, LevelScene.Result);
+        Run(1.7f);
+        Assert.Contains("InfoText \"victory 0\"", Screen());
+        Assert.DoesNotContain("Item(Clone)", Screen());
     }
 
     /// <summary>The real-name notice that stays over every screen while the player is not certified (issue 4).</summary>
