@@ -194,7 +194,7 @@ public class MenuTests : GameTest
         Tap("ThemeBtn");
         Assert.DoesNotContain("HomeWindow", Screen());
         foreach ((string mode, string title, int levels) in new[] { ("Line", "画线", 1), ("HuaRoad", "沙滩遭遇战", 1),
-            ("FishPuzzle", "捕鱼大赛", 1), ("BrainMaster", "脑洞大师", 13), ("GridColor", "格子解密", 1), ("PourWater", "倒水挑战", 1),
+            ("FishPuzzle", "捕鱼大赛", 1), ("BrainMaster", "脑洞大师", 13), ("GridColor", "格子解密", 3), ("PourWater", "倒水挑战", 1),
             ("Box", "保险箱", 2) })
         {
             Tap(mode);
