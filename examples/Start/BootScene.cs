@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -33,18 +36,37 @@ public static class BootScene
     {
         new GameObject("AudioManger").AddComponent<AudioManger>();
         new GameObject("EffectManager").AddComponent<EffectManager>();
-        // Its Awake copies the ad unit config, so the inspector value is set before it wakes.
-        GameObject ads = new GameObject("GromoreAdManager");
-        ads.SetActive(false);
-        GromoreAdConfigSO adConfig = ScriptableObject.CreateInstance<GromoreAdConfigSO>();
-        adConfig.ExpressBannerAdId = "banner";
-        adConfig.ExpressFullscreenId = "fullscreen";
-        adConfig.ExpressInterstitalAdId = "interstitial";
-        adConfig.ExpressRewardAdId = "reward";
-        adConfig.SplashAdId = "splash";
-        ads.AddComponent<GromoreAdManager>().androidAdConfig = adConfig;
-        ads.SetActive(true);
+        Add<GromoreAdManager>(ads =>
+        {
+            GromoreAdConfigSO adConfig = ScriptableObject.CreateInstance<GromoreAdConfigSO>();
+            adConfig.ExpressBannerAdId = "banner";
+            adConfig.ExpressFullscreenId = "fullscreen";
+            adConfig.ExpressInterstitalAdId = "interstitial";
+            adConfig.ExpressRewardAdId = "reward";
+            adConfig.SplashAdId = "splash";
+            ads.androidAdConfig = adConfig;
+        });
+        Add<ThemeManager>(themes =>
+        {
+            themes.ids = new List<string> { ThemeColorId.Background.ToString(), ThemeColorId.Text.ToString() };
+            themes.themes = new List<Theme>
+            {
+                new Theme { name = "Light", colors = new List<Color> { Color.white, Color.black } },
+                new Theme { name = "Middle", colors = new List<Color> { Color.gray, Color.white } },
+                new Theme { name = "Dark", colors = new List<Color> { Color.black, Color.white } }
+            };
+        });
+        Add<GameTipsWindowManager>(tips => tips.tipsDatas = Enumerable.Range(1, 30).Select(i => new TipsData()).ToList());
         ModuleManager.Instance.Init();
+    }
+
+    /// <summary>A scene object whose inspector values are set before it wakes.</summary>
+    static void Add<T>(Action<T> inspector) where T : Component
+    {
+        GameObject go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        inspector(go.AddComponent<T>());
+        go.SetActive(true);
     }
 
     /// <summary>The boot and home scenes' camera.</summary>
