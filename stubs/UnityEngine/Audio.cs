@@ -11,7 +11,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
 
         public bool isPlaying
         {
@@ -29,8 +28,6 @@ namespace UnityEngine
             startFrame = Time.frameCount;
             startTime = Time.time;
         }
-
-        public void Pause() => playing = false;
 
         public void Stop() => playing = false;
     }

@@ -40,8 +40,6 @@ namespace UnityEngine
 
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
 
-        public static string ToJson(object obj) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), options);
-
         // Unity serializes public fields and [SerializeField] ones (not properties, static, readonly or [NonSerialized]).
         private static void FieldsOnly(JsonTypeInfo info)
         {

@@ -22,7 +22,6 @@ namespace UnityEngine
 
         public Bounds bounds => Shape2D.BoundsOf(WorldShape(), transform.position.z);
 
-        public bool OverlapPoint(Vector2 point) => Shape2D.Contains(WorldShape(), point);
 
         internal abstract Shape2D WorldShape();
 
@@ -104,10 +103,8 @@ namespace UnityEngine
         private float still;
 
         public Vector2 velocity { get; set; }
-        public float angularVelocity { get; set; }
         public float gravityScale { get; set; } = 1f;
         public float drag { get; set; }
-        public bool simulated { get; set; } = true;
 
         // Mass 1: the force is applied over the next physics step.
         public void AddForce(Vector2 force) => this.force += force;
@@ -124,10 +121,6 @@ namespace UnityEngine
                 velocity = Vector2.zero;
             }
             transform.position += (Vector3)(velocity * dt);
-            if (angularVelocity != 0f)
-            {
-                transform.Rotate(new Vector3(0f, 0f, angularVelocity * dt));
-            }
         }
     }
 
@@ -174,11 +167,6 @@ namespace UnityEngine
             return best;
         }
 
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers)
-        {
-            return Live(layerMask).FirstOrDefault(c => c.OverlapPoint(point));
-        }
-
         public static Collider2D OverlapBox(Vector2 point, Vector2 size, float angle, int layerMask = DefaultRaycastLayers)
         {
             return OverlapBoxAll(point, size, angle, layerMask).FirstOrDefault();
@@ -210,25 +198,16 @@ namespace UnityEngine
         private static IEnumerable<Collider2D> Live(int layerMask)
         {
             return Object.FindObjectsOfType<Collider2D>()
-                .Where(c => (layerMask & (1 << c.gameObject.layer)) != 0 && Simulated(c))
+                .Where(c => (layerMask & (1 << c.gameObject.layer)) != 0)
                 .OrderBy(c => c.transform.position.z)
                 .ThenByDescending(c => c.GetInstanceID());
-        }
-
-        private static bool Simulated(Collider2D c)
-        {
-            Rigidbody2D body = c.attachedRigidbody;
-            return body == null || body.simulated;
         }
 
         private static void Step()
         {
             foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
             {
-                if (body.simulated)
-                {
-                    body.Integrate(Time.deltaTime);
-                }
+                body.Integrate(Time.deltaTime);
             }
 
             // Trigger pairs: at least one trigger and at least one Rigidbody2D, as Unity requires.

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public Material material { get; set; }
 
         // World-space box of what would be drawn.
@@ -21,7 +20,6 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public Vector2 size { get; set; } = Vector2.one;
         public bool flipX { get; set; }
-        public bool flipY { get; set; }
 
         public override Bounds bounds
         {
@@ -49,8 +47,6 @@ namespace UnityEngine
         }
 
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
-
-        public Vector3 GetPosition(int index) => positions[index];
 
         public void SetPositions(Vector3[] positions) => Array.Copy(positions, this.positions, Math.Min(positions.Length, this.positions.Length));
 
