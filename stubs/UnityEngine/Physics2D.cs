@@ -22,7 +22,6 @@ namespace UnityEngine
 
         public Bounds bounds => Shape2D.BoundsOf(WorldShape(), transform.position.z);
 
-
         internal abstract Shape2D WorldShape();
 
         internal Vector2 World(Vector2 local)
