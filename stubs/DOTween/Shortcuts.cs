@@ -23,33 +23,14 @@ namespace DG.Tweening
             });
         }
 
-        // The single-axis moves and scales change only their axis, so the other axes stay free for other tweens.
         public static VectorTween DOMoveX(this Transform target, float endValue, float duration)
         {
-            return new VectorTween(target, duration, () =>
-            {
-                float s = target.position.x;
-                return p =>
-                {
-                    Vector3 v = target.position;
-                    v.x = TweenLerp.Of(s, endValue, p);
-                    target.position = v;
-                };
-            });
+            return Axis(target, endValue, duration, 0, () => target.position, v => target.position = v);
         }
 
         public static VectorTween DOMoveY(this Transform target, float endValue, float duration)
         {
-            return new VectorTween(target, duration, () =>
-            {
-                float s = target.position.y;
-                return p =>
-                {
-                    Vector3 v = target.position;
-                    v.y = TweenLerp.Of(s, endValue, p);
-                    target.position = v;
-                };
-            });
+            return Axis(target, endValue, duration, 1, () => target.position, v => target.position = v);
         }
 
         public static VectorTween DOLocalMove(this Transform target, Vector3 endValue, float duration)
@@ -63,30 +44,12 @@ namespace DG.Tweening
 
         public static VectorTween DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return new VectorTween(target, duration, () =>
-            {
-                float s = target.localPosition.x;
-                return p =>
-                {
-                    Vector3 v = target.localPosition;
-                    v.x = TweenLerp.Of(s, endValue, p);
-                    target.localPosition = v;
-                };
-            });
+            return Axis(target, endValue, duration, 0, () => target.localPosition, v => target.localPosition = v);
         }
 
         public static VectorTween DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return new VectorTween(target, duration, () =>
-            {
-                float s = target.localPosition.y;
-                return p =>
-                {
-                    Vector3 v = target.localPosition;
-                    v.y = TweenLerp.Of(s, endValue, p);
-                    target.localPosition = v;
-                };
-            });
+            return Axis(target, endValue, duration, 1, () => target.localPosition, v => target.localPosition = v);
         }
 
         public static VectorTween DOScale(this Transform target, Vector3 endValue, float duration)
@@ -105,28 +68,26 @@ namespace DG.Tweening
 
         public static VectorTween DOScaleX(this Transform target, float endValue, float duration)
         {
-            return new VectorTween(target, duration, () =>
-            {
-                float s = target.localScale.x;
-                return p =>
-                {
-                    Vector3 v = target.localScale;
-                    v.x = TweenLerp.Of(s, endValue, p);
-                    target.localScale = v;
-                };
-            });
+            return Axis(target, endValue, duration, 0, () => target.localScale, v => target.localScale = v);
         }
 
         public static VectorTween DOScaleY(this Transform target, float endValue, float duration)
         {
+            return Axis(target, endValue, duration, 1, () => target.localScale, v => target.localScale = v);
+        }
+
+        // One axis (0 x, 1 y) of a vector property, read at the start, the others left free for other tweens.
+        private static VectorTween Axis(Transform target, float endValue, float duration, int axis, Func<Vector3> get, Action<Vector3> set)
+        {
             return new VectorTween(target, duration, () =>
             {
-                float s = target.localScale.y;
+                float s = axis == 0 ? get().x : get().y;
                 return p =>
                 {
-                    Vector3 v = target.localScale;
-                    v.y = TweenLerp.Of(s, endValue, p);
-                    target.localScale = v;
+                    Vector3 v = get();
+                    float value = TweenLerp.Of(s, endValue, p);
+                    v = axis == 0 ? new Vector3(value, v.y, v.z) : new Vector3(v.x, value, v.z);
+                    set(v);
                 };
             });
         }
