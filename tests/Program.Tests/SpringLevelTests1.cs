@@ -75,4 +75,155 @@ public class SpringLevelTests1 : GameTest
         Assert.Equal(-5.27f, me.transform.position.y, 2);
         Won(5);
     }
+
+    [Fact]
+    public void Level11CutsFortyPaperCutsThroughTheSnowAndTheTiger()
+    {
+        Open(11);
+        Level("Level11");
+        GameObject fu = new GameObject("fu");
+        GameObject snow = new GameObject("snow");
+        GameObject tiger = new GameObject("tigger");
+        new GameObject("Game_Fu", typeof(SpriteRenderer)).transform.SetParent(fu.transform);
+        new GameObject("Game_Snow", typeof(SpriteRenderer)).transform.SetParent(snow.transform);
+        snow.SetActive(false);
+        tiger.SetActive(false);
+        Add<Level11.Mgr>(new GameObject("Mgr"), m =>
+        {
+            m.fu = fu;
+            m.snow = snow;
+            m.tigger = tiger;
+            m.effectPre = new GameObject("effect");
+        });
+        GameObject knife = new GameObject("Knife");
+        GameObject[] cuts = new GameObject[40];
+        for (int i = 0; i < 40; i++)
+        {
+            cuts[i] = Sprite("cut" + i, i % 5 - 2, i / 5 - 4, 0.8f);
+            cuts[i].AddComponent<Level11.ClickItemCtrl>().Knife = knife;
+        }
+
+        for (int i = 0; i < 40; i++)
+        {
+            Tap(cuts[i]);
+            if (i == 13 || i == 27)
+            {
+                Run(4.2f);
+            }
+        }
+        Assert.False(fu.activeSelf || snow.activeSelf);
+        Assert.True(tiger.activeSelf);
+        Tap(cuts[0].transform.position);
+        Assert.Equal(40, Level11.Mgr.Instance.currentCount);
+        Run(2.5f);
+        Assert.Equal(GameResult.Playing, Result);
+        Run(0.6f);
+        Won(11);
+    }
+
+    [Fact]
+    public void Level14WalksEveryHouseInOneStroke()
+    {
+        Open(14);
+        Level("Level14");
+        GameObject mgr = new GameObject("Mgr", typeof(LineRenderer));
+        Level14.HouseItem[] houses = new Level14.HouseItem[25];
+        for (int i = 0; i < 25; i++)
+        {
+            GameObject house = Sprite("house" + i, i % 5 - 2, 2 - i / 5, 0.9f);
+            new GameObject("game_ui_border").transform.SetParent(house.transform);
+            house.transform.GetChild(0).gameObject.SetActive(false);
+            houses[i] = house.AddComponent<Level14.HouseItem>();
+        }
+        houses[0].isWalk = true;
+        Add<Level14.Mgr>(mgr, m =>
+        {
+            m.houses = new System.Collections.Generic.List<Level14.HouseItem>(houses);
+            m.firstHouse = houses[0];
+        });
+
+        Input.SetMousePosition(ScreenOf(houses[0].transform.position));
+        Input.PressMouse();
+        Engine.Step(Frame);
+        foreach (int i in new[] { 6, 12, 1 })
+        {
+            Input.SetMousePosition(ScreenOf(houses[i].transform.position + new Vector3(0.2f, 0.1f, 0)));
+            Engine.Step(Frame);
+        }
+        Assert.False(houses[6].isWalk || houses[12].isWalk);
+        Assert.True(houses[1].isWalk);
+        Assert.Equal(2, mgr.GetComponent<LineRenderer>().positionCount);
+        for (int row = 0; row < 5; row++)
+        {
+            for (int k = row == 0 ? 2 : 0; k < 5; k++)
+            {
+                int i = row * 5 + (row % 2 == 0 ? k : 4 - k);
+                Input.SetMousePosition(ScreenOf(houses[i].transform.position));
+                Engine.Step(Frame);
+            }
+        }
+        Input.ReleaseMouse();
+        Engine.Step(Frame);
+        Assert.Equal(25, mgr.GetComponent<LineRenderer>().positionCount);
+        Won(14);
+    }
+
+    [Fact]
+    public void Level15KeepsTheBalanceForThirtySeconds()
+    {
+        Transform Build()
+        {
+            Open(15);
+            Level("Level15", 1, 2);
+            GameObject middle = new GameObject("middle");
+            GameObject bar = new GameObject("bar", typeof(SpriteRenderer));
+            // The scene's push to the right is less than the button's push to the left.
+            Level15.MiddleCtrl ctrl = Add<Level15.MiddleCtrl>(middle, c =>
+            {
+                c.animations = new GameObject("animations").transform;
+                c.speed = 1;
+            });
+            TwoDProgress progress = Add<TwoDProgress>(bar, p =>
+            {
+                p.spriteRendererFront = bar.GetComponent<SpriteRenderer>();
+                p.text = new GameObject("time", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+            });
+            Add<Level15.Mgr>(new GameObject("Mgr"), m =>
+            {
+                m.MiddleCtrl = ctrl;
+                m.TwoDProgress = progress;
+            });
+            Sprite("button", 0, -4).AddComponent<Level15.UIButton>();
+            return middle.transform;
+        }
+
+        Build();
+        Run(8);
+        Lost(GameResult.GameDefeat1, 1);
+
+        Restart();
+        Transform marker = Build();
+        Input.SetMousePosition(ScreenOf(new Vector3(0, -4, 0)));
+        Input.PressMouse();
+        Run(20);
+        Lost(GameResult.GameDefeat0, 0);
+
+        Restart();
+        marker = Build();
+        Input.SetMousePosition(ScreenOf(new Vector3(0, -4, 0)));
+        for (int i = 0; i < 30 * 31; i++)
+        {
+            if (marker.position.x > 0)
+            {
+                Input.PressMouse();
+            }
+            else
+            {
+                Input.ReleaseMouse();
+            }
+            Engine.Step(Frame);
+        }
+        Assert.Equal("0s", Find("time").GetComponent<Text>().text);
+        Won(15);
+    }
 }
