@@ -226,4 +226,94 @@ public class SpringLevelTests1 : GameTest
         Assert.Equal("0s", Find("time").GetComponent<Text>().text);
         Won(15);
     }
+
+    [Fact]
+    public void Level12FillsTheGridWithAnimalPieces()
+    {
+        Open(12);
+        Level("Level12");
+        var grids = new System.Collections.Generic.List<Level12.GridItemCtrl>();
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject cell = Sprite("GridItem" + i, i % 2 - 0.5f, 0.5f - i / 2, 0.8f);
+            cell.GetComponent<Collider2D>().isTrigger = true;
+            grids.Add(cell.AddComponent<Level12.GridItemCtrl>());
+        }
+        Add<Level12.Mgr>(new GameObject("Mgr"), m => m.grids = grids);
+        Transform tray = new GameObject("tray").transform;
+        GameObject[] pieces = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            pieces[i] = Sprite("animal" + i, i * 2 - 1.5f, -4.5f, 1, tray);
+            pieces[i].layer = 9;
+            pieces[i].GetComponent<BoxCollider2D>().size = new Vector2(1.6f, 0.6f);
+            pieces[i].GetComponent<BoxCollider2D>().offset = new Vector2(0.5f, 0);
+            pieces[i].AddComponent<Rigidbody2D>().gravityScale = 0;
+            Add<Level12.AnimalItemCtrl>(pieces[i], a =>
+            {
+                a.layerMask = 1 << 9;
+                a.minMaxX = new Vector2(-0.5f, 0.5f);
+                a.minMaxY = new Vector2(-0.5f, 0.5f);
+            });
+        }
+
+        Drag(pieces[0], new Vector3(-0.4f, 0.6f, 0));
+        Drag(pieces[1], new Vector3(0.6f, 0.4f, 0));
+        Run(0.4f);
+        Assert.Equal(new Vector3(-0.5f, 0.5f, 0), pieces[0].transform.position);
+        Assert.Equal(new Vector3(0.5f, -4.5f, 0), pieces[1].transform.position);
+        Assert.Equal(GameResult.Playing, Result);
+        Drag(pieces[1], new Vector3(-0.6f, -0.4f, 0));
+        Run(0.2f);
+        Assert.Equal(new Vector3(-0.5f, -0.5f, 0), pieces[1].transform.position);
+        Won(12);
+    }
+
+    [Fact]
+    public void Level1LeavesTheBlanketForTheDoor()
+    {
+        Open(1);
+        Level("Level1");
+        Animations("get_up");
+        Sprite open = Resources.Load<Sprite>("xiankai");
+        Sprite shut = Resources.Load<Sprite>("gaishang");
+        SpriteRenderer blanket = new GameObject("beizi").AddComponent<SpriteRenderer>();
+        blanket.sprite = shut;
+        Sprite("door", 0, 3);
+        int surprises = 0;
+        Level1.Me me = Add<Level1.Me>(Sprite("me", 0, -2), m =>
+        {
+            m.equiptType = EquiptType.Drag;
+            m.targetTags.Add("door");
+            m.animationClipName = new System.Collections.Generic.List<string> { "get_up" };
+            m.gameResult = GameResult.Victory0;
+            m.beizi = blanket.gameObject;
+            m.xiankai = open;
+            m.gaishang = shut;
+        });
+        Level1.PlaySuripriseAudio audio = new GameObject("surprise").AddComponent<Level1.PlaySuripriseAudio>();
+        me.playAnimationEndEvent.AddListener((clip, hit, item) =>
+        {
+            audio.PlayAudio();
+            surprises++;
+        });
+        Run(0.1f);
+
+        Input.SetMousePosition(ScreenOf(me.transform.position));
+        Input.PressMouse();
+        Engine.Step(Frame);
+        Assert.Same(open, blanket.sprite);
+        Input.SetMousePosition(ScreenOf(new Vector3(2, 0, 0)));
+        Engine.Step(Frame);
+        Input.ReleaseMouse();
+        Run(0.3f);
+        Assert.Same(shut, blanket.sprite);
+        Assert.Equal(new Vector3(0, -2, 0), me.transform.position);
+
+        Drag(me.gameObject, new Vector3(0, 3, 0));
+        Run(0.1f);
+        Assert.False(me.gameObject.activeSelf);
+        Assert.Equal(1, surprises);
+        Won(1);
+    }
 }
