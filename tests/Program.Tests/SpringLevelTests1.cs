@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using static LevelScene;
@@ -18,6 +19,28 @@ public class SpringLevelTests1 : GameTest
     static string Message()
     {
         return Find("InfoText").GetComponent<Text>().text;
+    }
+
+    /// <summary>Drags an item's bag slot onto a world point and lets a frame run.</summary>
+    static void DropSlot(EquiptNode item, Vector3 world)
+    {
+        EventSystem.Drag(item.uiEquiptNodes[0].gameObject, new Vector2(100, 100), ScreenOf(world));
+        Engine.Step(Frame);
+    }
+
+    static CallbackData Use(string target, GameResult result, params string[] clips)
+    {
+        return new CallbackData
+        {
+            targetName = target,
+            gameResult = result,
+            animationClipName = new System.Collections.Generic.List<string>(clips),
+            playAnimationEndEvent = new PlayAnimationEndEvent2(),
+            playAnimationStartEvent = new PlayAnimationEndEvent2(),
+            finishEvent = new FinishEvent2(),
+            triggerEvent = new FinishEvent2(),
+            onclikEvent = new OnclikEvent2()
+        };
     }
 
     static void Won(int level)
@@ -315,5 +338,52 @@ public class SpringLevelTests1 : GameTest
         Assert.False(me.gameObject.activeSelf);
         Assert.Equal(1, surprises);
         Won(1);
+    }
+
+    [Fact]
+    public void Level4FeedsTheCatOrAngersIt()
+    {
+        (GameObject, EquiptNode, GameObject) Build()
+        {
+            Open(4);
+            Level("Level4");
+            Animations("cat_eat");
+            Camera.main.transform.position = new Vector3(-5.4f, 0, -10);
+            Add<Level4.Mgr>(new GameObject("Mgr"));
+            GameObject dish = Sprite("dish", -5, -3);
+            Level4.CallBackClass callBack = Add<Level4.CallBackClass>(new GameObject("CallBack"), c => c.dish = dish);
+            Add<Level4.CatFood>(Sprite("catfood", -7, -3), c => c.dish = dish);
+            GameObject cat = Sprite("cat", 5.4f, -2);
+            Add<Cat>(cat, c => c.gameResult = GameResult.GameDefeat0);
+            EquiptNode food = Add<EquiptNode>(Sprite("food", -6, 3), f =>
+            {
+                f.inBagOnStart = true;
+                f.equiptType = EquiptType.UIDrag;
+                f.callbackDataList.Add(Use("cat", GameResult.Victory0, "cat_eat"));
+            });
+            food.currCallbackData.onclikEvent.AddListener(callBack.HideDish);
+            Run(0.2f);
+            return (dish, food, cat);
+        }
+
+        (GameObject dish, EquiptNode food, GameObject cat) = Build();
+        Tap(Find("catfood"));
+        Assert.False(dish.activeSelf);
+        TapUI("RightBrn");
+        Run(1);
+        Assert.Equal(5.4f, Camera.main.transform.position.x, 3);
+        Tap(cat);
+        Run(1.1f);
+        Lost(GameResult.GameDefeat0, 0);
+
+        Restart();
+        (dish, food, cat) = Build();
+        Assert.False(food.gameObject.activeSelf);
+        EventSystem.Tap(food.uiEquiptNodes[0].gameObject);
+        Engine.Step(Frame);
+        Assert.False(dish.activeSelf);
+        DropSlot(food, cat.transform.position);
+        Run(0.1f);
+        Won(4);
     }
 }
