@@ -386,4 +386,77 @@ public class SpringLevelTests1 : GameTest
         Run(0.1f);
         Won(4);
     }
+
+    [Fact]
+    public void Level2CleansTheRoomUnlessTheCatIsDisturbed()
+    {
+        TwoDProgress bar = null;
+        GameObject food = null;
+        EquiptNode Item(string name, float x, EquiptType type, CallbackData use)
+        {
+            return Add<EquiptNode>(Sprite(name, x, -2), n =>
+            {
+                n.equiptType = type;
+                n.currCallbackData = use;
+                n.callbackDataList.Add(use);
+            });
+        }
+        Level2.CallBackClass Build()
+        {
+            Open(2);
+            Level("Level2");
+            Animations("clean_rubbish0", "clean_rubbish1", "clean_rubbish2", "clean_rubbish3", "catfood", "pack");
+            bar = Add<TwoDProgress>(new GameObject("bar", typeof(SpriteRenderer)), p => p.spriteRendererFront = p.GetComponent<SpriteRenderer>());
+            Add<Level2.Mgr>(new GameObject("Mgr"), m => m.TwoDProgress = bar);
+            food = new GameObject("food");
+            food.SetActive(false);
+            Cat cat = Add<Cat>(Sprite("cat", 2, 2), c => c.gameResult = GameResult.GameDefeat0);
+            EquiptNode bag = Add<EquiptNode>(Sprite("bag", 0, 4), b =>
+            {
+                b.inBagOnStart = true;
+                b.isCanUse = false;
+                b.callbackDataList.Add(Use("dustbin", GameResult.None, "pack", "pack", "pack", "pack", "pack", "pack"));
+            });
+            Sprite("dustbin", -2, 2);
+            Level2.CallBackClass callBack = Add<Level2.CallBackClass>(new GameObject("CallBack"), c =>
+            {
+                c.bag = bag;
+                c.cat = cat;
+                c.catfood = food;
+            });
+            bag.callbackDataList[0].playAnimationEndEvent.AddListener(callBack.UpdateProgress2);
+            for (int i = 0; i < 4; i++)
+            {
+                Item("rubbish" + i, i - 1.5f, EquiptType.Click, Use("", GameResult.None, "clean_rubbish" + i)).currCallbackData.playAnimationEndEvent.AddListener(callBack.UpdateProgress2);
+            }
+            Item("cupboard", 2.6f, EquiptType.Click, Use("", GameResult.None, "catfood")).currCallbackData.playAnimationEndEvent.AddListener(callBack.UpdateProgress2);
+            Item("broom", -2.6f, EquiptType.Drag, Use("cat", GameResult.None)).currCallbackData.triggerEvent.AddListener(callBack.CatBark);
+            Run(0.2f);
+            return callBack;
+        }
+
+        Build();
+        Tap(Find("cupboard"));
+        Run(0.1f);
+        Assert.True(food.activeSelf);
+        Assert.Equal(0, bar.currentPercent);
+        Drag(Find("broom"), new Vector3(2, 2, 0));
+        Run(1.1f);
+        Lost(GameResult.GameDefeat0, 0);
+
+        Restart();
+        Level2.CallBackClass room = Build();
+        DropSlot(room.bag, new Vector3(-2, 2, 0));
+        Run(0.3f);
+        Assert.Equal(0, bar.currentPercent);
+        for (int i = 0; i < 4; i++)
+        {
+            Tap(Find("rubbish" + i));
+        }
+        Run(0.2f);
+        Assert.Equal(0.4f, bar.currentPercent, 4);
+        DropSlot(room.bag, new Vector3(-2, 2, 0));
+        Run(0.3f);
+        Won(2);
+    }
 }
