@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
@@ -41,6 +42,41 @@ public class SpringLevelTests1 : GameTest
             triggerEvent = new FinishEvent2(),
             onclikEvent = new OnclikEvent2()
         };
+    }
+
+    /// <summary>A scene item with its reactions; the first is also its tap reaction.</summary>
+    static EquiptNode Node(string name, float x, float y, EquiptType type, bool inBag, params CallbackData[] uses)
+    {
+        return Add<EquiptNode>(Sprite(name, x, y), n =>
+        {
+            n.equiptType = type;
+            n.inBagOnStart = inBag;
+            n.callbackDataList.AddRange(uses);
+            if (uses.Length > 0)
+            {
+                n.currCallbackData = uses[0];
+            }
+        });
+    }
+
+    /// <summary>Binds a handler to the end of every clip of an item's reactions, as the inspector would.</summary>
+    static EquiptNode Then(EquiptNode node, UnityAction<string, RaycastHit2D, EquiptNode> end)
+    {
+        foreach (CallbackData use in node.callbackDataList)
+        {
+            use.playAnimationEndEvent.AddListener(end);
+        }
+        return node;
+    }
+
+    /// <summary>A speech bubble: a canvas group over a box holding its text.</summary>
+    static SpeakDialog Dialog(params string[] lines)
+    {
+        GameObject dialog = new GameObject("dialog", typeof(RectTransform), typeof(CanvasGroup));
+        GameObject box = new GameObject("box", typeof(RectTransform));
+        box.transform.SetParent(dialog.transform);
+        new GameObject("text", typeof(RectTransform), typeof(Text)).transform.SetParent(box.transform);
+        return Add<SpeakDialog>(dialog, d => d.msgList = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(lines, l => new MsgData { msg = l })));
     }
 
     static void Won(int level)
@@ -392,15 +428,6 @@ public class SpringLevelTests1 : GameTest
     {
         TwoDProgress bar = null;
         GameObject food = null;
-        EquiptNode Item(string name, float x, EquiptType type, CallbackData use)
-        {
-            return Add<EquiptNode>(Sprite(name, x, -2), n =>
-            {
-                n.equiptType = type;
-                n.currCallbackData = use;
-                n.callbackDataList.Add(use);
-            });
-        }
         Level2.CallBackClass Build()
         {
             Open(2);
@@ -411,12 +438,8 @@ public class SpringLevelTests1 : GameTest
             food = new GameObject("food");
             food.SetActive(false);
             Cat cat = Add<Cat>(Sprite("cat", 2, 2), c => c.gameResult = GameResult.GameDefeat0);
-            EquiptNode bag = Add<EquiptNode>(Sprite("bag", 0, 4), b =>
-            {
-                b.inBagOnStart = true;
-                b.isCanUse = false;
-                b.callbackDataList.Add(Use("dustbin", GameResult.None, "pack", "pack", "pack", "pack", "pack", "pack"));
-            });
+            EquiptNode bag = Node("bag", 0, 4, EquiptType.UIDrag, true, Use("dustbin", GameResult.None, "pack", "pack", "pack", "pack", "pack", "pack"));
+            bag.isCanUse = false;
             Sprite("dustbin", -2, 2);
             Level2.CallBackClass callBack = Add<Level2.CallBackClass>(new GameObject("CallBack"), c =>
             {
@@ -424,13 +447,13 @@ public class SpringLevelTests1 : GameTest
                 c.cat = cat;
                 c.catfood = food;
             });
-            bag.callbackDataList[0].playAnimationEndEvent.AddListener(callBack.UpdateProgress2);
+            Then(bag, callBack.UpdateProgress2);
             for (int i = 0; i < 4; i++)
             {
-                Item("rubbish" + i, i - 1.5f, EquiptType.Click, Use("", GameResult.None, "clean_rubbish" + i)).currCallbackData.playAnimationEndEvent.AddListener(callBack.UpdateProgress2);
+                Then(Node("rubbish" + i, i - 1.5f, -2, EquiptType.Click, false, Use("", GameResult.None, "clean_rubbish" + i)), callBack.UpdateProgress2);
             }
-            Item("cupboard", 2.6f, EquiptType.Click, Use("", GameResult.None, "catfood")).currCallbackData.playAnimationEndEvent.AddListener(callBack.UpdateProgress2);
-            Item("broom", -2.6f, EquiptType.Drag, Use("cat", GameResult.None)).currCallbackData.triggerEvent.AddListener(callBack.CatBark);
+            Then(Node("cupboard", 2.6f, -2, EquiptType.Click, false, Use("", GameResult.None, "catfood")), callBack.UpdateProgress2);
+            Node("broom", -2.6f, -2, EquiptType.Drag, false, Use("cat", GameResult.None)).currCallbackData.triggerEvent.AddListener(callBack.CatBark);
             Run(0.2f);
             return callBack;
         }
@@ -458,5 +481,84 @@ public class SpringLevelTests1 : GameTest
         DropSlot(room.bag, new Vector3(-2, 2, 0));
         Run(0.3f);
         Won(2);
+    }
+
+    [Fact]
+    public void Level13LightsTheFirecrackersWithTheSweetOnceTheStoneIsMoved()
+    {
+        EquiptNode crackers = null, lighter = null;
+        Level13.CallBackClass Build()
+        {
+            Open(13);
+            Level("Level13", 1, 3);
+            Animations("move_stone", "put_stick", "put_firecrackers", "ignite");
+            Add<Level13.Mgr>(new GameObject("Mgr"), m => m.xlist = new System.Collections.Generic.List<float> { 0, 10 });
+            Sprite("roadside", 2, 3);
+            Sprite("ground", -1, -3);
+            GameObject[] triggers = { Sprite("stickTrigger", 1, -3), Sprite("crackers_stone", 1, -1), Sprite("crackers", 1, -1) };
+            foreach (GameObject trigger in triggers)
+            {
+                trigger.SetActive(false);
+            }
+            CallbackData[] Lights() => new[] { Use("crackers_stone", GameResult.None, "ignite"), Use("crackers", GameResult.None, "ignite") };
+            EquiptNode stone = Node("stone", -2, 0, EquiptType.Drag, false, Use("roadside", GameResult.None, "move_stone"));
+            EquiptNode stick = Node("stick", -2, 4, EquiptType.UIDrag, true, Use("ground", GameResult.None, "put_stick"));
+            crackers = Node("firecrackers", -1, 4, EquiptType.UIDrag, true, Use("stickTrigger", GameResult.None, "put_firecrackers"));
+            lighter = Node("lighter", 0, 4, EquiptType.UIDrag, true, Lights());
+            EquiptNode[] sweets = { Node("sweetR", 2, -4, EquiptType.UIDrag, false, Lights()), Node("sweetL", -2, -4, EquiptType.UIDrag, false, Lights()) };
+            Level13.CallBackClass callBack = Add<Level13.CallBackClass>(new GameObject("CallBack"), c =>
+            {
+                c.stone = stone.gameObject;
+                c.speakDialog = Dialog("The stone moved");
+                c.stickTrigger = triggers[0];
+                c.firecrackerTriggerHaveStone = triggers[1];
+                c.firecrackerTriggerNotHaveStone = triggers[2];
+                c.stick = stick;
+                c.sweetR = sweets[0];
+                c.sweetL = sweets[1];
+            });
+            Then(stone, callBack.moveStone);
+            Then(stick, callBack.putStick);
+            Then(crackers, callBack.putFirecrackers);
+            Then(lighter, callBack.ignitionBylighter);
+            foreach (EquiptNode sweet in sweets)
+            {
+                Then(sweet, callBack.ignitionBySweet).currCallbackData.onclikEvent.AddListener(callBack.getSweet);
+            }
+            Run(0.2f);
+            return callBack;
+        }
+        void Light(Level13.CallBackClass scene, EquiptNode tool)
+        {
+            DropSlot(scene.stick, new Vector3(-1, -3, 0));
+            Run(0.3f);
+            DropSlot(crackers, new Vector3(1, -3, 0));
+            Run(0.3f);
+            DropSlot(tool, new Vector3(1, -1, 0));
+            Run(0.3f);
+        }
+
+        Level13.CallBackClass scene = Build();
+        Tap(scene.sweetR.gameObject);
+        Tap(scene.sweetL.gameObject);
+        Assert.Empty(scene.sweetL.uiEquiptNodes);
+        Light(scene, scene.sweetR);
+        Lost(GameResult.GmaeDefeat2, 2);
+
+        Restart();
+        Light(Build(), lighter);
+        Lost(GameResult.GameDefeat0, 0);
+
+        Restart();
+        scene = Build();
+        Tap(scene.sweetL.gameObject);
+        Drag(scene.stone.gameObject, new Vector3(2, 3, 0));
+        Run(0.5f);
+        Assert.False(scene.stone.activeSelf);
+        Assert.Equal("The stone moved", Find("text").GetComponent<Text>().text);
+        Assert.Equal(1, scene.speakDialog.GetComponent<CanvasGroup>().alpha);
+        Light(scene, scene.sweetL);
+        Assert.True(Find("crackers").activeSelf);
+        Won(13);
     }
 }
