@@ -79,6 +79,80 @@ public class SpringLevelTests1 : GameTest
         return Add<SpeakDialog>(dialog, d => d.msgList = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(lines, l => new MsgData { msg = l })));
     }
 
+    static readonly Vector3[] SlotAt = { new Vector3(-2, 1, 0), new Vector3(2, 1, 0), new Vector3(0, 3, 0) };
+
+    /// <summary>Level7's scene (Level9's too): two pictures, each with its left, right and middle slots and
+    /// couplets; the second picture's middle couplet swings.</summary>
+    static System.Collections.Generic.List<GameObject> Couplets(int level)
+    {
+        Level("Level" + level);
+        Animations();
+        GameObject right = new GameObject("right");
+        GameObject wrong = new GameObject("wrong");
+        right.SetActive(false);
+        wrong.SetActive(false);
+        var pictures = new System.Collections.Generic.List<GameObject>();
+        for (int p = 1; p <= 2; p++)
+        {
+            Transform picture = new GameObject("couplet_an_0" + p).transform;
+            var pair = new System.Collections.Generic.List<GameObject>();
+            for (int t = 0; t < 3; t++)
+            {
+                Level7.CoupletType type = (Level7.CoupletType)t;
+                Sprite("slot", SlotAt[t].x, SlotAt[t].y, 0.8f, picture).AddComponent<CoupletShow>().coupletType = type;
+                pair.Add(Add<Couplet>(Sprite("couplet", 1.5f - 1.5f * t, -3, 0.8f, picture), c =>
+                {
+                    c.equiptType = EquiptType.Drag;
+                    c.targetTags.Add("slot");
+                    c.gameResult = GameResult.NONE;
+                    c.coupletType = type;
+                    c.isRotate = p == 2 && t == 2;
+                }).gameObject);
+            }
+            Add<CoupletRamdom>(picture.gameObject, r => r.goes = pair);
+            pictures.Add(picture.gameObject);
+        }
+        Add<Level7.Mgr>(new GameObject("Mgr"), m =>
+        {
+            m.total = 6;
+            m.gos = new System.Collections.Generic.List<GameObject>(pictures);
+            m.right = right;
+            m.wrong = wrong;
+        });
+        Run(0.2f);
+        return pictures;
+    }
+
+    /// <summary>Hangs the shown picture's couplets on their slots (left and right swapped if asked); the swinging
+    /// one is held over its slot until it hangs straight.</summary>
+    static void Hang(System.Collections.Generic.List<GameObject> pictures, bool swap = false)
+    {
+        GameObject picture = pictures.Find(p => p.activeSelf);
+        foreach (Couplet c in picture.GetComponentsInChildren<Couplet>())
+        {
+            int t = (int)c.coupletType;
+            Vector3 to = SlotAt[swap && t < 2 ? 1 - t : t];
+            if (!c.isRotate)
+            {
+                Drag(c.gameObject, to);
+                Run(0.3f);
+                continue;
+            }
+            Input.SetMousePosition(ScreenOf(c.transform.position));
+            Input.PressMouse();
+            Engine.Step(Frame);
+            Input.SetMousePosition(ScreenOf(to));
+            Run(0.5f);
+            do
+            {
+                Engine.Step(Frame);
+            }
+            while (Mathf.Abs(Helper.TransformHelper.CheckAngle(c.transform, c.transform.localEulerAngles.z)) > 1);
+            Input.ReleaseMouse();
+            Run(0.3f);
+        }
+    }
+
     static void Won(int level)
     {
         Assert.Equal(GameResult.Victory0, Result);
@@ -560,5 +634,49 @@ public class SpringLevelTests1 : GameTest
         Light(scene, scene.sweetL);
         Assert.True(Find("crackers").activeSelf);
         Won(13);
+    }
+
+    [Fact]
+    public void Level7HangsEachPicturesCouplets()
+    {
+        Open(7);
+        var pictures = Couplets(7);
+        Assert.Single(pictures, p => p.activeSelf);
+        Hang(pictures, true);
+        Assert.True(Find("wrong").activeSelf);
+        Run(1);
+        Lost(GameResult.GameDefeat0, 0);
+
+        Restart();
+        Open(7);
+        pictures = Couplets(7);
+        GameObject first = pictures.Find(p => p.activeSelf);
+        Hang(pictures);
+        Assert.True(Find("right").activeSelf);
+        Run(1);
+        Assert.False(first.activeSelf);
+        Hang(pictures);
+        Run(1.5f);
+        Assert.Equal(GameResult.Playing, Result);
+        Run(0.3f);
+        Won(7);
+    }
+
+    [Fact]
+    public void Level9ShowsItsPictureFirst()
+    {
+        Open(9);
+        System.Collections.Generic.List<GameObject> pictures = null;
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => pictures = Couplets(9);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Level9");
+        Engine.Step(Frame);
+        Assert.True(pictures[0].activeSelf);
+        Hang(pictures);
+        Run(1);
+        Hang(pictures);
+        Run(2);
+        Won(9);
+        Assert.True(Find("RawImage").activeSelf);
+        Assert.Null(Find("InfoSprite"));
     }
 }
