@@ -679,4 +679,107 @@ public class SpringLevelTests1 : GameTest
         Assert.True(Find("RawImage").activeSelf);
         Assert.Null(Find("InfoSprite"));
     }
+
+    [Fact]
+    public void Level3ShopsWithTheHundred()
+    {
+        EquiptNode note = null, money = null, goods = null;
+        Level3.CallBackClass Build()
+        {
+            Open(3);
+            Level("Level3", 1, 2);
+            GameAnimationMgr animations = Animations("Boss1_chaffer", "Boss2_chaffer");
+            animations.isPlayBegin = true;
+            Camera.main.transform.position = new Vector3(-5, 0, -10);
+            money = Node("money", 0, 4, EquiptType.UIDrag, true, Use("Boss1", GameResult.None, "Boss1_chaffer"), Use("Boss2", GameResult.None, "Boss2_chaffer"));
+            money.uiNodeUseCount = 3;
+            note = Node("note", 1, 4, EquiptType.UIDrag, true, Use("Boss1Note", GameResult.None), Use("Boss2Note", GameResult.None));
+            note.uiNodeUseCount = 2;
+            GameObject[] idles = new GameObject[2];
+            GameObject[] bought = new GameObject[2];
+            for (int i = 0; i < 2; i++)
+            {
+                string boss = "Boss" + (i + 1);
+                Transform stall = new GameObject(boss + "Stall").transform;
+                new GameObject(boss + "Say").transform.SetParent(stall);
+                stall.GetChild(0).gameObject.SetActive(false);
+                Sprite(boss + "Note", -6 + 3 * i, 1, 1, stall);
+                Sprite(boss, -6 + 3 * i, 2, 1, stall).GetComponent<Collider2D>().enabled = false;
+                idles[i] = new GameObject(boss + "Idle", typeof(Animator));
+                idles[i].GetComponent<Animator>().enabled = false;
+                bought[i] = Node("goods" + i, -6 + 3 * i, 3, EquiptType.UIDrag, false, Use("tashcan", GameResult.None)).gameObject;
+                bought[i].SetActive(false);
+            }
+            Sprite("tashcan", -3, -3);
+            Level3.Me me = Add<Level3.Me>(Sprite("me", -5, -3), m => m.endX = 5);
+            Add<Level3.Mgr>(new GameObject("Mgr"), m =>
+            {
+                m.me = me;
+                m.money = money.gameObject.AddComponent<Level3.Money>();
+            });
+            Level3.CallBackClass callBack = Add<Level3.CallBackClass>(new GameObject("CallBack"), c =>
+            {
+                c.Boss1Idle = idles[0];
+                c.Boss2Idle = idles[1];
+                c.goods1 = bought[0];
+                c.goods2 = bought[1];
+            });
+            animations.playAnimationEndEvent.AddListener(callBack.BeginEnd);
+            Then(money, callBack.PlayAnimationEndCallBack);
+            foreach (CallbackData ask in note.callbackDataList)
+            {
+                ask.triggerEvent.AddListener(callBack.AskForBoss);
+            }
+            note.currCallbackData.onclikEvent.AddListener(callBack.OpenNote);
+            goods = bought[0].GetComponent<EquiptNode>();
+            goods.currCallbackData.triggerEvent.AddListener(callBack.TargetCallBack);
+            Run(0.2f);
+            return callBack;
+        }
+        void Ask(int boss, string answer)
+        {
+            DropSlot(note, new Vector3(-9 + 3 * boss, 1, 0));
+            TapUI(answer);
+            Run(0.6f);
+        }
+        void Pay(int boss)
+        {
+            DropSlot(money, new Vector3(-9 + 3 * boss, 2, 0));
+            Run(0.5f);
+        }
+
+        Build();
+        Assert.True(Find("Boss1Idle").GetComponent<Animator>().enabled);
+        Ask(1, "YesBtn");
+        Lost(GameResult.GameDefeat1, 1);
+
+        Restart();
+        Build();
+        Ask(1, "NoBtn");
+        Pay(1);
+        DropSlot(goods, new Vector3(-3, -3, 0));
+        Lost(GameResult.GameDefeat0, 0);
+
+        Restart();
+        Build();
+        EventSystem.Tap(note.uiEquiptNodes[0].gameObject);
+        Engine.Step(Frame);
+        Assert.True(Shown(WindowType.CheckInfoWindow));
+        TapUI("YesBtn");
+        TapUI("RightBrn");
+        Run(1);
+        Assert.Equal(5, Find("me").transform.position.x, 3);
+        TapUI("LeftBtn");
+        Run(1);
+        Ask(1, "NoBtn");
+        Assert.Null(Find("Boss1Idle"));
+        Pay(1);
+        Assert.Equal(50, money.GetComponent<Level3.Money>().total);
+        Ask(2, "YesBtn");
+        Assert.Equal("你的钱不够", Find("ContentText").GetComponent<Text>().text);
+        Pay(2);
+        Assert.Equal(GameResult.Playing, Result);
+        Run(1);
+        Won(3);
+    }
 }
