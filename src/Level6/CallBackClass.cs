@@ -413,7 +413,8 @@ namespace Level6
             }
             isShowTips = true;
             tipsIdx = idx;
-            Text text = dialog.transform.GetChild(0).GetComponentInChildren<Text>();
+            // The dialog is hidden between tips, so its text is looked up among inactive objects too.
+            Text text = dialog.transform.GetChild(0).GetComponentInChildren<Text>(true);
             if(idx == 0)
             {
                 //木屑

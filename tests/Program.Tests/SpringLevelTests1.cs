@@ -782,4 +782,135 @@ public class SpringLevelTests1 : GameTest
         Run(1);
         Won(3);
     }
+
+    [Fact]
+    public void Level6CooksForSixtySecondsOfGoodHeat()
+    {
+        Level6.CallBackClass cook = null;
+        EquiptNode rice = null, flour = null, water = null, wood = null;
+        GameObject spoon = null, cylinder = null;
+        CallbackData Pour(string pan, string clip) => Use(pan, GameResult.None, clip);
+        void Build()
+        {
+            Open(6);
+            Level("Level6", 1, 5);
+            Animations("pour_rice", "pour_flour", "pour_water", "shenghuo", "add_fire", "add_wood", "stir");
+            Add<Level6.Mgr>(new GameObject("Mgr"), m => m.me = new GameObject("me").AddComponent<Me>());
+            GameObject pan = Sprite("panTirgger", 0, 0);
+            GameObject stove = Sprite("woodTirgger", 2, -2);
+            Sprite("fire", 0, -2).AddComponent<Animator>();
+            rice = Node("rice", -2, 4, EquiptType.UIDrag, true, Pour("panTirgger", "pour_rice"), Pour("panTirgger_water", "pour_rice"));
+            flour = Node("flour", -1, 4, EquiptType.UIDrag, true, Pour("panTirgger", "pour_flour"), Pour("panTirgger_water", "pour_flour"));
+            water = Node("water", 0, 4, EquiptType.UIDrag, true, Pour("panTirgger", "pour_water"), Pour("panTirgger_has", "pour_water"));
+            wood = Node("wood", 1, 4, EquiptType.UIDrag, true, Use("woodTirgger", GameResult.None), Pour("woodTirgger_has", "add_wood"));
+            wood.uiNodeUseCount = 99;
+            spoon = Node("spoon", -2, -4, EquiptType.Drag, false, Pour("panTirgger_water", "stir"), Pour("panTirgger_has", "stir")).gameObject;
+            cylinder = Node("cylinder", 2, -4, EquiptType.Drag, false, Pour("fire", "add_fire")).gameObject;
+            EquiptNode spoonCanotUse = Node("spoonCanotUse", -2, -4, EquiptType.Click, false, Use("", GameResult.None));
+            GameObject tip = new GameObject("tip", typeof(RectTransform));
+            new GameObject("tipText", typeof(RectTransform), typeof(Text)).transform.SetParent(tip.transform);
+            tip.SetActive(false);
+            cook = Add<Level6.CallBackClass>(new GameObject("CallBack"), c =>
+            {
+                c.panTirgger = pan;
+                c.woodTirgger = stove;
+                c.speakDialog = Dialog("spoon", "cylinder", "has", "water", "wood", "cold", "wood low", "half", "nearly");
+                c.spoon = spoon;
+                c.spoonCanotUse = spoonCanotUse.gameObject;
+                c.cylinder = cylinder;
+                c.cylinderCanotUse = new GameObject("cylinderCanotUse");
+                c.animator = Find("fire").GetComponent<Animator>();
+                c.smoke = new GameObject("smoke");
+                c.topBar = new GameObject("topBar");
+                c.tbar = Add<TemperatureBar>(new GameObject("tbar"), t => t.bar = new GameObject("marker").transform);
+                c.powerBar = Add<TDProgress>(new GameObject("powerBar"), t => t.bar = new GameObject("wood").transform);
+                c.dialog = tip;
+            });
+            foreach (GameObject g in new[] { spoon, cylinder, cook.smoke, cook.topBar })
+            {
+                g.SetActive(false);
+                if (g.GetComponent<EquiptNode>())
+                {
+                    g.GetComponent<EquiptNode>().useCount = 99;
+                }
+            }
+            Then(rice, cook.pourRiceOrFlour);
+            Then(flour, cook.pourRiceOrFlour);
+            Then(water, cook.pourWater);
+            Then(wood, cook.addPower);
+            Then(spoon.GetComponent<EquiptNode>(), cook.stir);
+            Then(cylinder.GetComponent<EquiptNode>(), cook.addTemperature);
+            wood.callbackDataList[0].triggerEvent.AddListener(cook.cannotPutWood);
+            spoonCanotUse.currCallbackData.finishEvent.AddListener(cook.clickSpoonCanotUse);
+            Run(0.2f);
+        }
+        void Begin(params EquiptNode[] ingredients)
+        {
+            foreach (EquiptNode ingredient in ingredients)
+            {
+                DropSlot(ingredient, Vector3.zero);
+                Run(0.2f);
+            }
+            Run(0.2f);
+        }
+        // The player heats when the marker nears the cold end, adds wood when the bar runs low, and stirs now and then.
+        void Play(float seconds, bool stirs = true)
+        {
+            float fired = -9, stirred = Time.time, fed = 0;
+            for (float end = Time.time + seconds; Time.time < end && Result == GameResult.Playing;)
+            {
+                if (cook.tbar.bar.localPosition.x / cook.tbar.totalLen < 0.4f && Time.time - fired > 5.5f)
+                {
+                    fired = Time.time;
+                    Drag(cylinder, new Vector3(0, -2, 0));
+                }
+                else if (stirs && Time.time - stirred > 7)
+                {
+                    stirred = Time.time;
+                    Drag(spoon, Vector3.zero);
+                }
+                else if (cook.powerBar.getProgress() < 0.4f && Time.time - fed > 6.5f)
+                {
+                    fed = Time.time;
+                    DropSlot(wood, new Vector3(2, -2, 0));
+                }
+                Run(0.5f);
+            }
+        }
+
+        Build();
+        Tap(Find("spoonCanotUse"));
+        Assert.Equal("spoon", Find("text").GetComponent<Text>().text);
+        DropSlot(wood, new Vector3(2, -2, 0));
+        Assert.Equal("wood", Find("text").GetComponent<Text>().text);
+        Begin(flour, water);
+        Assert.True(spoon.activeSelf && cook.topBar.activeSelf);
+        Drag(cylinder, new Vector3(0, -2, 0));
+        Run(9);
+        Lost(GameResult.GameDefeat0, 0);
+
+        Restart();
+        Build();
+        Begin(water, flour);
+        Run(13);
+        Lost(GameResult.GameDefeat3, 3);
+
+        Restart();
+        Build();
+        Begin(flour, water);
+        Play(80, false);
+        Lost(GameResult.GameDefeat4, 4);
+
+        Restart();
+        Build();
+        Begin(rice, water);
+        Play(80);
+        Lost(GameResult.GmaeDefeat2, 2);
+
+        Restart();
+        Build();
+        Begin(water, flour);
+        Play(80);
+        Won(6);
+    }
 }
