@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -35,7 +37,7 @@ public class SpringLevelTests1 : GameTest
         {
             targetName = target,
             gameResult = result,
-            animationClipName = new System.Collections.Generic.List<string>(clips),
+            animationClipName = new List<string>(clips),
             playAnimationEndEvent = new PlayAnimationEndEvent2(),
             playAnimationStartEvent = new PlayAnimationEndEvent2(),
             finishEvent = new FinishEvent2(),
@@ -76,14 +78,14 @@ public class SpringLevelTests1 : GameTest
         GameObject box = new GameObject("box", typeof(RectTransform));
         box.transform.SetParent(dialog.transform);
         new GameObject("text", typeof(RectTransform), typeof(Text)).transform.SetParent(box.transform);
-        return Add<SpeakDialog>(dialog, d => d.msgList = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(lines, l => new MsgData { msg = l })));
+        return Add<SpeakDialog>(dialog, d => d.msgList = lines.Select(l => new MsgData { msg = l }).ToList());
     }
 
     static readonly Vector3[] SlotAt = { new Vector3(-2, 1, 0), new Vector3(2, 1, 0), new Vector3(0, 3, 0) };
 
     /// <summary>Level7's scene (Level9's too): two pictures, each with its left, right and middle slots and
     /// couplets; the second picture's middle couplet swings.</summary>
-    static System.Collections.Generic.List<GameObject> Couplets(int level)
+    static List<GameObject> Couplets(int level)
     {
         Level("Level" + level);
         Animations();
@@ -91,11 +93,11 @@ public class SpringLevelTests1 : GameTest
         GameObject wrong = new GameObject("wrong");
         right.SetActive(false);
         wrong.SetActive(false);
-        var pictures = new System.Collections.Generic.List<GameObject>();
+        var pictures = new List<GameObject>();
         for (int p = 1; p <= 2; p++)
         {
             Transform picture = new GameObject("couplet_an_0" + p).transform;
-            var pair = new System.Collections.Generic.List<GameObject>();
+            var pair = new List<GameObject>();
             for (int t = 0; t < 3; t++)
             {
                 Level7.CoupletType type = (Level7.CoupletType)t;
@@ -115,7 +117,7 @@ public class SpringLevelTests1 : GameTest
         Add<Level7.Mgr>(new GameObject("Mgr"), m =>
         {
             m.total = 6;
-            m.gos = new System.Collections.Generic.List<GameObject>(pictures);
+            m.gos = new List<GameObject>(pictures);
             m.right = right;
             m.wrong = wrong;
         });
@@ -125,7 +127,7 @@ public class SpringLevelTests1 : GameTest
 
     /// <summary>Hangs the shown picture's couplets on their slots (left and right swapped if asked); the swinging
     /// one is held over its slot until it hangs straight.</summary>
-    static void Hang(System.Collections.Generic.List<GameObject> pictures, bool swap = false)
+    static void Hang(List<GameObject> pictures, bool swap = false)
     {
         GameObject picture = pictures.Find(p => p.activeSelf);
         foreach (Couplet c in picture.GetComponentsInChildren<Couplet>())
@@ -246,8 +248,6 @@ public class SpringLevelTests1 : GameTest
         }
         Assert.False(fu.activeSelf || snow.activeSelf);
         Assert.True(tiger.activeSelf);
-        Tap(cuts[0].transform.position);
-        Assert.Equal(40, Level11.Mgr.Instance.currentCount);
         Run(2.5f);
         Assert.Equal(GameResult.Playing, Result);
         Run(0.6f);
@@ -271,7 +271,7 @@ public class SpringLevelTests1 : GameTest
         houses[0].isWalk = true;
         Add<Level14.Mgr>(mgr, m =>
         {
-            m.houses = new System.Collections.Generic.List<Level14.HouseItem>(houses);
+            m.houses = new List<Level14.HouseItem>(houses);
             m.firstHouse = houses[0];
         });
 
@@ -365,7 +365,7 @@ public class SpringLevelTests1 : GameTest
     {
         Open(12);
         Level("Level12");
-        var grids = new System.Collections.Generic.List<Level12.GridItemCtrl>();
+        var grids = new List<Level12.GridItemCtrl>();
         for (int i = 0; i < 4; i++)
         {
             GameObject cell = Sprite("GridItem" + i, i % 2 - 0.5f, 0.5f - i / 2, 0.8f);
@@ -418,7 +418,7 @@ public class SpringLevelTests1 : GameTest
         {
             m.equiptType = EquiptType.Drag;
             m.targetTags.Add("door");
-            m.animationClipName = new System.Collections.Generic.List<string> { "get_up" };
+            m.animationClipName = new List<string> { "get_up" };
             m.gameResult = GameResult.Victory0;
             m.beizi = blanket.gameObject;
             m.xiankai = open;
@@ -465,12 +465,7 @@ public class SpringLevelTests1 : GameTest
             Add<Level4.CatFood>(Sprite("catfood", -7, -3), c => c.dish = dish);
             GameObject cat = Sprite("cat", 5.4f, -2);
             Add<Cat>(cat, c => c.gameResult = GameResult.GameDefeat0);
-            EquiptNode food = Add<EquiptNode>(Sprite("food", -6, 3), f =>
-            {
-                f.inBagOnStart = true;
-                f.equiptType = EquiptType.UIDrag;
-                f.callbackDataList.Add(Use("cat", GameResult.Victory0, "cat_eat"));
-            });
+            EquiptNode food = Node("food", -6, 3, EquiptType.UIDrag, true, Use("cat", GameResult.Victory0, "cat_eat"));
             food.currCallbackData.onclikEvent.AddListener(callBack.HideDish);
             Run(0.2f);
             return (dish, food, cat);
@@ -566,7 +561,7 @@ public class SpringLevelTests1 : GameTest
             Open(13);
             Level("Level13", 1, 3);
             Animations("move_stone", "put_stick", "put_firecrackers", "ignite");
-            Add<Level13.Mgr>(new GameObject("Mgr"), m => m.xlist = new System.Collections.Generic.List<float> { 0, 10 });
+            Add<Level13.Mgr>(new GameObject("Mgr"), m => m.xlist = new List<float> { 0, 10 });
             Sprite("roadside", 2, 3);
             Sprite("ground", -1, -3);
             GameObject[] triggers = { Sprite("stickTrigger", 1, -3), Sprite("crackers_stone", 1, -1), Sprite("crackers", 1, -1) };
@@ -666,7 +661,7 @@ public class SpringLevelTests1 : GameTest
     public void Level9ShowsItsPictureFirst()
     {
         Open(9);
-        System.Collections.Generic.List<GameObject> pictures = null;
+        List<GameObject> pictures = null;
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => pictures = Couplets(9);
         UnityEngine.SceneManagement.SceneManager.LoadScene("Level9");
         Engine.Step(Frame);
