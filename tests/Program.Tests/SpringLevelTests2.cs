@@ -1,0 +1,122 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Events;
+using Xunit;
+
+/// <summary>
+/// Spring levels 16 to 29: each scene built as its scene file would hold it, played to its victory and defeat.
+/// </summary>
+public class SpringLevelTests2 : GameTest
+{
+    /// <summary>A bag item's reaction to a target, its clips' end events going to `end`.</summary>
+    static CallbackData On(string target, UnityAction<string, RaycastHit2D, EquiptNode> end, params string[] clips)
+    {
+        CallbackData d = new CallbackData
+        {
+            targetName = target,
+            animationClipName = clips.ToList(),
+            gameResult = GameResult.None,
+            playAnimationEndEvent = new PlayAnimationEndEvent2(),
+            playAnimationStartEvent = new PlayAnimationEndEvent2()
+        };
+        if (end != null)
+        {
+            d.playAnimationEndEvent.AddListener(end);
+        }
+        return d;
+    }
+
+    /// <summary>A scene item (EquiptNode) with its reactions.</summary>
+    static EquiptNode Item(string name, float x, float y, EquiptType type, int uses, params CallbackData[] data)
+    {
+        return LevelScene.Add<EquiptNode>(LevelScene.Sprite(name, x, y), n =>
+        {
+            n.equiptType = type;
+            n.useCount = uses;
+            n.callbackDataList = data.ToList();
+            n.currCallbackData = data[0];
+        });
+    }
+
+    static GameAnimationMgr Begin(UnityAction<string> startGame, params string[] clips)
+    {
+        GameAnimationMgr g = LevelScene.Animations(clips);
+        g.isPlayBegin = true;
+        g.playAnimationEndEvent.AddListener(startGame);
+        return g;
+    }
+
+    static void Drop(GameObject item, Vector3 to)
+    {
+        LevelScene.Drag(item, to);
+        Run(0.3f);
+    }
+
+    /// <summary>The level ends in victory i: the window shows its message and the level is saved finished.</summary>
+    static void Won(int i = 0)
+    {
+        Run(1.2f);
+        Assert.Equal(GameResult.Victory0 + i, LevelScene.Result);
+        Assert.True(LevelScene.Shown(WindowType.VictoryWindow));
+        Assert.Equal("victory " + i, LevelScene.Find("InfoText").GetComponent<UnityEngine.UI.Text>().text);
+        SelectLevelMgr levels = ModuleManager.Instance.selectLevelMgr;
+        Assert.True(levels.isFinishByLevelName(levels.GetLevelItem().levelName));
+    }
+
+    static void Lost(int i)
+    {
+        Assert.Equal(GameResult.GameDefeat0 + i, LevelScene.Result);
+        Assert.True(LevelScene.Shown(WindowType.DefeatWindow));
+        Assert.Equal("defeat " + i, LevelScene.Find("InfoText").GetComponent<UnityEngine.UI.Text>().text);
+    }
+
+    void Fresh(int level)
+    {
+        Restart();
+        LevelScene.Services(GameType.Spring, level);
+    }
+
+    [Fact]
+    public void Level17ShoppingSeventeenGoodsOrTheCat()
+    {
+        Level17.CallBackClass Build()
+        {
+            LevelScene.Level("Level17");
+            LevelScene.Add<Level17.Mgr>(new GameObject("Mgr"), m => m.xlist = new() { 0, 10 });
+            Level17.CallBackClass cb = LevelScene.Add<Level17.CallBackClass>(new GameObject("CallBackClass"),
+                c => c.shopProgress = LevelScene.Add<TDProgress>(new GameObject("shop"), p => p.bar = new GameObject("bar").transform));
+            Begin(cb.startGame, Enumerable.Range(0, 17).Select(i => "buy_" + i).ToArray());
+            LevelScene.Sprite("cart", 0, -4, 2);
+            for (int i = 0; i < 17; i++)
+            {
+                Item("good" + i, i * 1.5f - 12, 2, EquiptType.Drag, 2, On("cart", cb.buyGoods, "buy_" + i));
+            }
+            GameObject cat = LevelScene.Sprite("cat", 4, 4);
+            LevelScene.Add<Cat>(cat, c => c.gameResult = GameResult.GameDefeat0).playAnimationEndEvent.AddListener(cb.catEnd);
+            return cb;
+        }
+
+        // The same goods bought twice count once; the seventeenth kind wins.
+        Fresh(17);
+        Level17.CallBackClass shop = Build();
+        Run(0.2f);
+        for (int i = 0; i < 17; i++)
+        {
+            Drop(LevelScene.Find("good" + i), new Vector3(0, -4));
+            if (i == 0)
+            {
+                Drop(LevelScene.Find("good0"), new Vector3(0, -4));
+            }
+            Assert.Equal(i < 16 ? GameResult.Playing : GameResult.Victory0, LevelScene.Result);
+        }
+        Assert.Equal(1f, shop.shopProgress.current, 3);
+        Won();
+
+        Fresh(17);
+        Build();
+        Run(0.2f);
+        LevelScene.Tap(LevelScene.Find("cat"));
+        Run(1.2f);
+        Lost(0);
+    }
+}
