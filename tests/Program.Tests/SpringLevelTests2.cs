@@ -77,6 +77,62 @@ public class SpringLevelTests2 : GameTest
     }
 
     [Fact]
+    public void Level16HideTheRedEnvelopeBeforeTheTimeRunsOut()
+    {
+        Level16.Mgr mgr = null;
+        void Build()
+        {
+            LevelScene.Level("Level16", 1, 4);
+            mgr = LevelScene.Add<Level16.Mgr>(new GameObject("Mgr"), m => m.xlist = new() { 0, 10 });
+            GameObject hole = LevelScene.Sprite("hole", 8, -1);
+            GameObject leaveHide = LevelScene.Sprite("leaveHide", 12, -1);
+            hole.SetActive(false);
+            leaveHide.SetActive(false);
+            Level16.CallBackClass cb = LevelScene.Add<Level16.CallBackClass>(new GameObject("CallBackClass"), c =>
+            {
+                c.mgr = mgr;
+                c.holeTrigger = hole;
+                c.leaveHideTrigger = leaveHide;
+                c.timerProgress = LevelScene.Add<TDProgress>(new GameObject("timer"), p => p.bar = new GameObject("bar").transform);
+            });
+            Begin(cb.startGame, "hide_in_sofa", "hide_in_hole", "hide_in_leave", "dig_hole", "clean_leave",
+                "find_sofa", "find_hole", "find_leave", "find_clean_leave", "no_find");
+            LevelScene.Sprite("sofa", -3, 0, 2);
+            LevelScene.Sprite("ground", 8, -3, 2);
+            LevelScene.Sprite("leaves", 12, -3, 2);
+            Item("hongbao", 0, -4, EquiptType.Drag, 1, On("sofa", cb.completeHide, "hide_in_sofa"),
+                On("hole", cb.completeHide, "hide_in_hole"), On("leaves", cb.hideInLeave, "hide_in_leave"));
+            Item("shovel", 2, -4, EquiptType.Drag, 1, On("ground", cb.digHole, "dig_hole"));
+            Item("broom", 4, -4, EquiptType.Drag, 1, On("leaveHide", cb.completeHide, "clean_leave"));
+            Run(0.2f);
+        }
+
+        // Hidden in the leaves, then the leaves swept over it: found nowhere when the ten seconds are out.
+        Fresh(16);
+        Build();
+        LevelScene.TapUI("RightBrn");
+        Run(1.2f);
+        Assert.Equal(10f, Camera.main.transform.position.x, 3);
+        Drop(LevelScene.Find("hongbao"), new Vector3(12, -3));
+        Drop(LevelScene.Find("broom"), new Vector3(12, -1));
+        Run(6.5f);
+        Assert.Equal(GameResult.Playing, LevelScene.Result);
+        Run(2f);
+        Won();
+
+        // Hidden in the dug hole, from the first screen: the camera pans there and the envelope is found.
+        Fresh(16);
+        Build();
+        Drop(LevelScene.Find("hongbao"), new Vector3(8, -1));
+        Assert.True(LevelScene.Find("hongbao").activeSelf);
+        Drop(LevelScene.Find("shovel"), new Vector3(8, -3));
+        Drop(LevelScene.Find("hongbao"), new Vector3(8, -1));
+        Run(11f);
+        Assert.Equal(10f, Camera.main.transform.position.x, 3);
+        Lost(1);
+    }
+
+    [Fact]
     public void Level17ShoppingSeventeenGoodsOrTheCat()
     {
         Level17.CallBackClass Build()
