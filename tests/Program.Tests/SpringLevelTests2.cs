@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -58,7 +59,7 @@ public class SpringLevelTests2 : GameTest
         Run(1.2f);
         Assert.Equal(GameResult.Victory0 + i, LevelScene.Result);
         Assert.True(LevelScene.Shown(WindowType.VictoryWindow));
-        Assert.Equal("victory " + i, LevelScene.Find("InfoText").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("victory " + i, LevelScene.Find("InfoText").GetComponent<Text>().text);
         SelectLevelMgr levels = ModuleManager.Instance.selectLevelMgr;
         Assert.True(levels.isFinishByLevelName(levels.GetLevelItem().levelName));
     }
@@ -67,7 +68,7 @@ public class SpringLevelTests2 : GameTest
     {
         Assert.Equal(GameResult.GameDefeat0 + i, LevelScene.Result);
         Assert.True(LevelScene.Shown(WindowType.DefeatWindow));
-        Assert.Equal("defeat " + i, LevelScene.Find("InfoText").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("defeat " + i, LevelScene.Find("InfoText").GetComponent<Text>().text);
     }
 
     void Fresh(int level)
@@ -130,6 +131,67 @@ public class SpringLevelTests2 : GameTest
         Run(11f);
         Assert.Equal(10f, Camera.main.transform.position.x, 3);
         Lost(1);
+    }
+
+    [Fact]
+    public void Level18TwoChoiceDialogueRounds()
+    {
+        SelectBox box = null;
+        OnePoint Line(string msg, int role, GameResult result = GameResult.None, string anim = "")
+        {
+            return new OnePoint { msg = msg, role = role, gameResult = result, anim = anim };
+        }
+        GameObject Dialog(string name)
+        {
+            GameObject d = new GameObject(name, typeof(RectTransform), typeof(CanvasGroup));
+            GameObject bubble = new GameObject("bubble", typeof(RectTransform));
+            bubble.transform.SetParent(d.transform, false);
+            new GameObject("Text", typeof(RectTransform), typeof(Text)).transform.SetParent(bubble.transform, false);
+            return d;
+        }
+        void Build()
+        {
+            LevelScene.Level("Level18");
+            LevelScene.Add<Level18.Mgr>(new GameObject("Mgr"));
+            box = LevelScene.Add<SelectBox>(new GameObject("SelectBox", typeof(RectTransform)), b =>
+            {
+                b.text1 = new GameObject("Text1", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+                b.text2 = new GameObject("Text2", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+                b.btn1 = new GameObject("Btn1", typeof(RectTransform), typeof(Button)).GetComponent<Button>();
+                b.btn2 = new GameObject("Btn2", typeof(RectTransform), typeof(Button)).GetComponent<Button>();
+                b.dialogList = new() { Dialog("me"), Dialog("boss") };
+                b.msgList1 = Enumerable.Range(1, 7).Select(i => "yes " + i).ToList();
+                b.msgList2 = Enumerable.Range(1, 7).Select(i => "no " + i).ToList();
+                b.s1_1 = new() { Line("Happy new year", 0) };
+                b.s2_2 = new() { Line("Still single?", 1, GameResult.GameDefeat0, "angry") };
+                b.s8_2 = new() { Line("Good child", 1, GameResult.Victory0) };
+            });
+            box.btn1.onClick.AddListener(box.OnClickSelectBtn1);
+            box.btn2.onClick.AddListener(box.OnClickSelectBtn2);
+            Begin(LevelScene.Add<Level18.CallBackClass>(new GameObject("CallBackClass"), c => c.selectBox = box).startGame, "angry");
+            Run(3f);
+        }
+
+        // Seven answers; in round 8, as in rounds 4 and 7, the first button plays the second list.
+        Fresh(18);
+        Build();
+        Assert.Equal("Happy new year", box.dialogList[0].GetComponentInChildren<Text>().text);
+        for (int i = 1; i <= 7; i++)
+        {
+            Assert.Equal("yes " + i, box.text1.text);
+            LevelScene.TapUI("Btn1");
+        }
+        Assert.False(box.btn1.interactable);
+        Assert.Equal("Good child", box.dialogList[1].GetComponentInChildren<Text>().text);
+        Run(2.5f);
+        Won();
+
+        // A wrong answer in the first round: its line, its clip, then the defeat.
+        Fresh(18);
+        Build();
+        LevelScene.TapUI("Btn2");
+        Run(2.5f);
+        Lost(0);
     }
 
     [Fact]
