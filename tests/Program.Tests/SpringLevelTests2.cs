@@ -195,6 +195,80 @@ public class SpringLevelTests2 : GameTest
     }
 
     [Fact]
+    public void Level19DumplingsCountedWhenTheTimeBarIsFull()
+    {
+        foreach (int made in new[] { 5, 6, 0 })
+        {
+            Fresh(19);
+            LevelScene.Level("Level19", 3);
+            LevelScene.Animations("dumpling_wrapper_animation", "add_suffingP_animation", "add_water_animation",
+                "make dumplings animation", "make_dumplings_animation2", "make_dumplings_animation3", "put_it_on_the_plate");
+            LevelScene.Add<Level19.Mgr>(new GameObject("Mgr"), m =>
+            {
+                m.xPos = new() { 0, 10 };
+                m.TwoDProgress = LevelScene.Add<TwoDProgress>(new GameObject("time"), p => p.Mask = new GameObject("mask").transform);
+            });
+            LevelScene.Sprite("board", 0, 0, 2);
+            GameObject dialog = new GameObject("dialog");
+            GameObject BG = new GameObject("BG");
+            GameObject Hidden(string name, Transform parent = null)
+            {
+                GameObject go = new GameObject(name);
+                go.transform.SetParent(parent);
+                go.SetActive(false);
+                return go;
+            }
+            Level19.CallBackClass cb = LevelScene.Add<Level19.CallBackClass>(new GameObject("CallBackClass"), c =>
+            {
+                c.BG = BG.transform;
+                c.dialog = dialog;
+                c.infoTexts = Enumerable.Range(0, 5).Select(i => Hidden("InfoText" + i, dialog.transform)).ToList();
+                c.wrappers_water_picuture = Hidden("wet");
+                c.make_dumplings_animation2 = Hidden("fold2");
+                c.make_dumplings_animation3 = Hidden("fold3");
+                c.wrappers_finish = Hidden("folded");
+                c.jiaozipis = Enumerable.Range(0, 10).Select(i => new GameObject("pi" + i)).ToList();
+                c.finishJiaos = Enumerable.Range(0, 10).Select(i => Hidden("jiao" + i)).ToList();
+                c.me = new GameObject("me", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+                c.happySprite = new Sprite();
+                c.makeDumplingsCountText = new GameObject("count", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+            });
+            dialog.SetActive(false);
+            BoxCollider2D Target(string name, float x)
+            {
+                return LevelScene.Sprite(name, x, 3).GetComponent<BoxCollider2D>();
+            }
+            cb.board_wrappers = Target("board_wrappers", -4);
+            cb.stuffing_bowl = Target("stuffing_bowl", -2);
+            cb.water_bowl = Target("water_bowl", 2);
+            cb.dustpan = Target("dustpan", 4);
+            cb.stuffing_bowl.enabled = cb.water_bowl.enabled = false;
+            Item("hand", 0, -4, EquiptType.Drag, 99, On("board_wrappers", cb.dumpling_wrapper_animation, "dumpling_wrapper_animation"),
+                On("stuffing_bowl", cb.add_suffingP_animation, "add_suffingP_animation"),
+                On("water_bowl", cb.add_water_animation, "add_water_animation"),
+                On("board", cb.make_dumplings_animation, "make dumplings animation", "make_dumplings_animation2", "make_dumplings_animation3"),
+                On("dustpan", cb.put_it_on_the_plate_animation, "put_it_on_the_plate"));
+            Run(3.2f);
+            Assert.True(LevelScene.Find("InfoText0").activeInHierarchy);
+            for (int i = 0; i < made; i++)
+            {
+                // Out of order, a bowl is closed.
+                foreach (float x in new[] { 2f, -4, -2, 2, -2, 0 })
+                {
+                    Drop(LevelScene.Find("hand"), new Vector3(x, x == 0 ? 0 : 3));
+                }
+                Drop(LevelScene.Find("hand"), new Vector3(4, 3));
+            }
+            Assert.Equal(made, cb.makeDumplingsCount);
+            Assert.Equal(made * 4, BG.transform.childCount);
+            Assert.Equal("x" + made, made > 0 ? cb.makeDumplingsCountText.text : "x0");
+            Assert.Equal(made >= 6, cb.me.sprite == cb.happySprite);
+            Engine.Run(100 - 3.2f - made * 6.6f, 0.5f);
+            Won(made == 5 ? 1 : made > 5 ? 2 : 0);
+        }
+    }
+
+    [Fact]
     public void Level17ShoppingSeventeenGoodsOrTheCat()
     {
         Level17.CallBackClass Build()
