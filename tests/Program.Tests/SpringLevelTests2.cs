@@ -53,6 +53,14 @@ public class SpringLevelTests2 : GameTest
         Run(0.3f);
     }
 
+    /// <summary>A finger put down on the object for one frame.</summary>
+    static void Touch(GameObject go)
+    {
+        Input.SetTouches(new Touch { position = LevelScene.ScreenOf(go.transform.position) });
+        Engine.Step(Frame);
+        Input.SetTouches();
+    }
+
     /// <summary>The level ends in victory i: the window shows its message and the level is saved finished.</summary>
     static void Won(int i = 0)
     {
@@ -266,6 +274,101 @@ public class SpringLevelTests2 : GameTest
             Engine.Run(100 - 3.2f - made * 6.6f, 0.5f);
             Won(made == 5 ? 1 : made > 5 ? 2 : 0);
         }
+    }
+
+    [Fact]
+    public void Level20BoilingDumplingsPastTheCatAndMother()
+    {
+        Level20.Mgr mgr = null;
+        Level20.DustpanCtrl dustpan = null;
+        GameObject Hidden(string name, params System.Type[] types)
+        {
+            GameObject go = new GameObject(name, types);
+            go.SetActive(false);
+            return go;
+        }
+        void Build()
+        {
+            LevelScene.Level("Level20", 1, 6);
+            LevelScene.Animations("add_wood");
+            GameObject pot = new GameObject("pot");
+            GameObject alive = Hidden("alive", typeof(SpriteRenderer), typeof(BoxCollider2D));
+            alive.transform.SetParent(pot.transform);
+            alive.GetComponent<BoxCollider2D>().enabled = false;
+            LevelScene.Add<Level20.AliveDumplingsMove>(alive);
+            LevelScene.Add<Level20.CookedDumplingsMove>(alive, c => c.minMaxX = new Vector2(-3, 3)).enabled = false;
+            GameObject cooked = Hidden("cooked");
+            LevelScene.Add<Level20.DumplingsMoveToPlate>(cooked);
+            Level20.CallBackClass cb = LevelScene.Add<Level20.CallBackClass>(new GameObject("CallBackClass"), c =>
+            {
+                c.alive_dumplings = new() { new GameObject("d0", typeof(SpriteRenderer)), new GameObject("d1", typeof(SpriteRenderer)) };
+                c.cooked_duplings = new() { Hidden("plated0"), Hidden("plated1") };
+                c.dumplings_alive = alive;
+                c.dumplings_cooked = cooked;
+                c.mom_donnot_put_much = Hidden("tooMany");
+            });
+            dustpan = LevelScene.Add<Level20.DustpanCtrl>(LevelScene.Sprite("dustpan", 0, -3, 1.5f), d => d.catTran = new GameObject("cat").transform);
+            dustpan.catTran.position = new Vector3(1, 3);
+            LevelScene.Sprite("targetPoint", 1, -3, 0.5f, dustpan.transform).GetComponent<BoxCollider2D>().isTrigger = true;
+            GameObject paw = LevelScene.Sprite("paw", 1, -1.5f);
+            paw.AddComponent<Rigidbody2D>().gravityScale = 0;
+            paw.GetComponent<BoxCollider2D>().isTrigger = true;
+            mgr = LevelScene.Add<Level20.Mgr>(new GameObject("Mgr"), m =>
+            {
+                m.TwoDProgress = LevelScene.Add<TwoDProgress>(new GameObject("bar"), p => p.Mask = new GameObject("mask").transform);
+                m.momAngryProgress = LevelScene.Add<TwoDProgress>(new GameObject("anger"), p => p.Mask = new GameObject("mask").transform);
+                m.cookedDumplingsSpeak = Hidden("ready");
+                m.momAngryGo = Hidden("angry");
+                m.momAngrySpeak = Hidden("scold");
+                m.xPos = new() { 0, 10 };
+                m.dustpanCtrl = dustpan;
+                m.catCtrl = LevelScene.Add<Level20.CatCtrl>(paw, c =>
+                {
+                    c.hand = paw.transform;
+                    c.catTips = Hidden("catTips");
+                });
+            });
+            LevelScene.Sprite("stove", 4, -4);
+            Item("wood", 6, -4, EquiptType.Drag, 9, On("stove", cb.add_wood, "add_wood"));
+            LevelScene.Add<Level20.BeginCtrl>(new GameObject("Begin"));
+            Run(0.2f);
+        }
+
+        // Two dumplings in the pot; the dustpan pulled back from the cat's paw, mother calmed with wood, each cooked dumpling
+        // tapped once it has risen.
+        Fresh(20);
+        Build();
+        LevelScene.Tap(dustpan.gameObject);
+        LevelScene.Tap(dustpan.gameObject);
+        int pulled = 0;
+        for (int f = 0; f < 900 && LevelScene.Result == GameResult.Playing; f++)
+        {
+            if (dustpan.dustpanType == Level20.DustpanType.GotoCat)
+            {
+                LevelScene.Tap(dustpan.gameObject);
+                pulled++;
+            }
+            if (mgr.momAngryProgress.gameObject.activeSelf)
+            {
+                Drop(LevelScene.Find("wood"), new Vector3(4, -4));
+            }
+            GameObject ready = Object.FindObjectsOfType<Level20.CookedDumplingsMove>().Select(c => c.gameObject)
+                .FirstOrDefault(g => g.GetComponent<Collider2D>().enabled);
+            if (ready != null)
+            {
+                Touch(ready);
+            }
+            Engine.Step(Frame);
+        }
+        Assert.True(pulled > 0);
+        Assert.True(LevelScene.Find("plated1").activeSelf);
+        Won();
+
+        // Nothing put in the pot within seven seconds.
+        Fresh(20);
+        Build();
+        Run(7f);
+        Lost(2);
     }
 
     [Fact]
