@@ -372,6 +372,62 @@ public class SpringLevelTests2 : GameTest
     }
 
     [Fact]
+    public void Level21CatchGreenBlocksMissRedOnes()
+    {
+        void Build()
+        {
+            LevelScene.Level("Level21", 1, 2);
+            GameObject last = null;
+            for (int k = 0; k <= 10; k++)
+            {
+                last = LevelScene.Sprite(k == 2 ? "Red" : "Green" + k, k == 2 ? 0 : k % 2 == 0 ? -3 : 3, 3 * k);
+                GameObject image = new GameObject("Image", typeof(RectTransform));
+                image.transform.SetParent(last.transform, false);
+                ((RectTransform)image.transform).sizeDelta = Vector2.one;
+                last.AddComponent<Level21.BlockItem>();
+                last.AddComponent<Level21.Move>();
+            }
+            LevelScene.Add<Level21.Mgr>(new GameObject("Mgr"), m =>
+            {
+                m.TwoDProgress = LevelScene.Add<TwoDProgress>(new GameObject("bar"), p => p.Mask = new GameObject("mask").transform);
+                m.lastGo = last;
+            });
+            GameObject me = LevelScene.Sprite("me", 0, -8);
+            me.GetComponent<BoxCollider2D>().isTrigger = true;
+            me.AddComponent<Rigidbody2D>().gravityScale = 0;
+            LevelScene.Add<Level21.Me>(me, m => m.happyEffectPre = m.sadEffectPre = new GameObject("effect"));
+            Run(0.1f);
+        }
+
+        // The catcher dragged under each green block, away from the red one: ten greens fill the bar.
+        Fresh(21);
+        Build();
+        Input.SetMousePosition(LevelScene.ScreenOf(new Vector3(0, -8)));
+        Input.PressMouse();
+        Engine.Step(Frame);
+        for (int f = 0; f < 900 && LevelScene.Result == GameResult.Playing; f++)
+        {
+            Transform next = Object.FindObjectsOfType<Level21.BlockItem>().Select(b => b.transform)
+                .Where(t => t.name.StartsWith("Green")).OrderBy(t => t.position.y).FirstOrDefault();
+            if (next != null)
+            {
+                Input.SetMousePosition(LevelScene.ScreenOf(new Vector3(next.position.x, -8)));
+            }
+            Engine.Step(Frame);
+        }
+        Input.ReleaseMouse();
+        Assert.NotNull(LevelScene.Find("Red"));
+        Won();
+
+        // Left in the middle: the red block lands on an empty bar.
+        Fresh(21);
+        Build();
+        Run(7f);
+        Assert.Null(LevelScene.Find("Red"));
+        Lost(0);
+    }
+
+    [Fact]
     public void Level17ShoppingSeventeenGoodsOrTheCat()
     {
         Level17.CallBackClass Build()
