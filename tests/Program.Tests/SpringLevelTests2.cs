@@ -428,6 +428,54 @@ public class SpringLevelTests2 : GameTest
     }
 
     [Fact]
+    public void Level22ShooterSurvivesSixtySeconds()
+    {
+        void Build()
+        {
+            LevelScene.Level("Level22");
+            GameObject enemy = LevelScene.Sprite("Enemy", 0, 10, 1.5f);
+            enemy.SetActive(false);
+            enemy.AddComponent<Rigidbody2D>().gravityScale = 0.02f;
+            LevelScene.Add<Level22.Effect>(enemy, e => e.destroyTime = 999);
+            GameObject reward = new GameObject("reward", typeof(Level22.RewardCtrl));
+            reward.SetActive(false);
+            LevelScene.Add<Level22.EnemyCtrl>(enemy, e => e.rewardPre = reward);
+            GameObject bullet = LevelScene.Sprite("bullet", 0, -20, 0.5f);
+            bullet.SetActive(false);
+            bullet.GetComponent<BoxCollider2D>().isTrigger = true;
+            LevelScene.Add<Level22.BulletCtrl>(bullet, b => b.speed = 30);
+            LevelScene.Add<Level22.EnemyMgr>(new GameObject("EnemyMgr"), m => m.enemys = new() { enemy });
+            LevelScene.Add<Level22.Me>(LevelScene.Sprite("me", 0, -6), m =>
+            {
+                m.minMaxX = new Vector2(-5, 5);
+                m.bulletPres = new() { bullet };
+            });
+            Run(0.1f);
+            Input.SetMousePosition(LevelScene.ScreenOf(new Vector3(0, -6)));
+            Input.PressMouse();
+            Engine.Step(Frame);
+        }
+
+        // The player kept under the lowest enemy: every enemy is shot down before it passes.
+        Fresh(22);
+        Build();
+        for (int f = 0; f < 60 * 30 && LevelScene.Result == GameResult.Playing; f++)
+        {
+            Transform lowest = Object.FindObjectsOfType<Level22.EnemyCtrl>().Select(e => e.transform).OrderBy(t => t.position.y).FirstOrDefault();
+            Input.SetMousePosition(LevelScene.ScreenOf(new Vector3(lowest != null ? lowest.position.x : 0, -6)));
+            Engine.Step(Frame);
+        }
+        Won();
+
+        // The player dragged off to the side: the first enemy falls past the bottom.
+        Fresh(22);
+        Build();
+        Input.SetMousePosition(LevelScene.ScreenOf(new Vector3(-5, -6)));
+        Run(16f);
+        Lost(0);
+    }
+
+    [Fact]
     public void Level17ShoppingSeventeenGoodsOrTheCat()
     {
         Level17.CallBackClass Build()
