@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
@@ -472,6 +473,70 @@ public class SpringLevelTests2 : GameTest
         Build();
         Input.SetMousePosition(LevelScene.ScreenOf(new Vector3(-5, -6)));
         Run(16f);
+        Lost(0);
+    }
+
+    [Fact]
+    public void Level23ThreeQuestionQuiz()
+    {
+        Level23.Mgr quiz = null;
+        List<GameObject> Options(int q, int count, int right)
+        {
+            return Enumerable.Range(0, count).Select(i =>
+            {
+                GameObject o = LevelScene.Sprite("q" + q + "_" + i, i * 1.5f - 4.5f, 0);
+                new GameObject("Select").transform.SetParent(o.transform);
+                o.AddComponent<TwoDButton>();
+                LevelScene.Add<Level23.SelectAnswer>(o, a => a.isRight = i < right);
+                return o;
+            }).ToList();
+        }
+        void Build()
+        {
+            LevelScene.Level("Level23");
+            quiz = LevelScene.Add<Level23.Mgr>(new GameObject("Mgr"), m =>
+            {
+                m.question1 = Options(1, 2, 1);
+                m.question2 = Options(2, 3, 2);
+                m.question3 = Options(3, 7, 5);
+                m.ConfirmBtn = LevelScene.Sprite("confirm", 0, -4).AddComponent<TwoDButton>();
+                m.meDialog = new GameObject("meDialog");
+                m.wrong = new GameObject("wrong");
+                m.right = new GameObject("right");
+                m.wrong.SetActive(false);
+                m.right.SetActive(false);
+            });
+            Run(0.1f);
+        }
+        void Answer(int q, params int[] picks)
+        {
+            foreach (int i in picks)
+            {
+                LevelScene.Tap(LevelScene.Find("q" + q + "_" + i));
+            }
+            LevelScene.Tap(LevelScene.Find("confirm"));
+            Run(2.1f);
+        }
+
+        // Confirm with nothing ticked does nothing; a wrong option ticked and unticked again is not counted.
+        Fresh(23);
+        Build();
+        Answer(1);
+        Assert.False(quiz.right.activeSelf);
+        Answer(1, 1, 1, 0);
+        Assert.Equal(2, quiz.index);
+        Assert.False(quiz.meDialog.activeSelf);
+        Answer(2, 0, 1);
+        Answer(3, 0, 1, 2, 3, 4);
+        Won();
+
+        // The last question needs all five right options.
+        Fresh(23);
+        Build();
+        Answer(1, 0);
+        Answer(2, 1);
+        Answer(3, 0, 1, 2, 3);
+        Assert.True(quiz.wrong.activeSelf);
         Lost(0);
     }
 
