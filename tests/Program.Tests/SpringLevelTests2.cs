@@ -541,6 +541,114 @@ public class SpringLevelTests2 : GameTest
     }
 
     [Fact]
+    public void Level24LazySusanDinner()
+    {
+        Dinner dinner = null;
+        Level24.CallBackClass cb = null;
+        GameObject Child(string name, Transform parent, params System.Type[] types)
+        {
+            GameObject go = new GameObject(name, types);
+            go.transform.SetParent(parent, false);
+            return go;
+        }
+        GameObject Hand(string name)
+        {
+            GameObject hand = new GameObject(name);
+            Child("food", Child(name, hand.transform, typeof(Animation)).transform, typeof(SpriteRenderer));
+            return hand;
+        }
+        void Build(Vector3 monTarget)
+        {
+            LevelScene.Level("Level24", 1, 2);
+            dinner = LevelScene.Add<Dinner>(new GameObject("dinner"), d =>
+            {
+                d.R = 5;
+                d.perAngle = 45;
+                d.speed = 90;
+                d.meTarget = new GameObject("meTarget").transform;
+                d.meTarget.position = new Vector3(0, -4);
+                d.foodsSp = Enumerable.Range(0, 8).Select(i => new Sprite()).ToList();
+            });
+            for (int i = 0; i < 8; i++)
+            {
+                GameObject food = LevelScene.Sprite("food" + i, 0, 0, 1, dinner.transform);
+                food.layer = 9;
+                Child("dish", food.transform);
+                Child("food", food.transform);
+                Child("hp", Child("hpBar", food.transform).transform, typeof(SpriteRenderer));
+                dinner.foods.Add(LevelScene.Add<Food>(food, f => f.id = i));
+            }
+            Eater Diner(string name, Vector3 target)
+            {
+                Eater e = LevelScene.Add<Eater>(new GameObject(name, typeof(Animation)), x =>
+                {
+                    x.dinner = dinner;
+                    x.target = new GameObject("target");
+                    x.target.transform.position = target;
+                    x.hand = Hand("hand");
+                    x.exclamation = x.GetComponent<Animation>();
+                });
+                e.enabled = false;
+                return e;
+            }
+            GameObject dialog = new GameObject("dialog", typeof(CanvasGroup));
+            Child("InfoText", Child("Image", dialog.transform).transform, typeof(RectTransform), typeof(Text));
+            Child("foodImg", dialog.transform, typeof(RectTransform), typeof(Image));
+            cb = LevelScene.Add<Level24.CallBackClass>(new GameObject("CallBackClass"), c =>
+            {
+                c.dialog = dialog;
+                c.meHand = Hand("meHand");
+                c.dinner = dinner;
+                c.bar = new GameObject("bar");
+                c.bar2 = new GameObject("bar2");
+                c.mon = Diner("mon", monTarget);
+                c.uncle = Diner("uncle", new Vector3(20, 20));
+                c.aunt = Diner("aunt", new Vector3(-20, 20));
+            });
+            cb.mon.callback = cb.uncle.callback = cb.aunt.callback = cb;
+            LevelScene.Sprite("leftBtn", -4, -7);
+            LevelScene.Sprite("rightBtn", 4, -7);
+            Begin(cb.startGame);
+            Run(0.2f);
+        }
+
+        // The table turned until the dish asked for is in reach, then eaten, until the bar is full.
+        Fresh(24);
+        Build(new Vector3(20, -20));
+        Assert.StartsWith("我想吃", LevelScene.Find("InfoText").GetComponent<Text>().text);
+        for (int n = 0; n < 40 && LevelScene.Result == GameResult.Playing; n++)
+        {
+            Transform dish = dinner.foods[cb.targetFoodId].transform;
+            if (Vector2.Distance(dish.position, dinner.meTarget.position) < 2.9f)
+            {
+                LevelScene.Tap(dish.gameObject);
+                Run(6.2f);
+                continue;
+            }
+            Input.SetMousePosition(LevelScene.ScreenOf(LevelScene.Find("leftBtn").transform.position));
+            Input.PressMouse();
+            for (int f = 0; f < 200 && Vector2.Distance(dish.position, dinner.meTarget.position) >= 2.9f; f++)
+            {
+                Engine.Step(Frame);
+            }
+            Input.ReleaseMouse();
+            Engine.Step(Frame);
+        }
+        Assert.Equal(1f, cb.bar.transform.localScale.x);
+        Won();
+
+        // Turning the table while mother's hand is out.
+        Fresh(24);
+        Build(new Vector3(5, 0));
+        for (int f = 0; f < 300 && cb.eatingNum == 0; f++)
+        {
+            Engine.Step(Frame);
+        }
+        LevelScene.Tap(LevelScene.Find("rightBtn"));
+        Lost(0);
+    }
+
+    [Fact]
     public void Level17ShoppingSeventeenGoodsOrTheCat()
     {
         Level17.CallBackClass Build()
