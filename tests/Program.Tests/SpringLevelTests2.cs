@@ -649,6 +649,54 @@ public class SpringLevelTests2 : GameTest
     }
 
     [Fact]
+    public void Level25WipeTwentyPlates()
+    {
+        Fresh(25);
+        LevelScene.Level("Level25");
+        LevelScene.Animations("take_plate", "put_it_on_the_plate");
+        Level25.Mgr mgr = LevelScene.Add<Level25.Mgr>(new GameObject("Mgr"),
+            m => m.TwoDProgress = LevelScene.Add<TwoDProgress>(new GameObject("bar"), p => p.Mask = new GameObject("mask").transform));
+        GameObject dirty = LevelScene.Sprite("dirty", 0, 0, 2, new GameObject("table").transform);
+        dirty.SetActive(false);
+        LevelScene.Add<ScratchTest>(dirty, t => t.grid = 2);
+        GameObject plates = LevelScene.Sprite("plates", -4, 0);
+        Level25.CallBackClass cb = LevelScene.Add<Level25.CallBackClass>(new GameObject("CallBackClass"), c =>
+        {
+            c.UIItem = dirty;
+            c.leftPlate = plates.GetComponent<BoxCollider2D>();
+            c.cloth = new GameObject("cloth");
+        });
+        LevelScene.Add<EquiptNode>(plates, n =>
+        {
+            n.useCount = 20;
+            n.currCallbackData = On("", cb.take_plate_animation, "take_plate");
+        });
+        Run(0.1f);
+        for (int i = 0; i < 20; i++)
+        {
+            LevelScene.Tap(plates);
+            Run(0.1f);
+            // Taken plates cannot be taken again until the one in hand is put back.
+            Assert.False(cb.leftPlate.enabled);
+            LevelScene.Tap(plates);
+            Input.SetMousePosition(LevelScene.ScreenOf(new Vector3(-0.5f, -0.5f)));
+            Input.PressMouse();
+            foreach (Vector3 p in new[] { new Vector3(0.5f, -0.5f), new Vector3(0.5f, 0.5f), new Vector3(-0.5f, 0.5f), Vector3.zero })
+            {
+                Engine.Step(Frame);
+                Input.SetMousePosition(LevelScene.ScreenOf(p));
+            }
+            Input.ReleaseMouse();
+            Run(0.2f);
+            Assert.Equal(i + 2, LevelScene.Find("table").transform.childCount);
+            Assert.Equal((i + 1) * 0.05f, mgr.TwoDProgress.currentPercent, 3);
+        }
+        Assert.False(plates.activeSelf);
+        Run(1f);
+        Won();
+    }
+
+    [Fact]
     public void Level17ShoppingSeventeenGoodsOrTheCat()
     {
         Level17.CallBackClass Build()
