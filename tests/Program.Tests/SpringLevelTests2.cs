@@ -697,6 +697,55 @@ public class SpringLevelTests2 : GameTest
     }
 
     [Fact]
+    public void Level26TapHundredFireworks()
+    {
+        Fresh(26);
+        LevelScene.Level("Level26");
+        GameObject bursts = new GameObject("bursts");
+        GameObject burst = new GameObject("burst");
+        burst.transform.SetParent(bursts.transform);
+        burst.SetActive(false);
+        LevelScene.Add<Level26.FireworksItem>(burst, b => b.prefabs = new[] { new GameObject("sparks", typeof(ParticleSystem)) });
+        GameObject rocket = LevelScene.Sprite("rocket", 0, -9);
+        rocket.SetActive(false);
+        rocket.AddComponent<Rigidbody2D>().gravityScale = -0.3f;
+        LevelScene.Add<Level26.UIFireworkItem>(rocket, u =>
+        {
+            u.firework = bursts.transform;
+            u.sp1 = u.sp2 = rocket.GetComponent<SpriteRenderer>();
+        });
+        LevelScene.Add<Level26.Mgr>(new GameObject("Mgr"), m =>
+        {
+            m.uIfireWorks = new() { rocket };
+            m.poses = new() { new GameObject("left").transform, new GameObject("right").transform };
+            m.poses[0].position = new Vector3(-2, -8);
+            m.poses[1].position = new Vector3(2, -8);
+            m.TwoDProgress = LevelScene.Add<TwoDProgress>(new GameObject("bar"), p => p.Mask = new GameObject("mask").transform);
+        });
+        // A click with the mouse is not a touch.
+        Run(1f);
+        LevelScene.Tap(Object.FindObjectOfType<Level26.UIFireworkItem>().gameObject);
+        Assert.Null(Object.FindObjectOfType<Level26.FireworksItem>());
+        int taps = 0;
+        for (int f = 0; f < 1800 && LevelScene.Result == GameResult.Playing; f++)
+        {
+            Level26.UIFireworkItem up = Object.FindObjectsOfType<Level26.UIFireworkItem>().OrderBy(u => u.GetInstanceID()).LastOrDefault();
+            if (up == null)
+            {
+                Engine.Step(Frame);
+                continue;
+            }
+            Touch(up.gameObject);
+            Assert.False(up.gameObject.activeSelf);
+            taps++;
+        }
+        // One per cent a tap, added in float: a hundred of them fall just short of 1, so the 101st tap fills the bar.
+        Assert.Equal(101, taps);
+        Assert.NotNull(Object.FindObjectOfType<Level26.FireworksItem>());
+        Won();
+    }
+
+    [Fact]
     public void Level17ShoppingSeventeenGoodsOrTheCat()
     {
         Level17.CallBackClass Build()
