@@ -746,6 +746,54 @@ public class SpringLevelTests2 : GameTest
     }
 
     [Fact]
+    public void Level28MatchCardPairs()
+    {
+        Fresh(28);
+        LevelScene.Level("Level28");
+        Sprite back = new Sprite();
+        GameObject counter = new GameObject("fuCounter", typeof(SpriteRenderer));
+        new GameObject("TextBG").transform.SetParent(counter.transform);
+        counter.transform.GetChild(0).gameObject.SetActive(false);
+        new GameObject("count", typeof(RectTransform), typeof(Text)).transform.SetParent(counter.transform);
+        counter.GetComponentInChildren<Text>().text = "0";
+        GameObject fu = new GameObject("fu", typeof(SpriteRenderer));
+        fu.SetActive(false);
+        LevelScene.Add<Level28.RewardItem>(fu, r => r.targetPos = counter.transform);
+        LevelScene.Add<Level28.RewardItemMgr>(new GameObject("RewardItemMgr"), r => r.rewardItems = new() { fu });
+        GameObject cards = new GameObject("cards", typeof(GridLayout));
+        LevelScene.Add<Level28.CardItemMgr>(cards, m => m.cardItemPres = new[] { "cardA", "cardB", "cardC" }.Select(n =>
+        {
+            GameObject c = LevelScene.Sprite(n, 0, 20);
+            c.GetComponent<SpriteRenderer>().sprite = new Sprite();
+            c.SetActive(false);
+            LevelScene.Add<Level28.CardItemCtrl>(c, k => k.backCard = back);
+            return c;
+        }).ToList());
+        Run(0.1f);
+        Level28.CardItemCtrl[][] pairs = cards.GetComponentsInChildren<Level28.CardItemCtrl>().GroupBy(c => c.name).Select(g => g.ToArray()).ToArray();
+        Assert.Equal(3, pairs.Length);
+        Assert.All(pairs, p => Assert.Equal(back, p[0].GetComponent<SpriteRenderer>().sprite));
+
+        // Two different cards turn back over.
+        LevelScene.Tap(pairs[0][0].gameObject);
+        LevelScene.Tap(pairs[1][0].gameObject);
+        Run(2.5f);
+        Assert.Equal(back, pairs[0][0].GetComponent<SpriteRenderer>().sprite);
+        Assert.False(pairs[1][0].isRight);
+
+        foreach (Level28.CardItemCtrl[] pair in pairs)
+        {
+            LevelScene.Tap(pair[0].gameObject);
+            LevelScene.Tap(pair[1].gameObject);
+            Run(1.2f);
+            Assert.True(pair[0].isRight && pair[1].isRight);
+        }
+        Run(1f);
+        Assert.Equal("3", counter.GetComponentInChildren<Text>().text);
+        Won();
+    }
+
+    [Fact]
     public void Level17ShoppingSeventeenGoodsOrTheCat()
     {
         Level17.CallBackClass Build()
