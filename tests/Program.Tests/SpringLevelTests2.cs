@@ -794,6 +794,74 @@ public class SpringLevelTests2 : GameTest
     }
 
     [Fact]
+    public void Level29StayingUpUntilMidnight()
+    {
+        Level29.Mgr mgr = null;
+        void Build()
+        {
+            LevelScene.Level("Level29");
+            LevelScene.Animations("mom_comb_bookshelf", "eat_fruit", "pour_tea", "drink_tea", "Speak", "me_play_lamp");
+            mgr = LevelScene.Add<Level29.Mgr>(new GameObject("Mgr"), m =>
+            {
+                m.clock = LevelScene.Add<Clock>(new GameObject("clock"), c =>
+                {
+                    c.hourTransform = new GameObject("hour").transform;
+                    c.minuteTransform = new GameObject("minute").transform;
+                });
+                m.windowFinish = new GameObject("windowFinish");
+                m.endSpeakGo = new GameObject("endSpeak");
+                m.naiCollider = new GameObject("nai");
+                m.windowFinish.SetActive(false);
+                m.endSpeakGo.SetActive(false);
+            });
+            Level29.CallBackClass cb = LevelScene.Add<Level29.CallBackClass>(new GameObject("CallBackClass"));
+            EquiptNode Act(string name, float x, int uses, UnityAction<string, RaycastHit2D, EquiptNode> end, string clip)
+            {
+                return Item(name, x, 0, EquiptType.Click, uses, On("", end, clip));
+            }
+            Act("comb", -6, 4, cb.mom_comb_bookshelf, "mom_comb_bookshelf");
+            Act("fruit", -4, 1, cb.eat_fruit, "eat_fruit");
+            Act("speak", -2, 9, cb.Speak, "Speak");
+            Act("lamp", 0, 2, cb.me_play_lamp, "me_play_lamp");
+            cb.cup = Act("cup", 2, 3, cb.drink_tea, "drink_tea").gameObject;
+            cb.teapotCollider = Act("teapot", 4, 2, cb.pour_tea, "pour_tea").gameObject;
+            cb.teapotLastCollider = Act("teapotLast", 6, 1, cb.pour_tea, "pour_tea").gameObject;
+            cb.teapotCollider.GetComponent<EquiptNode>().currCallbackData.playAnimationStartEvent.AddListener(cb.pour_tea_start);
+            cb.cup.SetActive(false);
+            cb.teapotLastCollider.SetActive(false);
+            Run(0.1f);
+        }
+        void Do(params string[] names)
+        {
+            foreach (string name in names)
+            {
+                LevelScene.Tap(LevelScene.Find(name));
+                Run(0.2f);
+            }
+        }
+
+        // Combing four times, the fruit, three cups of tea (the third from the last pour), one talk and one lamp: 8:00 to 12:00.
+        Fresh(29);
+        Build();
+        Do("comb", "comb", "comb", "comb", "fruit", "speak", "speak", "lamp");
+        Assert.Equal(11, mgr.clock.hour);
+        Do("teapot", "cup", "teapot", "cup");
+        Assert.Null(LevelScene.Find("teapot"));
+        Do("teapotLast", "cup");
+        Assert.Equal(12, mgr.clock.hour);
+        Assert.True(mgr.endSpeakGo.activeSelf);
+        Run(3f);
+        Assert.True(mgr.windowFinish.activeSelf);
+        Won();
+
+        // The lamp played twice.
+        Fresh(29);
+        Build();
+        Do("lamp", "lamp");
+        Lost(0);
+    }
+
+    [Fact]
     public void Level17ShoppingSeventeenGoodsOrTheCat()
     {
         Level17.CallBackClass Build()
