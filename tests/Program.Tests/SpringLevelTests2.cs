@@ -10,7 +10,7 @@ using Xunit;
 /// </summary>
 public class SpringLevelTests2 : GameTest
 {
-    /// <summary>A bag item's reaction to a target, its clips' end events going to `end`.</summary>
+    /// <summary>An item's reaction to a target, as the inspector holds it: its clips, each clip's end wired to `end`.</summary>
     static CallbackData On(string target, UnityAction<string, RaycastHit2D, EquiptNode> end, params string[] clips)
     {
         CallbackData d = new CallbackData
@@ -21,10 +21,7 @@ public class SpringLevelTests2 : GameTest
             playAnimationEndEvent = new PlayAnimationEndEvent2(),
             playAnimationStartEvent = new PlayAnimationEndEvent2()
         };
-        if (end != null)
-        {
-            d.playAnimationEndEvent.AddListener(end);
-        }
+        d.playAnimationEndEvent.AddListener(end);
         return d;
     }
 
@@ -40,6 +37,7 @@ public class SpringLevelTests2 : GameTest
         });
     }
 
+    /// <summary>GameAnimationMgr playing "Begin" first, its end wired to the level's startGame.</summary>
     static GameAnimationMgr Begin(UnityAction<string> startGame, params string[] clips)
     {
         GameAnimationMgr g = LevelScene.Animations(clips);
@@ -48,6 +46,7 @@ public class SpringLevelTests2 : GameTest
         return g;
     }
 
+    /// <summary>Drags a scene item onto a point and lets its clips play.</summary>
     static void Drop(GameObject item, Vector3 to)
     {
         LevelScene.Drag(item, to);
@@ -80,8 +79,10 @@ public class SpringLevelTests2 : GameTest
         Assert.Equal("defeat " + i, LevelScene.Find("InfoText").GetComponent<Text>().text);
     }
 
-    void Fresh(int level)
+    /// <summary>A new run on level n, once the last run logged no exception.</summary>
+    static void Fresh(int level)
     {
+        Assert.Empty(Engine.exceptions);
         Restart();
         LevelScene.Services(GameType.Spring, level);
     }
@@ -89,11 +90,10 @@ public class SpringLevelTests2 : GameTest
     [Fact]
     public void Level16HideTheRedEnvelopeBeforeTheTimeRunsOut()
     {
-        Level16.Mgr mgr = null;
         void Build()
         {
             LevelScene.Level("Level16", 1, 4);
-            mgr = LevelScene.Add<Level16.Mgr>(new GameObject("Mgr"), m => m.xlist = new() { 0, 10 });
+            Level16.Mgr mgr = LevelScene.Add<Level16.Mgr>(new GameObject("Mgr"), m => m.xlist = new() { 0, 10 });
             GameObject hole = LevelScene.Sprite("hole", 8, -1);
             GameObject leaveHide = LevelScene.Sprite("leaveHide", 12, -1);
             hole.SetActive(false);
@@ -117,7 +117,7 @@ public class SpringLevelTests2 : GameTest
             Run(0.2f);
         }
 
-        // Hidden in the leaves, then the leaves swept over it: found nowhere when the ten seconds are out.
+        // Hidden in the leaves, then the leaves swept over it: not found when the ten seconds are out.
         Fresh(16);
         Build();
         LevelScene.TapUI("RightBrn");
@@ -140,6 +140,50 @@ public class SpringLevelTests2 : GameTest
         Run(11f);
         Assert.Equal(10f, Camera.main.transform.position.x, 3);
         Lost(1);
+    }
+
+    [Fact]
+    public void Level17ShoppingSeventeenGoodsOrTheCat()
+    {
+        Level17.CallBackClass Build()
+        {
+            LevelScene.Level("Level17");
+            LevelScene.Add<Level17.Mgr>(new GameObject("Mgr"), m => m.xlist = new() { 0, 10 });
+            Level17.CallBackClass cb = LevelScene.Add<Level17.CallBackClass>(new GameObject("CallBackClass"),
+                c => c.shopProgress = LevelScene.Add<TDProgress>(new GameObject("shop"), p => p.bar = new GameObject("bar").transform));
+            Begin(cb.startGame, Enumerable.Range(0, 17).Select(i => "buy_" + i).ToArray());
+            LevelScene.Sprite("cart", 0, -4, 2);
+            for (int i = 0; i < 17; i++)
+            {
+                Item("good" + i, i * 1.5f - 12, 2, EquiptType.Drag, 2, On("cart", cb.buyGoods, "buy_" + i));
+            }
+            GameObject cat = LevelScene.Sprite("cat", 4, 4);
+            LevelScene.Add<Cat>(cat, c => c.gameResult = GameResult.GameDefeat0).playAnimationEndEvent.AddListener(cb.catEnd);
+            return cb;
+        }
+
+        // The same goods bought twice count once; the seventeenth kind wins.
+        Fresh(17);
+        Level17.CallBackClass shop = Build();
+        Run(0.2f);
+        for (int i = 0; i < 17; i++)
+        {
+            Drop(LevelScene.Find("good" + i), new Vector3(0, -4));
+            if (i == 0)
+            {
+                Drop(LevelScene.Find("good0"), new Vector3(0, -4));
+            }
+            Assert.Equal(i < 16 ? GameResult.Playing : GameResult.Victory0, LevelScene.Result);
+        }
+        Assert.Equal(1f, shop.shopProgress.current, 3);
+        Won();
+
+        Fresh(17);
+        Build();
+        Run(0.2f);
+        LevelScene.Tap(LevelScene.Find("cat"));
+        Run(1.2f);
+        Lost(0);
     }
 
     [Fact]
@@ -255,7 +299,8 @@ public class SpringLevelTests2 : GameTest
             Item("hand", 0, -4, EquiptType.Drag, 99, On("board_wrappers", cb.dumpling_wrapper_animation, "dumpling_wrapper_animation"),
                 On("stuffing_bowl", cb.add_suffingP_animation, "add_suffingP_animation"),
                 On("water_bowl", cb.add_water_animation, "add_water_animation"),
-                On("board", cb.make_dumplings_animation, "make dumplings animation", "make_dumplings_animation2", "make_dumplings_animation3"),
+                On("board", cb.make_dumplings_animation, "make dumplings animation", "make_dumplings_animation2",
+                    "make_dumplings_animation3"),
                 On("dustpan", cb.put_it_on_the_plate_animation, "put_it_on_the_plate"));
             Run(3.2f);
             Assert.True(LevelScene.Find("InfoText0").activeInHierarchy);
@@ -270,7 +315,7 @@ public class SpringLevelTests2 : GameTest
             }
             Assert.Equal(made, cb.makeDumplingsCount);
             Assert.Equal(made * 4, BG.transform.childCount);
-            Assert.Equal("x" + made, made > 0 ? cb.makeDumplingsCountText.text : "x0");
+            Assert.Equal(made > 0 ? "x" + made : "", cb.makeDumplingsCountText.text);
             Assert.Equal(made >= 6, cb.me.sprite == cb.happySprite);
             Engine.Run(100 - 3.2f - made * 6.6f, 0.5f);
             Won(made == 5 ? 1 : made > 5 ? 2 : 0);
@@ -308,8 +353,9 @@ public class SpringLevelTests2 : GameTest
                 c.dumplings_cooked = cooked;
                 c.mom_donnot_put_much = Hidden("tooMany");
             });
-            dustpan = LevelScene.Add<Level20.DustpanCtrl>(LevelScene.Sprite("dustpan", 0, -3, 1.5f), d => d.catTran = new GameObject("cat").transform);
-            dustpan.catTran.position = new Vector3(1, 3);
+            GameObject cat = new GameObject("cat");
+            cat.transform.position = new Vector3(1, 3);
+            dustpan = LevelScene.Add<Level20.DustpanCtrl>(LevelScene.Sprite("dustpan", 0, -3, 1.5f), d => d.catTran = cat.transform);
             LevelScene.Sprite("targetPoint", 1, -3, 0.5f, dustpan.transform).GetComponent<BoxCollider2D>().isTrigger = true;
             GameObject paw = LevelScene.Sprite("paw", 1, -1.5f);
             paw.AddComponent<Rigidbody2D>().gravityScale = 0;
@@ -462,7 +508,8 @@ public class SpringLevelTests2 : GameTest
         Build();
         for (int f = 0; f < 60 * 30 && LevelScene.Result == GameResult.Playing; f++)
         {
-            Transform lowest = Object.FindObjectsOfType<Level22.EnemyCtrl>().Select(e => e.transform).OrderBy(t => t.position.y).FirstOrDefault();
+            Transform lowest = Object.FindObjectsOfType<Level22.EnemyCtrl>().Select(e => e.transform)
+                .OrderBy(t => t.position.y).FirstOrDefault();
             Input.SetMousePosition(LevelScene.ScreenOf(new Vector3(lowest != null ? lowest.position.x : 0, -6)));
             Engine.Step(Frame);
         }
@@ -770,7 +817,8 @@ public class SpringLevelTests2 : GameTest
             return c;
         }).ToList());
         Run(0.1f);
-        Level28.CardItemCtrl[][] pairs = cards.GetComponentsInChildren<Level28.CardItemCtrl>().GroupBy(c => c.name).Select(g => g.ToArray()).ToArray();
+        Level28.CardItemCtrl[][] pairs = cards.GetComponentsInChildren<Level28.CardItemCtrl>().GroupBy(c => c.name)
+            .Select(g => g.ToArray()).ToArray();
         Assert.Equal(3, pairs.Length);
         Assert.All(pairs, p => Assert.Equal(back, p[0].GetComponent<SpriteRenderer>().sprite));
 
@@ -858,50 +906,6 @@ public class SpringLevelTests2 : GameTest
         Fresh(29);
         Build();
         Do("lamp", "lamp");
-        Lost(0);
-    }
-
-    [Fact]
-    public void Level17ShoppingSeventeenGoodsOrTheCat()
-    {
-        Level17.CallBackClass Build()
-        {
-            LevelScene.Level("Level17");
-            LevelScene.Add<Level17.Mgr>(new GameObject("Mgr"), m => m.xlist = new() { 0, 10 });
-            Level17.CallBackClass cb = LevelScene.Add<Level17.CallBackClass>(new GameObject("CallBackClass"),
-                c => c.shopProgress = LevelScene.Add<TDProgress>(new GameObject("shop"), p => p.bar = new GameObject("bar").transform));
-            Begin(cb.startGame, Enumerable.Range(0, 17).Select(i => "buy_" + i).ToArray());
-            LevelScene.Sprite("cart", 0, -4, 2);
-            for (int i = 0; i < 17; i++)
-            {
-                Item("good" + i, i * 1.5f - 12, 2, EquiptType.Drag, 2, On("cart", cb.buyGoods, "buy_" + i));
-            }
-            GameObject cat = LevelScene.Sprite("cat", 4, 4);
-            LevelScene.Add<Cat>(cat, c => c.gameResult = GameResult.GameDefeat0).playAnimationEndEvent.AddListener(cb.catEnd);
-            return cb;
-        }
-
-        // The same goods bought twice count once; the seventeenth kind wins.
-        Fresh(17);
-        Level17.CallBackClass shop = Build();
-        Run(0.2f);
-        for (int i = 0; i < 17; i++)
-        {
-            Drop(LevelScene.Find("good" + i), new Vector3(0, -4));
-            if (i == 0)
-            {
-                Drop(LevelScene.Find("good0"), new Vector3(0, -4));
-            }
-            Assert.Equal(i < 16 ? GameResult.Playing : GameResult.Victory0, LevelScene.Result);
-        }
-        Assert.Equal(1f, shop.shopProgress.current, 3);
-        Won();
-
-        Fresh(17);
-        Build();
-        Run(0.2f);
-        LevelScene.Tap(LevelScene.Find("cat"));
-        Run(1.2f);
         Lost(0);
     }
 }
