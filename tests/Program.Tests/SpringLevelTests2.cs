@@ -140,6 +140,16 @@ public class SpringLevelTests2 : GameTest
         Run(11f);
         Assert.Equal(10f, Camera.main.transform.position.x, 3);
         Lost(1);
+
+        // Hidden under the sofa, or not hidden at all.
+        foreach (int spot in new[] { 3, 2 })
+        {
+            Fresh(16);
+            Build();
+            Drop(LevelScene.Find("hongbao"), new Vector3(spot == 3 ? -3 : 0, 0));
+            Run(11f);
+            Lost(spot);
+        }
     }
 
     [Fact]
@@ -333,7 +343,7 @@ public class SpringLevelTests2 : GameTest
             go.SetActive(false);
             return go;
         }
-        void Build()
+        void Build(int raw = 2)
         {
             LevelScene.Level("Level20", 1, 6);
             LevelScene.Animations("add_wood");
@@ -347,7 +357,7 @@ public class SpringLevelTests2 : GameTest
             LevelScene.Add<Level20.DumplingsMoveToPlate>(cooked);
             Level20.CallBackClass cb = LevelScene.Add<Level20.CallBackClass>(new GameObject("CallBackClass"), c =>
             {
-                c.alive_dumplings = new() { new GameObject("d0", typeof(SpriteRenderer)), new GameObject("d1", typeof(SpriteRenderer)) };
+                c.alive_dumplings = Enumerable.Range(0, raw).Select(i => new GameObject("d" + i, typeof(SpriteRenderer))).ToList();
                 c.cooked_duplings = new() { Hidden("plated0"), Hidden("plated1") };
                 c.dumplings_alive = alive;
                 c.dumplings_cooked = cooked;
@@ -416,6 +426,17 @@ public class SpringLevelTests2 : GameTest
         Build();
         Run(7f);
         Lost(2);
+
+        // Eleven dumplings in the pot at once: mother warns at ten.
+        Fresh(20);
+        Build(11);
+        for (int i = 0; i < 11; i++)
+        {
+            LevelScene.Tap(dustpan.gameObject);
+        }
+        Run(1.2f);
+        Assert.True(LevelScene.Find("tooMany").activeSelf);
+        Lost(5);
     }
 
     [Fact]
