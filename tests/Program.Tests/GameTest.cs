@@ -16,6 +16,8 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+        // No test reaches the ID-check service's own address: unless a test starts the stand-in, it is a closed local port.
+        Environment.SetEnvironmentVariable("ID_CHECK_URL", "http://127.0.0.1:9/");
         Restart();
         StaticConstVariable.gameType = GameType.Spring;
     }
