@@ -411,16 +411,7 @@ namespace UnityEngine
                 t.position = src.transform.position;
                 t.rotation = src.transform.rotation;
             }
-            foreach (GameObject g in copy.Subtree().ToList())
-            {
-                foreach (Component c in g.components.ToArray())
-                {
-                    if (g.activeInHierarchy)
-                    {
-                        Engine.Wake(c);
-                    }
-                }
-            }
+            Engine.ApplyActivation(copy, new List<GameObject>());
             return map[original];
         }
 
