@@ -42,11 +42,6 @@ public class BrainMasterLevelTests : GameTest
         Assert.True(Vector3.Distance(expected, actual) < 1e-3f, expected + " != " + actual);
     }
 
-    static string TextOf(string name)
-    {
-        return LevelScene.Find(name).GetComponent<Text>().text;
-    }
-
     static void Playing()
     {
         Assert.Equal(GameResult.Playing, LevelScene.Result);
@@ -58,7 +53,7 @@ public class BrainMasterLevelTests : GameTest
         Run(2.5f);
         Assert.Equal(GameResult.Victory0, LevelScene.Result);
         Assert.True(LevelScene.Shown(WindowType.VictoryWindow));
-        Assert.Equal("victory 0", TextOf("InfoText"));
+        Assert.Equal("victory 0", LevelScene.TextOf("InfoText"));
         Assert.Empty(Engine.exceptions);
         Restart();
         BootScene.Services();
@@ -179,7 +174,7 @@ public class BrainMasterLevelTests : GameTest
         Run(0.5f);
         Assert.Equal(GameResult.GameDefeat0, LevelScene.Result);
         Assert.True(LevelScene.Shown(WindowType.DefeatWindow));
-        Assert.Equal("defeat 0", TextOf("InfoText"));
+        Assert.Equal("defeat 0", LevelScene.TextOf("InfoText"));
         Assert.False(ModuleManager.Instance.selectLevelMgr.isFinishByLevelName("Level10016"));
         Assert.Empty(Engine.exceptions);
 

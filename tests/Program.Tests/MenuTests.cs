@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static LevelScene;
 
 /// <summary>
 /// The menu jobs played from the start: the boot scene, the player loop and the player's taps and drags through
@@ -18,11 +19,6 @@ public class MenuTests : GameTest
         Run(2.5f);
     }
 
-    static void Tap(string name)
-    {
-        Assert.Null(Start.Do("tap", name));
-    }
-
     static void Swipe(string name, float x)
     {
         Assert.Null(Start.Do("drag", name + " " + x + " 0"));
@@ -31,11 +27,6 @@ public class MenuTests : GameTest
     static string Screen()
     {
         return Start.Screen();
-    }
-
-    static bool Shown(WindowType type)
-    {
-        return LevelScene.Shown(type);
     }
 
     static string Scene()

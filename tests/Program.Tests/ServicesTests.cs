@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static LevelScene;
 
 /// <summary>
 /// The services of issue 4 (energy, ads, analytics, real-name check, play-time limits, settings and audio, themes,
@@ -41,12 +42,12 @@ public class ServicesTests : GameTest
         Tap("BreakThroughPlotBtn");
         Tap("SpringBtn");
         Tap("Level1");
-        Assert.True(IsOpen(WindowType.PurcahsePowerWindow));
+        Assert.True(Shown(WindowType.PurcahsePowerWindow));
         Assert.Equal("Home", SceneManager.GetActiveScene().name);
 
         Tap("AdBtn");
         Run(0.5f);
-        Assert.False(IsOpen(WindowType.PurcahsePowerWindow));
+        Assert.False(Shown(WindowType.PurcahsePowerWindow));
         Assert.Equal("30/30", TextOf("powerText"));
         Assert.Equal(30, ModuleManager.Instance.iOManager.ReadToObjectFromFile<GameData>("gameData").power);
     }
@@ -67,7 +68,7 @@ public class ServicesTests : GameTest
         Assert.NotNull(ByteDance.Union.ABUBannerAd.Current);
         Tap("TipsBtn");
         Assert.True(ModuleManager.Instance.sceneMgr.isHasShowTips);
-        Assert.True(IsOpen(WindowType.GameTipsWindow));
+        Assert.True(Shown(WindowType.GameTipsWindow));
         Assert.Equal(2, ModuleManager.Instance.iOManager.ReadToObjectFromFile<InterstitialReward>("InterstitialReward").wathchRewardVideo);
 
         ModuleManager.Instance.sceneMgr.GoToHome();
@@ -117,7 +118,7 @@ public class ServicesTests : GameTest
     public void AnalyticsStartWithKeyAndChannelAndTakeEachEventWithItsValuesButNoneBeforeInit()
     {
         Boot();
-        Assert.True(IsOpen(WindowType.PrivacyWindow));
+        Assert.True(Shown(WindowType.PrivacyWindow));
         ModuleManager.Instance.uploadEventManager.UploadEvent(UploadEventManager.Home_Click, new Dictionary<string, string> { { "Btn", "体力" } });
         Assert.False(Umeng.Analytics.Started);
         Assert.Empty(Umeng.Analytics.Events);
@@ -178,7 +179,7 @@ public class ServicesTests : GameTest
             Tap("EnterBtn");
             RunUntil(() => Tips().Contains("身份验证成功"));
             Assert.Contains("身份验证成功", Tips());
-            Assert.False(IsOpen(WindowType.RealNameCertificatonWindow));
+            Assert.False(Shown(WindowType.RealNameCertificatonWindow));
             RealName saved = ModuleManager.Instance.iOManager.ReadToObjectFromFile<RealName>("RealName");
             Assert.True(saved.isRealNameCertification);
             Assert.False(saved.isChild);
@@ -213,9 +214,9 @@ public class ServicesTests : GameTest
         Boot(3f);
         Run(20f);
         Assert.Equal(25190, ModuleManager.Instance.iOManager.ReadToObjectFromFile<RealName>("RealName").longinTime);
-        Assert.False(IsOpen(WindowType.LongTimeTipsWindow));
+        Assert.False(Shown(WindowType.LongTimeTipsWindow));
         Run(10f);
-        Assert.True(IsOpen(WindowType.LongTimeTipsWindow));
+        Assert.True(Shown(WindowType.LongTimeTipsWindow));
         Assert.StartsWith("您已在线超过7小时", TextOf("Content"));
         Tap("EnterBtn");
         Assert.True(Application.isQuitRequested);
@@ -253,7 +254,7 @@ public class ServicesTests : GameTest
         Tap("PrivacyBtn");
         Assert.Equal(StaticConstVariable.settings.privacy, Application.openedUrls.Last());
         Tap("QuitBtn");
-        Assert.False(IsOpen(WindowType.SettingsWindow));
+        Assert.False(Shown(WindowType.SettingsWindow));
 
         Restart();
         Boot(3f);
@@ -441,7 +442,7 @@ public class ServicesTests : GameTest
         List<string> holidays = ModuleManager.Instance.jsonManager.JsonToObject<List<string>>(ModuleManager.Instance.resManager.LoadConfig("Days"));
         bool day = now.DayOfWeek == DayOfWeek.Sunday || now.DayOfWeek == DayOfWeek.Friday || now.DayOfWeek == DayOfWeek.Tuesday
             || holidays.Contains(now.ToString("yyyy-MM-dd"));
-        Assert.Equal(!(day && now.Hour == 20), IsOpen(WindowType.PuzzlePreventionTipsWindow));
+        Assert.Equal(!(day && now.Hour == 20), Shown(WindowType.PuzzlePreventionTipsWindow));
         Assert.Equal(0, StaticConstVariable.realName.longinTime);
     }
 
@@ -496,7 +497,7 @@ public class ServicesTests : GameTest
     /// <summary>From wherever the player is: home's story picker, spring levels, level 1.</summary>
     static void StartSpringLevel1()
     {
-        if (!IsOpen(WindowType.HomeWindow))
+        if (!Shown(WindowType.HomeWindow))
         {
             ModuleManager.Instance.sceneMgr.GoToHome();
             Run(0.5f);
@@ -542,24 +543,9 @@ public class ServicesTests : GameTest
         return body + "10X98765432"[body.Select((c, i) => (c - '0') * weights[i]).Sum() % 11];
     }
 
-    static void Tap(string name)
-    {
-        Assert.Null(Start.Do("tap", name));
-    }
-
     static void Type(string field, string text)
     {
         Assert.Null(Start.Do("type", field + " " + text));
-    }
-
-    static string TextOf(string name)
-    {
-        return LevelScene.Find(name).GetComponent<Text>().text;
-    }
-
-    static bool IsOpen(WindowType type)
-    {
-        return LevelScene.Shown(type);
     }
 
     /// <summary>The toasts on screen.</summary>
