@@ -21,7 +21,7 @@ public class PuzzlePreventionHelp : MonoSingleton<PuzzlePreventionHelp>
         {
             StartCoroutine(LoppCheck());
             #region 节假日与周末
-            if (System.DateTime.Now.DayOfWeek == System.DayOfWeek.Sunday || System.DateTime.Now.DayOfWeek == System.DayOfWeek.Friday || System.DateTime.Now.DayOfWeek == System.DayOfWeek.Tuesday || TodayIsJiejiaRi())
+            if (System.DateTime.Now.DayOfWeek == System.DayOfWeek.Sunday || System.DateTime.Now.DayOfWeek == System.DayOfWeek.Friday || System.DateTime.Now.DayOfWeek == System.DayOfWeek.Saturday || TodayIsJiejiaRi())
             {
                 ChekcTime();
                 return;

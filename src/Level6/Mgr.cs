@@ -9,7 +9,7 @@ namespace Level6
 	/// </summary>
 	public class Mgr : SingletonMono<Mgr>, ILeftRightScreen
 	{
-		public Me me;
+		public Level3.Me me;
 
 		public override void Awake()
 		{

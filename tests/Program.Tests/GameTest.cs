@@ -18,6 +18,7 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         // No test reaches the ID-check service's own address: unless a test starts the stand-in, it is a closed local port.
         Environment.SetEnvironmentVariable("ID_CHECK_URL", "http://127.0.0.1:9/");
+        Environment.SetEnvironmentVariable("GAME_RESOURCES", null);
         Restart();
         StaticConstVariable.gameType = GameType.Spring;
     }

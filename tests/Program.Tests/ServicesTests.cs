@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using IdCheck;
@@ -433,16 +434,21 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void AMinorMayPlayOnlyAtTwentyOClockOnSundayFridayTuesdayOrAHoliday()
+    public void AMinorMayPlayOnAHolidayOnlyAtTwentyOClock()
     {
-        // The check reads the real clock, so this states what it must decide right now.
+        // Today is made a holiday in a copy of the game's data, so only the real clock's hour decides.
+        string resources = Path.Combine(dataDir, "Resources");
+        foreach (string file in Directory.GetFiles(Resources.root, "*", SearchOption.AllDirectories))
+        {
+            string copy = Path.Combine(resources, Path.GetRelativePath(Resources.root, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+        File.WriteAllText(Path.Combine(resources, "Config", "Days.json"), "[\"" + DateTime.Now.ToString("yyyy-MM-dd") + "\"]");
+        Environment.SetEnvironmentVariable("GAME_RESOURCES", resources);
         ReturningPlayer(child: true);
         Boot(3f);
-        DateTime now = DateTime.Now;
-        List<string> holidays = ModuleManager.Instance.jsonManager.JsonToObject<List<string>>(ModuleManager.Instance.resManager.LoadConfig("Days"));
-        bool day = now.DayOfWeek == DayOfWeek.Sunday || now.DayOfWeek == DayOfWeek.Friday || now.DayOfWeek == DayOfWeek.Tuesday
-            || holidays.Contains(now.ToString("yyyy-MM-dd"));
-        Assert.Equal(!(day && now.Hour == 20), Shown(WindowType.PuzzlePreventionTipsWindow));
+        Assert.Equal(DateTime.Now.Hour != 20, Shown(WindowType.PuzzlePreventionTipsWindow));
         Assert.Equal(0, StaticConstVariable.realName.longinTime);
     }
 

@@ -790,7 +790,7 @@ public class SpringLevelTests1 : GameTest
             Open(6);
             Level("Level6", 1, 5);
             Animations("pour_rice", "pour_flour", "pour_water", "shenghuo", "add_fire", "add_wood", "stir");
-            Add<Level6.Mgr>(new GameObject("Mgr"), m => m.me = new GameObject("me").AddComponent<Me>());
+            Add<Level6.Mgr>(new GameObject("Mgr"), m => m.me = Add<Level3.Me>(Sprite("me", -5, -3), c => c.endX = 7));
             GameObject pan = Sprite("panTirgger", 0, 0);
             GameObject stove = Sprite("woodTirgger", 2, -2);
             Sprite("fire", 0, -2).AddComponent<Animator>();
@@ -874,6 +874,12 @@ public class SpringLevelTests1 : GameTest
         }
 
         Build();
+        TapUI("RightBrn");
+        Run(1);
+        Assert.Equal(7, Find("me").transform.position.x, 3);
+        TapUI("LeftBtn");
+        Run(1);
+        Assert.Equal(-5, Find("me").transform.position.x, 3);
         Tap(Find("spoonCanotUse"));
         Assert.Equal("spoon", Find("text").GetComponent<Text>().text);
         DropSlot(wood, new Vector3(2, -2, 0));
