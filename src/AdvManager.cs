@@ -1,4 +1,3 @@
-using System;
 using UnityEngine.Events;
 
 /// <summary>
@@ -69,8 +68,6 @@ public class AdvManager : MonoSingleton<AdvManager>
             Print.Log("AdvManager: no ad SDK, rewarded video not shown");
             return;
         }
-        // The callers count the video in today's record.
-        StartNewDayRecord();
         GromoreAdManager.Instance.ShowVideo(onShowOrFail, onReward);
     }
 
@@ -129,22 +126,7 @@ public class AdvManager : MonoSingleton<AdvManager>
     private void OnFullVideoShown()
     {
         InterstialTimerMgr.Instance.ResetTimer();
-        IntersitialRewardMgr rewardMgr = StartNewDayRecord();
         StaticConstVariable.interstitialReward.wathcInterstitial++;
-        rewardMgr.Write();
-    }
-
-    /// <summary>
-    /// Starts a new daily record when the day has changed since the record was read.
-    /// </summary>
-    private IntersitialRewardMgr StartNewDayRecord()
-    {
-        // Instance first: it reads the record when it is created.
-        IntersitialRewardMgr rewardMgr = IntersitialRewardMgr.Instance;
-        if (StaticConstVariable.interstitialReward.today != DateTime.Now.ToString("yyyy-MM-dd"))
-        {
-            StaticConstVariable.interstitialReward = new InterstitialReward();
-        }
-        return rewardMgr;
+        MonoSingleton<ModuleManager>.Instance.intersitialRewardMgr.Write();
     }
 }

@@ -66,7 +66,6 @@ namespace UnityEngine.EventSystems
         public GameObject pointerDrag { get; set; }
         public InputButton button { get; set; }
         public Camera enterEventCamera => Camera.main;
-        public Camera pressEventCamera => Camera.main;
     }
 
     public struct RaycastResult
@@ -95,11 +94,6 @@ namespace UnityEngine.EventSystems
         }
 
         public static EventSystem current { get; } = new EventSystem();
-
-        public bool IsPointerOverGameObject()
-        {
-            return over != null;
-        }
 
         // The UI object under the pointer and its parents, nearest first.
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)

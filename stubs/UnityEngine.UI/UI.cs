@@ -154,16 +154,9 @@ namespace UnityEngine.UI
         {
         }
 
-        [Serializable]
-        public class SubmitEvent : UnityEvent<string>
-        {
-        }
-
         private string value = "";
 
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
 
         // Setting the text from code raises onValueChanged when it changes, as in Unity.
         public string text

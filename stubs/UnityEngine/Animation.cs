@@ -91,7 +91,6 @@ namespace UnityEngine
         public bool isPlaying => ClipEvents.IsPending(this);
 
         // Host API: give the component a named clip, as the inspector would.
-        public void AddClip(AnimationClip clip, string newName) => clips.Add(new KeyValuePair<string, AnimationClip>(newName, clip));
 
         public bool Play() => Play(clip != null ? clip.name : null);
 

@@ -112,15 +112,6 @@ namespace UnityEngine
             Engine.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsDead(obj))
-            {
-                return;
-            }
-            obj.DestroyNow();
-        }
-
         internal virtual void DestroyNow()
         {
             destroyed = true;
@@ -553,15 +544,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.done = true;
-                coroutines.Remove(routine);
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in coroutines)
@@ -589,11 +571,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             invocations.RemoveAll(i => i.method == methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return invocations.Any(i => i.method == methodName);
         }
     }
 
@@ -649,12 +626,6 @@ namespace UnityEngine
         {
             get { return localPos; }
             set { localPos = value; }
-        }
-
-        public Quaternion localRotation
-        {
-            get { return localRot; }
-            set { localRot = value; }
         }
 
         public Vector3 localScale
@@ -800,23 +771,6 @@ namespace UnityEngine
             SetSiblingIndex(int.MaxValue);
         }
 
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentTransform)
-            {
-                if (t == p)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         public void Translate(Vector3 translation)
         {
             Translate(translation, Space.Self);
@@ -846,6 +800,5 @@ namespace UnityEngine
     public sealed partial class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100f, 100f);
-        public Vector2 anchoredPosition;
     }
 }

@@ -250,12 +250,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-
-        public static float realtimeSinceStartup
-        {
-            get { return unscaledTime; }
-        }
 
         public static int frameCount
         {

@@ -314,39 +314,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue;
-        }
-
-        public static void SetInt(string key, int value)
-        {
-            SetString(key, value.ToString());
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Values.TryGetValue(key, out string v) && float.TryParse(v, System.Globalization.NumberStyles.Float,
-                System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            SetString(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
@@ -359,13 +326,6 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform
-    {
-        WindowsEditor = 7,
-        Android = 11,
-        IPhonePlayer = 8
-    }
-
     public static partial class Application
     {
         /// <summary>URLs the game asked to open, in order.</summary>
@@ -376,11 +336,6 @@ namespace UnityEngine
         public static string persistentDataPath
         {
             get { return Environment.GetEnvironmentVariable("GAME_DATA_DIR") ?? Path.Combine(AppContext.BaseDirectory, "PersistentData"); }
-        }
-
-        public static RuntimePlatform platform
-        {
-            get { return RuntimePlatform.Android; }
         }
 
         public static bool isPlaying

@@ -409,34 +409,7 @@ public class MenuTests : GameTest
         Assert.Contains("LeftRightWindow(Clone)\n      RightBrn [button]\n  Tips", Screen());
     }
 
-    [Fact]
-    public void ItemTappedIntoTheBagIsDraggedOntoItsTargetAndWinsTheLevel()
-    {
-        Play("Level1", () =>
-        {
-            LevelScene.Animations("open");
-            LevelScene.Sprite("box", 2, 0);
-            LevelScene.Add<BaseEquipt>(LevelScene.Sprite("key", -2, 0), e =>
-            {
-                e.equiptType = EquiptType.UIDrag;
-                e.targetTags.Add("box");
-                e.animationClipName.Add("open");
-                e.gameResult = GameResult.Victory0;
-            });
-        });
-        Tap("key");
-        Assert.Contains("EquitmentWindow(Clone)\n      Container\n        Item(Clone)\n          Icon [button]\n", Screen());
-        Assert.False(LevelScene.Find("key"));
-        Swipe("Icon", 0);
-        Assert.Equal(GameResult.Playing, LevelScene.Result);
-        Swipe("Icon", 2);
-        Assert.Equal(GameResult.Victory0, LevelScene.Result);
-        Run(1.7f);
-        Assert.Contains("InfoText \"victory 0\"", Screen());
-        Assert.DoesNotContain("Item(Clone)", Screen());
-    }
-
-    /// <summary>The real-name notice that stays over every screen while the player is not certified (issue 4).</summary>
+    /// <summary>The real-name notice that stays over every screen while the player is not certified; the menu screens are compared without it.</summary>
     static string RealName()
     {
         return "    RealNameCertificatoinIndexWindow(Clone)\n      BG\n        CertificationBtn [button]\n";

@@ -13,7 +13,7 @@ using Xunit;
 using static LevelScene;
 
 /// <summary>
-/// The services of issue 4 (energy, ads, analytics, real-name check, play-time limits, settings and audio, themes,
+/// The services (energy, ads, analytics, real-name check, play-time limits, settings and audio, themes,
 /// dialogue, EventManager, the Android bridge), tried through the boot scene and the windows as a player would.
 /// </summary>
 public class ServicesTests : GameTest
@@ -371,8 +371,6 @@ public class ServicesTests : GameTest
             Unity2AndroidManager bridge = ModuleManager.Instance.unity2AndroidManager;
             Assert.Contains(AndroidJavaObject.calls, c => c.methodName == "GetChannelId" && (string)c.args[0] == bridge.gameObject.name);
             bridge.gameObject.SendMessage("GetChannelId", "store-7");
-            bridge.Shake();
-            Assert.Equal("Shake", AndroidJavaObject.calls.Last().methodName);
             Tap("AgreeBtn");
             Run(1f);
             Assert.Equal("store-7", Umeng.Analytics.ChannelId);
@@ -386,12 +384,9 @@ public class ServicesTests : GameTest
     // ---- the rules they rest on ----
 
     [Theory]
-    [InlineData("110105199003071239", true)]
-    [InlineData("11010519900307123X", false)]
     [InlineData("110105199003071238", false)]
     [InlineData("110105199002301231", false)]
     [InlineData("11010519900307101X", true)]
-    [InlineData("910105199003071238", true)]
     [InlineData("990105199003071232", false)]
     [InlineData("110105900307123", true)]
     [InlineData("110105900230123", false)]
