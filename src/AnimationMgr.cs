@@ -55,7 +55,7 @@ public class AnimationMgr : MonoSingleton<AnimationMgr>
     public void UpToDown(Transform transform)
     {
         transform.localPosition = new Vector3(0, 1000, 0);
-        transform.DOMoveY(0, 0.3f);
+        transform.DOLocalMoveY(0, 0.3f);
     }
     public void LeftToRight(Transform transform, float right = 2000)
     {

@@ -3,6 +3,7 @@ using UnityEngine;
 public class AudioEffect : MonoBehaviour
 {
     private AudioSource audioSource;
+    private int scheduleId;
     void Awake()
     {
         audioSource = this.GetComponent<AudioSource>();
@@ -25,7 +26,7 @@ public class AudioEffect : MonoBehaviour
         audioSource.clip = audioClip;
         audioSource.volume = volume;
         audioSource.Play();
-        MonoSingleton<ModuleManager>.Instance.timeManager.AddSchedule(
+        scheduleId = MonoSingleton<ModuleManager>.Instance.timeManager.AddSchedule(
            delegate
            {
                MonoSingleton<ModuleManager>.Instance.poolManager.CollectObject(this.gameObject, SingletonMono<AudioManger>.Instance.audioContainer);
@@ -35,12 +36,13 @@ public class AudioEffect : MonoBehaviour
     }
 
     /// <summary>
-    /// Also returns the object to the pool as soon as playback stops.
+    /// Also returns the object to the pool as soon as playback stops, dropping the timed return.
     /// </summary>
     void Update()
     {
         if(!audioSource.isPlaying)
         {
+            MonoSingleton<ModuleManager>.Instance.timeManager.Remove(scheduleId);
             MonoSingleton<ModuleManager>.Instance.poolManager.CollectObject(this.gameObject, SingletonMono<AudioManger>.Instance.audioContainer);
         }
     }

@@ -40,8 +40,11 @@ public class PrivacyWindow : BaseWindow
         base.OnEnable();
         ModuleManager.Instance.animationManager.OpenWindowAnimation(TransformHelper.FindChildByName(this.transform, "BG"), () => {
             // Pauses only after the open animation finishes, so a scaled-time animation still gets
-            // to play.
-            Time.timeScale = 0f;
+            // to play; not once the player has already agreed and the window is closed.
+            if (IsVisible())
+            {
+                Time.timeScale = 0f;
+            }
         });
     }
 

@@ -34,9 +34,10 @@ public class SceneMgr : MonoSingleton<SceneMgr>
         MonoSingleton<ModuleManager>.Instance.audioManger.SetGameBgMusic();
 
         // With too little energy and no skip, only the purchase window opens: no scene loads and
-        // no energy is spent.
+        // no energy is spent, so the loading window closes again.
         if (!SingletonMono<PowerCtrl>.Instance.IsPowerEnough && !skipBeginAnim)
         {
+            MonoSingleton<ModuleManager>.Instance.windowManager.CloseWindow(WindowType.LoadingWindow);
             MonoSingleton<ModuleManager>.Instance.windowManager.OpenWindow(WindowType.PurcahsePowerWindow);
         }
         else

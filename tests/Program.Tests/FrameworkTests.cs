@@ -88,6 +88,19 @@ public class FrameworkTests : GameTest
     }
 
     [Fact]
+    public void UpToDownDropsANodeFromAboveOntoItsParentsCentre()
+    {
+        Transform parent = new GameObject("Parent").transform;
+        parent.position = new Vector3(0, 500, 0);
+        Transform node = new GameObject("Node").transform;
+        node.SetParent(parent, false);
+        ModuleManager.Instance.animationManager.UpToDown(node);
+        Assert.Equal(1000, node.localPosition.y);
+        Run(0.5f);
+        Assert.Equal(0, node.localPosition.y, 3);
+    }
+
+    [Fact]
     public void WindowsOpenOnceResidentOnesKeepTheirViewOthersAreRebuilt()
     {
         BootScene.Services();

@@ -66,6 +66,17 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void AgreeingBeforeThePrivacyNoticeHasFinishedOpeningLeavesTheGameRunning()
+    {
+        Boot();
+        Run(0.3f);
+        Tap("AgreeBtn");
+        Run(2.5f);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal("Home", Scene());
+    }
+
+    [Fact]
     public void HomeButtonsOpenTheAgeNoticeAndTheEnergyWindowAndSwitchMusicAndSound()
     {
         Home();

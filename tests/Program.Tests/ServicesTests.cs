@@ -40,6 +40,10 @@ public class ServicesTests : GameTest
         StaticConstVariable.gameData.power = 0;
         ModuleManager.Instance.gameDataMgr.Write();
         Assert.Equal("0/30", TextOf("powerText"));
+        ModuleManager.Instance.sceneMgr.LoadLevel();
+        Assert.True(Shown(WindowType.PurcahsePowerWindow));
+        Assert.False(Shown(WindowType.LoadingWindow));
+        Tap("QuitBtn");
         Tap("BreakThroughPlotBtn");
         Tap("SpringBtn");
         Tap("Level1");
@@ -262,6 +266,25 @@ public class ServicesTests : GameTest
         Assert.True(StaticConstVariable.settings.isBG);
         Assert.False(StaticConstVariable.settings.isSound);
         Assert.False(LevelScene.Find("SoundBtn").GetComponent<UIToggle>().isOn);
+    }
+
+    [Fact]
+    public void ATimedSoundThatStopsEarlyDoesNotLaterPoolTheSoundThatReusesItsSource()
+    {
+        ReturningPlayer();
+        Boot(3f);
+        AudioManger audio = SingletonMono<AudioManger>.Instance;
+        audio.Play_victory();
+        AudioEffect effect = audio.audioContainer.GetComponentInChildren<AudioEffect>();
+        effect.PlayAudio(effect.GetComponent<AudioSource>().clip, 1);
+        Run(0.5f);
+        Assert.False(effect.gameObject.activeSelf);
+        audio.Play_victory();
+        Assert.Same(effect, audio.audioContainer.GetComponentInChildren<AudioEffect>());
+        // The next sound on that source lasts longer than the first one's second.
+        effect.GetComponent<AudioSource>().loop = true;
+        Run(1f);
+        Assert.True(effect.gameObject.activeSelf);
     }
 
     [Fact]
