@@ -231,18 +231,23 @@ public class FilterSensitiveTools
             wordlenght = 0;
             nextCursor = cursor + 1;
             bool result = false;
+            // Compared as the dictionary was stored: half-width and lower case.
+            string text = ToDBC(sourctText);
 
             //开始遍历非法词的逐个字符，验证原文是否包含非法词组
             for (int i = 0; i < blackWord.Length; i++)
             {
                 int addtemp = 0;
                 if (nextCursor >= sourctText.Length)
+                {
+                    result = false;
                     break;
+                }
 
                 //判断下一个字符是否是特殊字符
                 for (int j = nextCursor; j < sourctText.Length; j++)
                 {
-                    if (isCHS(sourctText[j]) || isNum(sourctText[j]) || isAlphabet(sourctText[j]))
+                    if (isCHS(text[j]) || isNum(text[j]) || isAlphabet(text[j]))
                         break;
                     else
                     {
@@ -256,7 +261,7 @@ public class FilterSensitiveTools
                 }
 
                 //判断原文的下一个字符是否匹配非法词的下一个字符，如果没找到则指针回到下一个文字，继续遍历
-                if (blackWord[i] != sourctText[nextCursor + addtemp])
+                if (nextCursor + addtemp >= text.Length || blackWord[i] != text[nextCursor + addtemp])
                 {
                     result = false;
                     break;

@@ -571,6 +571,11 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
         {
             string errMsg = "OnError-- code : " + code + "--message : " + message;
             Print.Log("<Unity Log>..." + errMsg);
+            if (splashAdCallback != null)
+            {
+                splashAdCallback.Invoke();
+                splashAdCallback = null;
+            }
         }
 
         public void OnSplashAdLoad(ABUSplashAd ad)
@@ -583,6 +588,11 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
         public void OnAdLoadTimeout()
         {
             Print.Log("<Unity Log>...OnAdLoadTimeout");
+            if (splashAdCallback != null)
+            {
+                splashAdCallback.Invoke();
+                splashAdCallback = null;
+            }
         }
     }
 

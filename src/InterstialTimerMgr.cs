@@ -15,12 +15,13 @@ public class InterstialTimerMgr : MonoSingleton<InterstialTimerMgr>
     }
 
     /// <summary>
-    /// Clears the flag, then sets it true again after adtime seconds (60). Each call schedules its
-    /// own StartTimer.
+    /// Clears the flag, then sets it true again after adtime seconds (60). A pending StartTimer from an
+    /// earlier call is dropped.
     /// </summary>
     public void ResetTimer()
     {
         timeToShowInterstitialAd = false;
+        CancelInvoke("StartTimer");
         Invoke("StartTimer", adtime);
     }
 

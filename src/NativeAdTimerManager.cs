@@ -13,12 +13,13 @@ public class NativeAdTimerManager : MonoSingleton<NativeAdTimerManager>
     }
 
     /// <summary>
-    /// Clears the flag, then sets it true again after adtime (60) seconds. Each call queues its own
-    /// StartTimer.
+    /// Clears the flag, then sets it true again after adtime (60) seconds. A pending StartTimer from an
+    /// earlier call is dropped.
     /// </summary>
     public void ResetTimer()
     {
         timeToShowNative = false;
+        CancelInvoke("StartTimer");
         Invoke("StartTimer", adtime);
     }
 

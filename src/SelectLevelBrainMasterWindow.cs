@@ -245,7 +245,6 @@ public class SelectLevelBrainMasterWindow : BaseWindow
                 switch (type)
                 {
                     case LevelType.Unlock:
-                    case LevelType.Lock:
                     case LevelType.Finished:
                     case LevelType.Select:
                         // Entering a level needs enough energy. Otherwise the energy purchase
@@ -299,6 +298,7 @@ public class SelectLevelBrainMasterWindow : BaseWindow
                             MonoSingleton<ModuleManager>.Instance.uploadEventManager.UploadEvent("Show_Rewarded_Video_Scene", eventValues);
                         });
                         break;
+                    case LevelType.Lock:
                     case LevelType.Line:
                         break;
                 }
@@ -308,10 +308,10 @@ public class SelectLevelBrainMasterWindow : BaseWindow
 
     private void ButtonActive()
     {
-        // Page 0 is checked first, so with only one page the right button stays visible.
+        // Page 0 is checked first; with only one page there is no right button.
         if (currentPage == 0)
         {
-            transform.FindChildByName("RightBtn").gameObject.SetActive(true);
+            transform.FindChildByName("RightBtn").gameObject.SetActive(indexPage > 1);
             transform.FindChildByName("LeftBtn").gameObject.SetActive(false);
         }
         else if (currentPage == (indexPage - 1))

@@ -248,9 +248,6 @@ public class SelectLevelNormalWindow : BaseWindow
                 switch (item.levelType)
                 {
                     case LevelType.Unlock:
-                    // Lock is listed with the playable states, so a locked level starts like an
-                    // open one if its button is clickable.
-                    case LevelType.Lock:
                     case LevelType.Finished:
                     case LevelType.Select:
 
@@ -306,6 +303,7 @@ public class SelectLevelNormalWindow : BaseWindow
                         );
 
                         break;
+                    case LevelType.Lock:
                     default:
                         break;
                 }
@@ -318,7 +316,7 @@ public class SelectLevelNormalWindow : BaseWindow
     {
         if (currentPage == 0)
         {
-            TransformHelper.FindChildByName(this.transform, "RightBtn").gameObject.SetActive(true);
+            TransformHelper.FindChildByName(this.transform, "RightBtn").gameObject.SetActive(indexPage > 1);
             TransformHelper.FindChildByName(this.transform, "LeftBtn").gameObject.SetActive(false);
         }
         else if (currentPage == indexPage - 1)

@@ -128,9 +128,8 @@ public class ThemeSelectLevelWindow : BaseWindow
                 switch (levelType)
                 {
                     case LevelType.Unlock:
-                    case LevelType.Lock:
                     case LevelType.Finished:
-                    // These four states share one path: an energy check, then entering the level.
+                    // These three states share one path: an energy check, then entering the level.
                     case LevelType.Select:
                         // Without enough energy, only the purchase window opens and nothing else
                         // changes.
@@ -191,7 +190,8 @@ public class ThemeSelectLevelWindow : BaseWindow
 
                         });
                         break;
-                    // The Line state does nothing on click.
+                    // The Lock and Line states do nothing on click.
+                    case LevelType.Lock:
                     case LevelType.Line:
 
                         break;
