@@ -40,9 +40,9 @@ namespace Level2005
 
         public void pencil_eraser_start(string animationClipName, RaycastHit2D hit, EquiptNode myself)
         {
-            // Combining pencil and eraser marks the level over straight away, before the result is
-            // revealed.
-            StaticConstVariable.baseLevelMgr.GameState = GameState.GameOver;
+            // Combining pencil and eraser is a middle step: input stays blocked only while the clip
+            // plays, and the clip's end hands it back.
+            StaticConstVariable.baseLevelMgr.GameState = GameState.GamePlayingAnim;
             pencil.gameObject.SetActive(false);
             eraser.gameObject.SetActive(false);
         }

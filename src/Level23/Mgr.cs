@@ -51,12 +51,13 @@ namespace Level23
         }
 
         /// <summary>
-        /// An empty selection does nothing, so the player can't confirm without picking. One wrong
+        /// An empty selection does nothing, so the player can't confirm without picking, and
+        /// neither does a confirm while the right mark is shown. One wrong
         /// pick in the set is enough to schedule a defeat 2000 ms later.
         /// </summary>
         void ConfirmAction()
         {
-            if (selectAnswers.Count == 0)
+            if (selectAnswers.Count == 0 || right.gameObject.activeSelf)
             {
                 return;
             }

@@ -100,6 +100,7 @@ namespace Level24
                     // Turning the table while any diner is eating counts as a defeat.
                     if (eatingNum > 0)
                     {
+                        gameOver = true;
                         StaticConstVariable.baseLevelMgr.GameResultAction(GameResult.GameDefeat0);
                     }
                     else
@@ -192,6 +193,7 @@ namespace Level24
                 {
                     if (eatingNum > 0)
                     {
+                        gameOver = true;
                         StaticConstVariable.baseLevelMgr.GameResultAction(GameResult.GameDefeat0);
                         return;
                     }

@@ -77,7 +77,7 @@ namespace Level5002
                 {
                     isBlowUp = 1;
                     dialTrigger = hit.collider.transform;
-                    camera.transform.DOMove(hit.collider.transform.position, 0.5f);
+                    camera.transform.DOMove(new Vector3(hit.collider.transform.position.x, hit.collider.transform.position.y, camera.transform.position.z), 0.5f);
                     camera.DOOrthoSize(camera.orthographicSize * 0.6f, 0.5f).onComplete = () =>
                     {
                         isBlowUp = 2;
@@ -124,9 +124,9 @@ namespace Level5002
             bool isTrue = true;
             for (int i = 0; i < dial.transform.childCount; i++)
             {
-                // A dial counts as correct only when its z angle floors to 0. With snapped steps,
-                // a dial sitting just below 360 floors to 359 and does not pass.
-                int value = (int) Mathf.Abs(Mathf.Floor(dial.transform.GetChild(i).eulerAngles.z % 360));
+                // A dial counts as correct only when its z angle rounds to 0. With snapped steps,
+                // a dial sitting just below 360 rounds to 360, which is 0 as well.
+                int value = (int) Mathf.Abs(Mathf.Round(dial.transform.GetChild(i).eulerAngles.z) % 360);
                 if (value != 0)
                 {
                     isTrue = false;

@@ -33,12 +33,14 @@ namespace Level7
                     break;
                 }
             }
+            List<GameObject> allGos = gos;
             gos = tempGOs;
             GameObject tempGameObject = null;
-            // In Level9 a fixed picture always comes first.
+            // In Level9 a fixed picture always comes first, taken from all the pictures when the
+            // random pick left it out.
             if (SceneManager.GetActiveScene().name == "Level9")
             {
-                foreach (GameObject temp in gos)
+                foreach (GameObject temp in allGos)
                 {
                     if (temp.gameObject.name == "couplet_an_01")
                     {

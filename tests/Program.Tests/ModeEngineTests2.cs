@@ -117,9 +117,12 @@ public class ModeEngineTests2 : GameTest
             LevelScene.Drag(At(-back / 2), At(back / 2), 1);
         }
 
+        float depth = Camera.main.transform.position.z;
         LevelScene.Tap(centre);
         Run(0.6f);
         Assert.Equal(3f, Camera.main.orthographicSize, 3);
+        // The camera keeps its depth in front of the dials.
+        Assert.Equal(depth, Camera.main.transform.position.z, 3);
         Assert.Null(LevelScene.Find("dialTrigger"));
         Turn(outer, 1.5f, outer.transform.eulerAngles.z - 135);
         Turn(inner, 0.5f, inner.transform.eulerAngles.z - 67.5f);
@@ -136,6 +139,8 @@ public class ModeEngineTests2 : GameTest
         Run(0.6f);
         Assert.Equal(5f, Camera.main.orthographicSize, 3);
         Assert.NotNull(LevelScene.Find("dialTrigger"));
+        // A dial back at zero may read a hair below 360.
+        outer.transform.eulerAngles = new Vector3(0, 0, -0.001f);
         LevelScene.Tap(open);
         Assert.Equal("open_right", anim.lastPlayed);
         Won("Level5002");

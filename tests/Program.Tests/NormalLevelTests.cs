@@ -416,7 +416,10 @@ public class NormalLevelTests : GameTest
         cb.basketball_board_pencil.GetComponent<Collider2D>().enabled = false;
         cb.basketballFinish_type = Hidden(new GameObject("finish_type"));
         cb.knife = Item("knife", -2, -4, EquiptType.Drag, 1, null, Clip("book", "knife_book", cb.knife_book_start, cb.knife_book)).gameObject;
-        cb.pencil = Item("pencil", -1, -4, EquiptType.Drag, 1, null, Clip("eraser", "pencil_eraser", cb.pencil_eraser_start, cb.pencil_eraser)).gameObject;
+        CallbackData combine = Clip("eraser", "pencil_eraser", cb.pencil_eraser_start, cb.pencil_eraser);
+        GameState whileCombining = GameState.GameStart;
+        combine.playAnimationStartEvent.AddListener((c, h, n) => whileCombining = StaticConstVariable.baseLevelMgr.GameState);
+        cb.pencil = Item("pencil", -1, -4, EquiptType.Drag, 1, null, combine).gameObject;
         cb.type = Item("type", 0, -4, EquiptType.Drag, 2, null, Clip("books_broken", "type_brokenBook", cb.type_brokenBook_start, cb.type_brokenBook),
             Clip("trigger", "type_basketballBoardFinish", cb.type_basketballBoardFinish_start, cb.type_basketballBoardFinish)).gameObject;
         cb.pencil_down = Hidden(Item("pencil_down", 1, -4, EquiptType.Drag, 1, null, Clip("basketball_board", "pencil_book", cb.pencil_book_start, cb.pencil_book)).gameObject);
@@ -426,6 +429,8 @@ public class NormalLevelTests : GameTest
         Drop(cb.knife, cb.book);
         Assert.True(cb.books_broken.activeSelf);
         Drop(cb.pencil, cb.eraser);
+        // A middle step: the level is not over while its clip plays.
+        Assert.Equal(GameState.GamePlayingAnim, whileCombining);
         Drop(cb.pencil_down, cb.basketball_board);
         Assert.True(cb.basketball_board_pencil.activeSelf);
         Assert.False(cb.basketball_board.activeSelf);

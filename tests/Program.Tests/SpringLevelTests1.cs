@@ -85,7 +85,7 @@ public class SpringLevelTests1 : GameTest
 
     /// <summary>Level7's scene (Level9's too): two pictures, each with its left, right and middle slots and
     /// couplets; the second picture's middle couplet swings.</summary>
-    static List<GameObject> Couplets(int level)
+    static List<GameObject> Couplets(int level, int total = 6, bool hidden = false)
     {
         Level("Level" + level);
         Animations();
@@ -112,11 +112,12 @@ public class SpringLevelTests1 : GameTest
                 }).gameObject);
             }
             Add<CoupletRamdom>(picture.gameObject, r => r.goes = pair);
+            picture.gameObject.SetActive(!hidden);
             pictures.Add(picture.gameObject);
         }
         Add<Level7.Mgr>(new GameObject("Mgr"), m =>
         {
-            m.total = 6;
+            m.total = total;
             m.gos = new List<GameObject>(pictures);
             m.right = right;
             m.wrong = wrong;
@@ -673,6 +674,22 @@ public class SpringLevelTests1 : GameTest
         Won(9);
         Assert.True(Find("RawImage").activeSelf);
         Assert.Null(Find("InfoSprite"));
+    }
+
+    [Fact]
+    public void Level9ShowsItsPictureFirstWhenTheDrawLeftItOut()
+    {
+        Open(9);
+        List<GameObject> pictures = null;
+        // The pictures wait hidden; one is drawn of the two, so the draw leaves the fixed one out about
+        // every other time.
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => pictures = Couplets(9, 3, true);
+        for (int i = 0; i < 12; i++)
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Level9");
+            Engine.Step(Frame);
+            Assert.True(pictures[0].activeSelf);
+        }
     }
 
     [Fact]

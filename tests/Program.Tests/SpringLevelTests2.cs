@@ -606,6 +606,15 @@ public class SpringLevelTests2 : GameTest
         Answer(3, 0, 1, 2, 3);
         Assert.True(quiz.wrong.activeSelf);
         Lost(0);
+
+        // Ticking again and confirming again while the right mark shows does not skip question 2.
+        Fresh(23);
+        Build();
+        LevelScene.Tap(LevelScene.Find("q1_0"));
+        LevelScene.Tap(LevelScene.Find("confirm"));
+        Answer(1, 0, 0);
+        Assert.Equal(2, quiz.index);
+        Assert.True(LevelScene.Find("q2_0").activeSelf);
     }
 
     [Fact]
@@ -714,6 +723,9 @@ public class SpringLevelTests2 : GameTest
         }
         LevelScene.Tap(LevelScene.Find("rightBtn"));
         Lost(0);
+        // The level stops there: a dish in reach tapped afterwards is not eaten.
+        LevelScene.Tap(dinner.getCanEat(dinner.meTarget.position, 3).Select(c => c.GetComponent<Food>()).First(f => f.has()).gameObject);
+        Assert.False(cb.meEat);
     }
 
     [Fact]
