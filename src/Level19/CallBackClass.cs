@@ -232,12 +232,12 @@ namespace Level19
 
         /// <summary>
         /// Shows the plated dumpling matching the wrapper taken last, hence index-1. It needs
-        /// Hidejiaozipi to have run at least once, or the index is -1. Once index reaches
+        /// Hidejiaozipi to have run at least once, or the index is -1. Once index passes
         /// finishJiaos.Count, nothing is shown.
         /// </summary>
         public void ShowDumplingsFinish()
         {
-            if (index >= finishJiaos.Count)
+            if (index > finishJiaos.Count)
             {
                 return;
             }

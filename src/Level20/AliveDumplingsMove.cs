@@ -41,15 +41,15 @@ namespace Level20
             time += speedXX * Time.deltaTime;
             transform.Translate(Vector3.up * Mathf.Sin(time) * Time.deltaTime * speedY);
 
-            // Bounces off the same ±3.36 range used for the spawn x, flipping once the edge has
-            // been crossed.
+            // Bounces off the same ±3.36 range used for the spawn x, heading back inwards once the
+            // edge has been crossed.
             if (transform.localPosition.x > 3.36f)
             {
-                speedX = -speedX;
+                speedX = -Mathf.Abs(speedX);
             }
             else if (transform.localPosition.x < -3.36f)
             {
-                speedX = -speedX;
+                speedX = Mathf.Abs(speedX);
             }
         }
     }

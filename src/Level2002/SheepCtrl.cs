@@ -20,9 +20,10 @@ namespace Level2002
 
         public void Dead()
         {
-            // The Animator is stopped and the dead sprite shown. The sheep then rises 1 unit and
-            // fades out over destroyTime (0.6 s) before it is deactivated.
+            // The Animator and the collider are stopped and the dead sprite shown. The sheep then
+            // rises 1 unit and fades out over destroyTime (0.6 s) before it is deactivated.
             GetComponent<Animator>().enabled = false;
+            GetComponent<Collider2D>().enabled = false;
             transform.DOMoveY(transform.position.y + 1, destroyTime);
             GetComponent<SpriteRenderer>().sprite = deadSprite;
             GetComponent<SpriteRenderer>().DOColor(new Color(1,1,1,0), destroyTime).onComplete = (() =>

@@ -33,6 +33,7 @@ namespace Level5
 
         private void OnTriggerEnter2D(Collider2D collision)
         {
+            if (StaticConstVariable.baseLevelMgr.GameState == GameState.GameOver) return;
             // Game over is set first so that Update on this object and the road stops moving.
             StaticConstVariable.baseLevelMgr.GameState = GameState.GameOver;
             StaticConstVariable.baseLevelMgr.GameResultAction(GameResult.GameDefeat0);
