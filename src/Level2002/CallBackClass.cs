@@ -12,7 +12,7 @@ namespace Level2002
 
         public void make_weapon_start(string animationClipName,RaycastHit2D hit,EquiptNode myself)
         {
-            StaticConstVariable.baseLevelMgr.GameState = GameState.GameOver;
+            StaticConstVariable.baseLevelMgr.GameState = GameState.GamePlayingAnim;
             pencil.gameObject.SetActive(false);
             eraser.gameObject.SetActive(false);
         }
