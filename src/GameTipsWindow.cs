@@ -45,8 +45,9 @@ public class GameTipsWindow : BaseWindow
         ModuleManager.Instance.animationManager.OpenWindowAnimation(TransformHelper.FindChildByName(transform, "BG"),
             () =>
             {
-                // No pause after game over, because play is already stopped.
-                if (StaticConstVariable.baseLevelMgr.GameState != GameState.GameOver)
+                // No pause after game over, because play is already stopped, nor once the window
+                // has been closed again.
+                if (IsVisible() && StaticConstVariable.baseLevelMgr.GameState != GameState.GameOver)
                     Time.timeScale = 0;
             }
             , true);

@@ -50,8 +50,11 @@ public class PauseWindow : BaseWindow
         MonoSingleton<ModuleManager>.Instance.animationManager.OpenWindowAnimation(TransformHelper.FindChildByName(transform, "BG"), () =>
         {
             // Time is frozen only after the open animation finishes, since freezing earlier would
-            // stop the animation.
-            Time.timeScale = 0f;
+            // stop the animation; not once the window has been closed again.
+            if (IsVisible())
+            {
+                Time.timeScale = 0f;
+            }
         }, true);
         nextBtnIsAd = MonoSingleton<ModuleManager>.Instance.sceneMgr.isWatchTvToUnlockNextLevel;
         TransformHelper.FindChildByName(transform, "NextAdIcon").gameObject.SetActive(nextBtnIsAd);

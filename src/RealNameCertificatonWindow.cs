@@ -84,7 +84,7 @@ public class RealNameCertificatonWindow : BaseWindow
                                     //实名认证通过
                                     if (status == "True")
                                     {
-                                        int year = int.Parse(IDInput.text.Substring(6, 4));
+                                        int year = IDInput.text.Length == 15 ? 1900 + int.Parse(IDInput.text.Substring(6, 2)) : int.Parse(IDInput.text.Substring(6, 4));
                                         //成年
                                         if (System.DateTime.Now.Year - year >= 18)
                                         {

@@ -12,12 +12,12 @@ namespace Level2004
         public GameObject box;
 
         /// <summary>
-        /// Combining pencil and eraser marks the level over and hides both. make_weapon then
-        /// reveals the weapon.
+        /// Combining pencil and eraser blocks input while its clip plays and hides both. make_weapon
+        /// then reveals the weapon.
         /// </summary>
         public void make_weapon_start(string animationClipName, RaycastHit2D hit, EquiptNode myself)
         {
-            StaticConstVariable.baseLevelMgr.GameState = GameState.GameOver;
+            StaticConstVariable.baseLevelMgr.GameState = GameState.GamePlayingAnim;
             pencil.gameObject.SetActive(false);
             eraser.gameObject.SetActive(false);
         }

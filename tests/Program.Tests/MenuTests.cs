@@ -283,6 +283,12 @@ public class MenuTests : GameTest
         Tap("QuitBtn");
         Assert.Equal(1, Time.timeScale);
         Assert.False(Shown(WindowType.PauseWindow));
+        // Closed while its open animation ends.
+        Tap("PuaseBtn");
+        Run(0.22f);
+        Tap("QuitBtn");
+        Run(0.7f);
+        Assert.Equal(1, Time.timeScale);
         Tap("PuaseBtn");
         Tap("NextBtn");
         Assert.Equal("Level2", Scene());
@@ -394,7 +400,10 @@ public class MenuTests : GameTest
         Assert.DoesNotContain("TipsAdIcon", Screen());
         Tap("TipsBtn");
         Assert.True(Shown(WindowType.GameTipsWindow));
+        Run(0.22f);
         Tap("QuitBtn");
+        Run(0.5f);
+        Assert.Equal(1, Time.timeScale);
         Tap("PuaseBtn");
         Tap("SelectLevelBtn");
         Tap("Level1");
