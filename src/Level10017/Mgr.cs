@@ -86,6 +86,7 @@ namespace Level10017
             foreach (var item in thiefCircle.circleItems)
             {
                 var data = new CircleData();
+                data.circleItem = item;
                 // A neighbour next to the police gets count 1 and no deeper search.
                 if (item.IsNextCircleItem(policeCircle))
                 {
@@ -102,7 +103,7 @@ namespace Level10017
                     {
                         continue;
                     }
-                    // Candidates are added even with count 0, but then circleItem stays null.
+                    // Candidates are added even with count 0.
                     list.Add(data);
                     foreach (var item1 in item.circleItems)
                     {
@@ -187,7 +188,12 @@ namespace Level10017
                 return a.count < b.count ? 1 : -1; 
             });
 
-            // Throws if the list is empty, and fails if the top entry has a null circleItem.
+            // With no node to go to, the thief stays and the turn goes back to the player.
+            if (list.Count == 0)
+            {
+                index = 0;
+                return;
+            }
             thief.DOMove(list[0].circleItem.transform.position,0.5f).onComplete = ()=> {
                 thiefCircle = list[0].circleItem;
                 // Gives the turn back to the player only after the thief lands.

@@ -231,6 +231,57 @@ public class BrainMasterLevelTests : GameTest
     }
 
     [Fact]
+    public void Level10017ThiefWithoutAScoredOrFreeNodeStillGivesTheTurnBack()
+    {
+        Transform police = null, thief = null;
+        // A line of n nodes, the police at one end and the thief at the other.
+        Level10017.CircleItem[] Line(int n)
+        {
+            Open(5, "Level10017");
+            var nodes = new Level10017.CircleItem[n];
+            for (int i = 0; i < n; i++)
+            {
+                nodes[i] = Piece("circle" + i, 0, i - 4).AddComponent<Level10017.CircleItem>();
+            }
+            for (int i = 0; i < n; i++)
+            {
+                nodes[i].circleItems = i == 0 ? new[] { nodes[1] } : i == n - 1 ? new[] { nodes[i - 1] } : new[] { nodes[i - 1], nodes[i + 1] };
+            }
+            police = new GameObject("police").transform;
+            thief = new GameObject("thief").transform;
+            police.position = nodes[0].transform.position;
+            thief.position = nodes[n - 1].transform.position;
+            LevelScene.Add<Level10017.Mgr>(new GameObject("Mgr"), m =>
+            {
+                m.police = police;
+                m.thief = thief;
+                m.policeCircle = nodes[0];
+                m.thiefCircle = nodes[n - 1];
+            });
+            Run(0.2f);
+            return nodes;
+        }
+
+        // Too far for any path to score, the thief still steps, and the player moves again.
+        var line = Line(9);
+        LevelScene.Tap(line[1].gameObject);
+        Run(1.2f);
+        Near(line[7].transform.position, thief.position);
+        LevelScene.Tap(line[2].gameObject);
+        Run(0.6f);
+        Near(line[2].transform.position, police.position);
+        Assert.Empty(Engine.exceptions);
+
+        // Cornered, the thief stays and the police catches it.
+        Restart();
+        line = Line(3);
+        LevelScene.Tap(line[1].gameObject);
+        Run(0.6f);
+        LevelScene.Tap(line[2].gameObject);
+        Won(5, "Level10017");
+    }
+
+    [Fact]
     public void Level10018PiecesWinInTheSlotsOfTheirRoles()
     {
         Open(6, "Level10018");
