@@ -122,13 +122,14 @@ public class Mgr : MonoBehaviour
                         
                     }
 
+                    // Set at the throw so no press during the flight takes the item again.
+                    gameOver = true;
                     currItem.toPos(localPos, () =>
                     {
                         // Flies chase the thrown item's final world position before victory is
                         // reported.
                         flys.transform.DOMove(currItem.transform.position, 0.5f).onComplete = () =>
                         {
-                            gameOver = true;
                             StaticConstVariable.baseLevelMgr.GameResultAction(GameResult.Victory0);
                             
                             currItem = null;

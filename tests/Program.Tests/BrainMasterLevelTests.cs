@@ -477,6 +477,8 @@ public class BrainMasterLevelTests : GameTest
         Near(At(2, -3), items["slough"].transform.position);
         Playing();
         LevelScene.Drag(items["slough"], At(0, -4.5f));
+        // A second press and drag to the top edge while the slough flies takes nothing.
+        LevelScene.Drag(At(0, 0), At(0, 4.5f));
         Run(0.8f);
         Near(At(0, -7.5f), items["slough"].transform.position);
         Near(items["slough"].transform.position, flys.transform.position);
