@@ -70,8 +70,10 @@ public class Mgr : MonoBehaviour
 
     private void Victory()
     {
-        // Disabled first so further presses cannot hit the apple during the fade.
+        // Disabled first so further presses cannot hit the apple during the fade, and the hold
+        // ends so the fingers still moving do not win again.
         apple.GetComponent<Collider2D>().enabled = false;
+        isClick = false;
         apple.transform.GetComponent<SpriteRenderer>().DOColor(new Color(1, 1, 1, 0), 0.5f).onComplete = () =>
         {
             apple1.gameObject.SetActive(true);

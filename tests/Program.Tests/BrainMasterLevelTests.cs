@@ -524,9 +524,11 @@ public class BrainMasterLevelTests : GameTest
         Playing();
         Assert.False(halves[0].activeSelf);
 
-        Spread(apple.transform.position, 4);
-        Run(0.6f);
+        // The fingers go on moving well past the win; the apple is gone once the halves show.
+        Spread(apple.transform.position, 12);
+        Run(0.3f);
         Assert.True(halves[0].activeSelf && halves[1].activeSelf);
+        Assert.Equal(0f, apple.GetComponent<SpriteRenderer>().color.a);
         Won(11, "Level10023");
     }
 
