@@ -61,6 +61,8 @@ public class Mgr : MonoBehaviour
 
                 if (currItem.name.Equals("yes"))
                 {
+                    // Set at once so no tap during the fade is judged again.
+                    gameOver = true;
                     showResult(true,currItem.transform.position);
                 }
                 else

@@ -616,6 +616,10 @@ public class BrainMasterLevelTests : GameTest
         Playing();
 
         LevelScene.Tap(boxes["yes"]);
+        // Once the right answer is given, no further tap is judged.
+        LevelScene.Tap(boxes["no"]);
+        Assert.Equal(1, tipsAnim.playCount);
+        Near(boxes["maybe"].transform.position, wrong.transform.position);
         Won(13, "Level10026");
     }
 }
