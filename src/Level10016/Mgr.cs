@@ -45,6 +45,10 @@ namespace Level10016
             }
             else if (Input.GetMouseButtonUp(0))
             {
+                if (UIRoot.CheckGuiRaycastObjects())
+                {
+                    return;
+                }
                 RaycastHit2D hit2D = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector3.forward);
                 if (hit2D.collider == null)
                 {

@@ -170,6 +170,16 @@ public class BrainMasterLevelTests : GameTest
         Assert.True(s[0].transform.GetChild(0).gameObject.activeSelf);
         LevelScene.Tap(s[0]);
         Assert.False(s[0].transform.GetChild(0).gameObject.activeSelf);
+        // A tap on an overlay UI object over the switch, pressed and released there, leaves the switch.
+        GameObject overlay = new GameObject("overlay", typeof(RectTransform));
+        Input.SetMousePosition(LevelScene.ScreenOf(s[0].transform.position));
+        UnityEngine.EventSystems.EventSystem.Tap(overlay);
+        Input.PressMouse();
+        Engine.Step(Frame);
+        UnityEngine.EventSystems.EventSystem.Tap(overlay);
+        Input.ReleaseMouse();
+        Engine.Step(Frame);
+        Assert.Equal("1", s[0].name);
         LevelScene.Tap(At(0, -2));
         Run(0.5f);
         Assert.Equal(GameResult.GameDefeat0, LevelScene.Result);
