@@ -12,6 +12,8 @@ namespace Level10015
     public class Mgr : MonoBehaviour
     {
         public Text input;
+        // The button scaled up at the press, scaled back at the release wherever it ends.
+        Transform pressed;
 
         private void Update()
         {
@@ -37,10 +39,16 @@ namespace Level10015
                 }
 
                 hit2D.collider.transform.DOScale(Vector3.one * 1.1f, 0.1f);
+                pressed = hit2D.collider.transform;
                 return;
             }
             else if (Input.GetMouseButtonUp(0))
             {
+                if (pressed != null)
+                {
+                    pressed.DOScale(Vector3.one, 0.1f);
+                    pressed = null;
+                }
                 if (UIRoot.CheckGuiRaycastObjects())
                 {
                     return;

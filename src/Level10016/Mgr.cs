@@ -13,6 +13,8 @@ namespace Level10016
     public class Mgr : MonoBehaviour
     {
         public int count = 3;
+        // The button scaled up at the press, scaled back at the release wherever it ends.
+        Transform pressed;
         private void Update()
         {
             if (StaticConstVariable.baseLevelMgr.GameState == GameState.GamePlayingAnim)
@@ -41,10 +43,16 @@ namespace Level10016
                 if (hit2D.collider.gameObject.name.Equals("0"))
                 {
                     hit2D.collider.transform.DOScale(Vector3.one * 1.1f, 0.1f);
+                    pressed = hit2D.collider.transform;
                 }
             }
             else if (Input.GetMouseButtonUp(0))
             {
+                if (pressed != null)
+                {
+                    pressed.DOScale(Vector3.one, 0.1f);
+                    pressed = null;
+                }
                 if (UIRoot.CheckGuiRaycastObjects())
                 {
                     return;
