@@ -51,8 +51,8 @@ namespace Level10018
         public void toCat(Vector3 pos)
         {
             isGet = true;
-            // Sets z from initPos.x, not initPos.z; draw depth then depends on the start x.
-            pos.z = initPos.x;
+            // Keeps the piece's start z, so its draw depth does not change in the slot.
+            pos.z = initPos.z;
             transform.DOMove(pos, 0.2f);
             transform.DOScale(Vector3.one * scale, 0.2f);
         }
