@@ -170,6 +170,16 @@ public class BrainMasterLevelTests : GameTest
         Assert.True(s[0].transform.GetChild(0).gameObject.activeSelf);
         LevelScene.Tap(s[0]);
         Assert.False(s[0].transform.GetChild(0).gameObject.activeSelf);
+        // A tap on an overlay UI object over the switch, pressed and released there, leaves the switch.
+        GameObject overlay = new GameObject("overlay", typeof(RectTransform));
+        Input.SetMousePosition(LevelScene.ScreenOf(s[0].transform.position));
+        UnityEngine.EventSystems.EventSystem.Tap(overlay);
+        Input.PressMouse();
+        Engine.Step(Frame);
+        UnityEngine.EventSystems.EventSystem.Tap(overlay);
+        Input.ReleaseMouse();
+        Engine.Step(Frame);
+        Assert.Equal("1", s[0].name);
         LevelScene.Tap(At(0, -2));
         Run(0.5f);
         Assert.Equal(GameResult.GameDefeat0, LevelScene.Result);
@@ -227,6 +237,57 @@ public class BrainMasterLevelTests : GameTest
         Playing();
 
         LevelScene.Tap(nodes[2].gameObject);
+        Won(5, "Level10017");
+    }
+
+    [Fact]
+    public void Level10017ThiefWithoutAScoredOrFreeNodeStillGivesTheTurnBack()
+    {
+        Transform police = null, thief = null;
+        // A line of n nodes, the police at one end and the thief at the other.
+        Level10017.CircleItem[] Line(int n)
+        {
+            Open(5, "Level10017");
+            var nodes = new Level10017.CircleItem[n];
+            for (int i = 0; i < n; i++)
+            {
+                nodes[i] = Piece("circle" + i, 0, i - 4).AddComponent<Level10017.CircleItem>();
+            }
+            for (int i = 0; i < n; i++)
+            {
+                nodes[i].circleItems = i == 0 ? new[] { nodes[1] } : i == n - 1 ? new[] { nodes[i - 1] } : new[] { nodes[i - 1], nodes[i + 1] };
+            }
+            police = new GameObject("police").transform;
+            thief = new GameObject("thief").transform;
+            police.position = nodes[0].transform.position;
+            thief.position = nodes[n - 1].transform.position;
+            LevelScene.Add<Level10017.Mgr>(new GameObject("Mgr"), m =>
+            {
+                m.police = police;
+                m.thief = thief;
+                m.policeCircle = nodes[0];
+                m.thiefCircle = nodes[n - 1];
+            });
+            Run(0.2f);
+            return nodes;
+        }
+
+        // Too far for any path to score, the thief still steps, and the player moves again.
+        var line = Line(9);
+        LevelScene.Tap(line[1].gameObject);
+        Run(1.2f);
+        Near(line[7].transform.position, thief.position);
+        LevelScene.Tap(line[2].gameObject);
+        Run(0.6f);
+        Near(line[2].transform.position, police.position);
+        Assert.Empty(Engine.exceptions);
+
+        // Cornered, the thief stays and the police catches it.
+        Restart();
+        line = Line(3);
+        LevelScene.Tap(line[1].gameObject);
+        Run(0.6f);
+        LevelScene.Tap(line[2].gameObject);
         Won(5, "Level10017");
     }
 
@@ -426,6 +487,8 @@ public class BrainMasterLevelTests : GameTest
         Near(At(2, -3), items["slough"].transform.position);
         Playing();
         LevelScene.Drag(items["slough"], At(0, -4.5f));
+        // A second press and drag to the top edge while the slough flies takes nothing.
+        LevelScene.Drag(At(0, 0), At(0, 4.5f));
         Run(0.8f);
         Near(At(0, -7.5f), items["slough"].transform.position);
         Near(items["slough"].transform.position, flys.transform.position);
@@ -471,9 +534,11 @@ public class BrainMasterLevelTests : GameTest
         Playing();
         Assert.False(halves[0].activeSelf);
 
-        Spread(apple.transform.position, 4);
-        Run(0.6f);
+        // The fingers go on moving well past the win; the apple is gone once the halves show.
+        Spread(apple.transform.position, 12);
+        Run(0.3f);
         Assert.True(halves[0].activeSelf && halves[1].activeSelf);
+        Assert.Equal(0f, apple.GetComponent<SpriteRenderer>().color.a);
         Won(11, "Level10023");
     }
 
@@ -561,6 +626,10 @@ public class BrainMasterLevelTests : GameTest
         Playing();
 
         LevelScene.Tap(boxes["yes"]);
+        // Once the right answer is given, no further tap is judged.
+        LevelScene.Tap(boxes["no"]);
+        Assert.Equal(1, tipsAnim.playCount);
+        Near(boxes["maybe"].transform.position, wrong.transform.position);
         Won(13, "Level10026");
     }
 }
