@@ -104,8 +104,9 @@ public class BaseEquipt : MonoBehaviour
             return;
         }
 
-        // A tap that hits a UI element must not also reach scene items underneath it.
-        if (UIRoot.CheckGuiRaycastObjects())
+        // A tap that hits a UI element must not also reach scene items underneath it; a drag
+        // under way still follows the pointer and ends on release.
+        if (!isDrag && UIRoot.CheckGuiRaycastObjects())
         {
             return;
         }
@@ -173,9 +174,9 @@ public class BaseEquipt : MonoBehaviour
                 else if (Input.GetMouseButtonUp(0))
                 {
                     RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector3.forward);
-                    // Released over nothing: the item tweens back home and only then is dragging
-                    // cleared and the collider turned back on.
-                    if (hit.collider == null)
+                    // Released over nothing or over a UI element: the item tweens back home and
+                    // only then is dragging cleared and the collider turned back on.
+                    if (hit.collider == null || UIRoot.CheckGuiRaycastObjects())
                     {
                         transform.DOMove(initPosition, 0.2f).onComplete = delegate
                         {
@@ -282,9 +283,10 @@ public class BaseEquipt : MonoBehaviour
 
             else
             {
-                SingletonMono<GameAnimationMgr>.Instance.AddQueue(new AnimationQueueData(base.name, () =>
+                string clip = hit.collider.gameObject.name;
+                SingletonMono<GameAnimationMgr>.Instance.AddQueue(new AnimationQueueData(clip, () =>
                 {
-                    playAnimationEndEvent.Invoke(name, hit, this);
+                    playAnimationEndEvent.Invoke(clip, hit, this);
                 }));
                 // Otherwise the clip named after the hit target is dropped from the list, so each
                 // target contributes once.

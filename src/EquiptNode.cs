@@ -199,6 +199,9 @@ public class EquiptNode : MonoBehaviour
                     //UI优先 大家要养成先检测ui的习惯
                     if (UIRoot.CheckGuiRaycastObjects())
                     {
+                        // Released over UI: a dragged item goes back to its start position.
+                        if (isDrag)
+                            ToInitPos();
                         return;
                     }
 

@@ -26,6 +26,7 @@ public class HuaRoadNode : MonoBehaviour
         // Shifts the block so that point stays where it is while the pivot moves to the offset it
         // keeps for the rest of the game.
         transform.position = point.position - point.localPosition;
+        initPos = transform.position;
 	}
 
     public void move(Vector3 pos)

@@ -55,6 +55,7 @@ public class SelectBox : MonoBehaviour
     List<List<OnePoint>> showData = new List<List<OnePoint>>();
 
     bool isSelect = false;
+    List<OnePoint> playing;
 
     // Use this for initialization
     void Start()
@@ -88,10 +89,12 @@ public class SelectBox : MonoBehaviour
     }
 
     /// <summary>
-    /// Skips the current dialogue and opens the next question straight away.
+    /// Skips the current dialogue and opens the next question straight away; a chain still playing
+    /// stops at its next line.
     /// </summary>
     public void playSkipShow()
     {
+        playing = null;
         currIdx++;
         ShowSelectBox(currIdx);
     }
@@ -99,6 +102,7 @@ public class SelectBox : MonoBehaviour
     public void playShow(int idx)
     {
         List<OnePoint> data = showData[idx];
+        playing = data;
         playOne(data, 0);
     }
 
@@ -109,6 +113,10 @@ public class SelectBox : MonoBehaviour
     /// </summary>
     void playOne(List<OnePoint> data,int i)
     {
+        if (data != playing)
+        {
+            return;
+        }
         if (i < data.Count)
         {
             OnePoint one = data[i];

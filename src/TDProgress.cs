@@ -54,8 +54,7 @@ public class TDProgress : MonoBehaviour
     }
     public bool isFull()
     {
-        // Full is judged at 1, not at total.
-        return current >= 1;
+        return current >= total;
     }
 
     public bool isZero()

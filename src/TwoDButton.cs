@@ -10,6 +10,7 @@ public class TwoDButton : MonoBehaviour
 {
     private SpriteRenderer spriteRenderer;
     public UnityEvent onClickEvent;
+    private bool isPressed;
     // Start is called before the first frame update
     void Start()
     {
@@ -26,7 +27,8 @@ public class TwoDButton : MonoBehaviour
         {           
             RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector3.forward);
 
-            if (hit.collider == GetComponent<Collider2D>())
+            isPressed = hit.collider == GetComponent<Collider2D>();
+            if (isPressed)
             {
                 // Press feedback: slight fade, 10% grow and click sound.
                 spriteRenderer.color = new Color(1, 1, 1, 0.9f);
@@ -47,7 +49,7 @@ public class TwoDButton : MonoBehaviour
 
                 RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector3.forward);
 
-                if (hit.collider == GetComponent<Collider2D>())
+                if (isPressed && hit.collider == GetComponent<Collider2D>())
                 {
                     onClickEvent?.Invoke();
                 }

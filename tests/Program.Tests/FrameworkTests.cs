@@ -61,6 +61,18 @@ public class FrameworkTests : GameTest
     }
 
     [Fact]
+    public void TDProgressIsFullOnlyAtItsTotal()
+    {
+        TDProgress bar = new GameObject("bar").AddComponent<TDProgress>();
+        bar.bar = new GameObject("fill").transform;
+        bar.addProgress(1);
+        Assert.False(bar.isFull());
+        bar.addProgress(8);
+        Assert.True(bar.isFull());
+        Assert.Equal(8.5f, bar.bar.localScale.x);
+    }
+
+    [Fact]
     public void TimeManagerRunsDelayedTasksInTheLoopAndRemovesThem()
     {
         TimeManager time = ModuleManager.Instance.timeManager;

@@ -192,6 +192,23 @@ public class ModeEngineTests : GameTest
     }
 
     [Fact]
+    public void HuaRoadBlockResetGoesBackToWhereItStarted()
+    {
+        Level(GameType.HuaRoad);
+        GameObject go = new GameObject("block");
+        go.transform.position = new Vector3(1, 2, 0);
+        Transform point = new GameObject("point").transform;
+        point.SetParent(go.transform, false);
+        HuaRoadNode block = LevelScene.Add<HuaRoadNode>(go, n => n.point = point);
+        Run(0.1f);
+        block.moveTo(new Vector3(3, 2, 0));
+        Run(0.3f);
+        block.resetPos();
+        Run(0.3f);
+        Near(new Vector3(1, 2, 0), go.transform.position);
+    }
+
+    [Fact]
     public void GridColorSweepsPaintRowsAndColumnsAndOkChecksThePattern()
     {
         GameObject box = null;

@@ -378,6 +378,49 @@ public class ModeEngineTests2 : GameTest
     }
 
     [Fact]
+    public void DraggedItemsReleasedOverUIGoHomeAndADropPlaysTheTargetsClip()
+    {
+        LevelScene.Services();
+        LevelScene.Level("bag");
+        LevelScene.Animations("door");
+        LevelScene.Sprite("door", 1, 2, 1.5f);
+        BaseEquipt key = LevelScene.Add<BaseEquipt>(LevelScene.Sprite("key", -1, -2), e =>
+        {
+            e.equiptType = EquiptType.Drag;
+            e.isContinuePlayAnimation = false;
+            e.targetTags.Add("door");
+            e.animationClipName = new List<string> { "door" };
+        });
+        string ended = null;
+        key.playAnimationEndEvent.AddListener((clip, hit, e) => ended = clip);
+        GameObject hammer = LevelScene.Sprite("hammer", 1, -2);
+        LevelScene.Add<EquiptNode>(hammer, n => n.equiptType = EquiptType.Drag);
+        GameObject panel = new GameObject("Panel", typeof(RectTransform));
+        Run(0.2f);
+
+        foreach (GameObject item in new[] { key.gameObject, hammer })
+        {
+            Vector3 home = item.transform.position;
+            Input.SetMousePosition(LevelScene.ScreenOf(home));
+            Input.PressMouse();
+            Engine.Step(Frame);
+            Input.SetMousePosition(LevelScene.ScreenOf(Vector3.zero));
+            Engine.Step(Frame);
+            EventSystem.Tap(panel);
+            Input.ReleaseMouse();
+            Engine.Step(Frame);
+            Run(0.5f);
+            Near(home, item.transform.position);
+            Assert.True(item.GetComponent<Collider2D>().enabled);
+        }
+
+        LevelScene.Drag(key.gameObject, new Vector3(1, 2, 0));
+        Run(0.2f);
+        Assert.Equal("door", Object.FindObjectOfType<Animator>().currentStateName);
+        Assert.Equal("door", ended);
+    }
+
+    [Fact]
     public void DraggedGunFiresABulletThatDownsThePatrollingPlane()
     {
         LevelScene.Services();
@@ -418,6 +461,9 @@ public class ModeEngineTests2 : GameTest
         Run(3);
         Assert.Equal(-0.5f, plane.transform.position.y, 3);
         Assert.Equal(-0.5f, plane.transform.localScale.x, 3);
+        // A press elsewhere released over the fire button does not fire.
+        LevelScene.Drag(new Vector3(2, -2.5f, 0), new Vector3(2, -4, 0), 3);
+        Assert.Null(Object.FindObjectOfType<BulletCtrl>());
         while (plane.transform.position.x < -0.9f)
         {
             Run(Frame);

@@ -212,7 +212,7 @@ public class SpringLevelTests2 : GameTest
             new GameObject("Text", typeof(RectTransform), typeof(Text)).transform.SetParent(bubble.transform, false);
             return d;
         }
-        void Build()
+        void Build(float seconds = 3f)
         {
             LevelScene.Level("Level18");
             LevelScene.Add<Level18.Mgr>(new GameObject("Mgr"));
@@ -232,7 +232,7 @@ public class SpringLevelTests2 : GameTest
             box.btn1.onClick.AddListener(box.OnClickSelectBtn1);
             box.btn2.onClick.AddListener(box.OnClickSelectBtn2);
             Begin(LevelScene.Add<Level18.CallBackClass>(new GameObject("CallBackClass"), c => c.selectBox = box).startGame, "angry");
-            Run(3f);
+            Run(seconds);
         }
 
         // Seven answers; in round 8, as in rounds 4 and 7, the first button plays the second list.
@@ -255,6 +255,15 @@ public class SpringLevelTests2 : GameTest
         LevelScene.TapUI("Btn2");
         Run(2.5f);
         Lost(0);
+
+        // Skipped while the first line still shows: the first question stays until it is answered.
+        Fresh(18);
+        Build(1f);
+        Object.FindObjectOfType<Level18.CallBackClass>().startGame("Begin2");
+        Run(3f);
+        Assert.Equal("yes 1", box.text1.text);
+        LevelScene.TapUI("Btn1");
+        Assert.Equal("yes 2", box.text1.text);
     }
 
     [Fact]
