@@ -69,14 +69,14 @@ public class EnemyPlane : MonoBehaviour
         }
         if (!isDie)
         {
-            // Past -leftX it turns right 2.5 below initPos, and past +leftX it turns left 2.5
+            // Past -leftX it turns right 2.5 below initPos, and past +rightX it turns left 2.5
             // above, so it alternates lanes.
             if (transform.position.x < -leftX)
             {
                 div = 1;
                 transform.position = new Vector3(transform.position.x, initPos.y - 2.5f, transform.position.z);
             }
-            else if (transform.position.x > leftX)
+            else if (transform.position.x > rightX)
             {
                 div = -1;
                 transform.position = new Vector3(transform.position.x , initPos.y + 2.5f, transform.position.z);

@@ -123,7 +123,7 @@ public class GridGame : SingletonMono<GridGame>
     }
     public void resetCellColorByGrid(GridData grid)
     {
-        cellList[grid.x, grid.y].color = changeColor;
+        cellList[grid.x, grid.y].color = initColor;
     }
     public void changeCellColorByGrid(GridData grid)
     {

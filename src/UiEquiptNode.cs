@@ -181,7 +181,8 @@ public class UiEquiptNode : MonoBehaviour,IBeginDragHandler, IDragHandler,IEndDr
                     if (useCount < 1)
                     {
                         Hide();
-                        break;
+                        isDrag = false;
+                        return;
                     }
                     GotoInitPosition();
                     break;

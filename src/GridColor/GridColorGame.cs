@@ -96,6 +96,10 @@ namespace GridColor
             initRender();
             ok.onClickEvent.AddListener(() =>
             {
+                if (isShowResult)
+                {
+                    return;
+                }
                 if (checkWin())//检查胜利
                 {
                     showResult(true, box.transform.position);

@@ -144,7 +144,7 @@ namespace PourWater
 			// Line the cup's centre up under the faucet, 2 units below it.
 			temp_v3.x -= inCup.center.position.x - inCup.transform.position.x;
 			temp_v3.y -= 2f;
-			temp_v3.z = inCup.transform.position.x;
+			temp_v3.z = inCup.transform.position.z;
 			inCup.toWorldPos(temp_v3, () =>
 			{
 				inCup.sortingGroup.sortingOrder = 1000;
