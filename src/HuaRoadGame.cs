@@ -100,7 +100,8 @@ public class HuaRoadGame : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
     {
-        if (UIRoot.CheckGuiRaycastObjects())
+        // A drag under way still ends on release over UI.
+        if (!drag && UIRoot.CheckGuiRaycastObjects())
         {
             return;
         }

@@ -176,8 +176,20 @@ public class ModeEngineTests : GameTest
         Run(0.5f);
         Assert.NotEqual(hand, tips.hand.position);
 
-        // Only the drag along the block's axis counts, and the block snaps to the nearest cell.
+        // A block let go over UI still snaps back to its cell.
         start = truck.transform.position;
+        Input.SetMousePosition(LevelScene.ScreenOf(start));
+        Input.PressMouse();
+        Engine.Step(Frame);
+        Input.SetMousePosition(LevelScene.ScreenOf(start + Vector3.down * 0.3f));
+        Engine.Step(Frame);
+        UnityEngine.EventSystems.EventSystem.Tap(new GameObject("Panel", typeof(RectTransform)));
+        Input.ReleaseMouse();
+        Engine.Step(Frame);
+        Run(0.3f);
+        Near(start, truck.transform.position);
+
+        // Only the drag along the block's axis counts, and the block snaps to the nearest cell.
         LevelScene.Drag(truck.gameObject, start + new Vector3(0.4f, -1.4f, 0));
         Run(0.3f);
         Near(start + Vector3.down, truck.transform.position);
