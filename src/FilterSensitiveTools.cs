@@ -71,6 +71,8 @@ public class FilterSensitiveTools
         /// </summary>
         private WordGroup[] MEMORYLEXICON = new WordGroup[65535];
         private string sourctText = string.Empty;
+        // The text as the dictionary was stored, half-width and lower case; set once by Filter.
+        private string dbcText = string.Empty;
         private List<string> illegalWords = new List<string>();
 
         public FilterHelper() { }
@@ -231,8 +233,6 @@ public class FilterSensitiveTools
             wordlenght = 0;
             nextCursor = cursor + 1;
             bool result = false;
-            // Compared as the dictionary was stored: half-width and lower case.
-            string text = ToDBC(sourctText);
 
             //开始遍历非法词的逐个字符，验证原文是否包含非法词组
             for (int i = 0; i < blackWord.Length; i++)
@@ -247,7 +247,7 @@ public class FilterSensitiveTools
                 //判断下一个字符是否是特殊字符
                 for (int j = nextCursor; j < sourctText.Length; j++)
                 {
-                    if (isCHS(text[j]) || isNum(text[j]) || isAlphabet(text[j]))
+                    if (isCHS(dbcText[j]) || isNum(dbcText[j]) || isAlphabet(dbcText[j]))
                         break;
                     else
                     {
@@ -261,7 +261,7 @@ public class FilterSensitiveTools
                 }
 
                 //判断原文的下一个字符是否匹配非法词的下一个字符，如果没找到则指针回到下一个文字，继续遍历
-                if (nextCursor + addtemp >= text.Length || blackWord[i] != text[nextCursor + addtemp])
+                if (nextCursor + addtemp >= dbcText.Length || blackWord[i] != dbcText[nextCursor + addtemp])
                 {
                     result = false;
                     break;
@@ -288,11 +288,12 @@ public class FilterSensitiveTools
             if (sourctText != string.Empty)
             {
                 cursor = 0;
+                dbcText = ToDBC(sourctText);
                 char[] sourctchar = sourctText.ToCharArray();
                 for (int i = 0; i < SourctText.Length; i++)
                 {
                     //在词典中寻找每个字符，看是否是非法词汇的开始
-                    WordGroup wordGroup = MEMORYLEXICON[ToDBC(SourctText)[i]];
+                    WordGroup wordGroup = MEMORYLEXICON[dbcText[i]];
 
                     if (wordGroup != null)
                     {
