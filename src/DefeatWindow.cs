@@ -132,22 +132,22 @@ public class DefeatWindow : BaseWindow
                                             StaticConstVariable.interstitialReward.wathchRewardVideo++;
                                             ModuleManager.Instance.intersitialRewardMgr.Write();
 
-                                            string st = "解锁";
-                                            Dictionary<string, string> e = new Dictionary<string, string>();
-                                            e.Add("Times", StaticConstVariable.interstitialReward.wathchRewardVideo.ToString());
+                                            string scene = "解锁";
+                                            Dictionary<string, string> eventValues = new Dictionary<string, string>();
+                                            eventValues.Add("Times", StaticConstVariable.interstitialReward.wathchRewardVideo.ToString());
 
 
 
-                                            LevelItem item1 = ModuleManager.Instance.selectLevelMgr.GetLevelItem();
+                                            LevelItem currentLevelItem = ModuleManager.Instance.selectLevelMgr.GetLevelItem();
                                             // Names the level being unlocked, one past the current
                                             // one: with tag X at level 4 this gives 解锁-X-L5.
-                                            st = "解锁-" + item1.tag + "-L" + (item1.currentLevel + 1);
+                                            scene = "解锁-" + currentLevelItem.tag + "-L" + (currentLevelItem.currentLevel + 1);
 
 
-                                            e.Add("scene", st);
-                                            e.Add("Mode", item1.tag);
+                                            eventValues.Add("scene", scene);
+                                            eventValues.Add("Mode", currentLevelItem.tag);
 
-                                            ModuleManager.Instance.uploadEventManager.UploadEvent("Show_Rewarded_Video_Scene", e);
+                                            ModuleManager.Instance.uploadEventManager.UploadEvent("Show_Rewarded_Video_Scene", eventValues);
                                         }
                                         );
                                     return;

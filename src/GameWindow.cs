@@ -160,18 +160,18 @@ public class GameWindow : BaseWindow
                                             StaticConstVariable.interstitialReward.wathchRewardVideo++;
                                             ModuleManager.Instance.intersitialRewardMgr.Write();
 
-                                            string st = "解锁";
-                                            Dictionary<string, string> e = new Dictionary<string, string>();
-                                            e.Add("Times", StaticConstVariable.interstitialReward.wathchRewardVideo.ToString());
+                                            string scene = "解锁";
+                                            Dictionary<string, string> eventValues = new Dictionary<string, string>();
+                                            eventValues.Add("Times", StaticConstVariable.interstitialReward.wathchRewardVideo.ToString());
 
-                                            LevelItem item1 = ModuleManager.Instance.selectLevelMgr.GetLevelItem();
-                                            st = "提示-" + item1.tag + "-L" + item1.currentLevel;
+                                            LevelItem currentLevelItem = ModuleManager.Instance.selectLevelMgr.GetLevelItem();
+                                            scene = "提示-" + currentLevelItem.tag + "-L" + currentLevelItem.currentLevel;
 
 
-                                            e.Add("scene", st);
-                                            e.Add("Mode", item1.tag);
+                                            eventValues.Add("scene", scene);
+                                            eventValues.Add("Mode", currentLevelItem.tag);
 
-                                            ModuleManager.Instance.uploadEventManager.UploadEvent("Show_Rewarded_Video_Scene", e);
+                                            ModuleManager.Instance.uploadEventManager.UploadEvent("Show_Rewarded_Video_Scene", eventValues);
                                         }
 
 

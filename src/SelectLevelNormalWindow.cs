@@ -143,23 +143,23 @@ public class SelectLevelNormalWindow : BaseWindow
 
         for (int i = 0; i < buttonList.Length; i++)
         {
-            var b = buttonList[i];
-            switch (b.name)
+            var button = buttonList[i];
+            switch (button.name)
             {
                 case "LeftBtn":
-                    b.onClick.AddListener(() =>
+                    button.onClick.AddListener(() =>
                     {
                         LeftBtn();
                     });
                     break;
                 case "RightBtn":
-                    b.onClick.AddListener(() =>
+                    button.onClick.AddListener(() =>
                     {
                         RightBtn();
                     });
                     break;
                 case "BackBtn":
-                    b.onClick.AddListener(() =>
+                    button.onClick.AddListener(() =>
                     {
                         ModuleManager.Instance.sceneMgr.GoToHome(false);
                         CloseMyself(AnimationDirection.LeftToRight, 0.2f);
@@ -207,13 +207,13 @@ public class SelectLevelNormalWindow : BaseWindow
             var item = go.GetComponent<SelectLevelNormalItem>();
             // Copied into a loop-local so each click handler captures its own 1-based level
             // number.
-            var temp = i + 1;
+            var levelIndex = i + 1;
 
             // Levels up to the unlock level are playable; the next one needs a video, and all
             // later ones are locked.
-            if (temp <= StaticConstVariable.gameData.normalUnlockLevel)
+            if (levelIndex <= StaticConstVariable.gameData.normalUnlockLevel)
             {
-                var levelName = ModuleManager.Instance.selectLevelMgr.GetLevelName(temp.ToString());
+                var levelName = ModuleManager.Instance.selectLevelMgr.GetLevelName(levelIndex.ToString());
                 if (ModuleManager.Instance.selectLevelMgr.isFinishByLevelName(levelName))
                 {
                     item.UPdateLevelType(LevelType.Finished);
@@ -222,18 +222,18 @@ public class SelectLevelNormalWindow : BaseWindow
                     item.UPdateLevelType(LevelType.Unlock);
 
                 //当前关关卡选中
-                if (StaticConstVariable.gameData.normalSceneLevel == temp)
+                if (StaticConstVariable.gameData.normalSceneLevel == levelIndex)
                 {
                     // Overrides Finished or Unlock, so the current level always shows as selected.
                     item.UPdateLevelType(LevelType.Select);
                 }
 
             }
-            else if (temp == StaticConstVariable.gameData.normalUnlockLevel + 1)
+            else if (levelIndex == StaticConstVariable.gameData.normalUnlockLevel + 1)
             {
                 item.UPdateLevelType(LevelType.WatchTv);
             }
-            else if (temp > StaticConstVariable.gameData.normalUnlockLevel + 1)
+            else if (levelIndex > StaticConstVariable.gameData.normalUnlockLevel + 1)
             {
                 item.UPdateLevelType(LevelType.Lock);
             }
@@ -256,7 +256,7 @@ public class SelectLevelNormalWindow : BaseWindow
                             ModuleManager.Instance.windowManager.OpenWindow(WindowType.PurcahsePowerWindow, AnimationDirection.None, 0.2f);
                             break;
                         }
-                        ModuleManager.Instance.selectLevelMgr.SetCurrentLevel(temp, false);
+                        ModuleManager.Instance.selectLevelMgr.SetCurrentLevel(levelIndex, false);
                         // Progress is saved before the scene loads, so the chosen level persists
                         // even if loading is interrupted.
                         ModuleManager.Instance.gameDataMgr.Write(true);
@@ -276,7 +276,7 @@ public class SelectLevelNormalWindow : BaseWindow
                         // then loads the level; the second records the view count and sends an
                         // analytics event.
                         MonoSingleton<AdvManager>.Instance.ShowVideo(() => {
-                            ModuleManager.Instance.selectLevelMgr.SetCurrentLevel(temp, true);
+                            ModuleManager.Instance.selectLevelMgr.SetCurrentLevel(levelIndex, true);
                             ModuleManager.Instance.gameDataMgr.Write(true);
                             ModuleManager.Instance.sceneMgr.LoadLevel(false);
                             CloseMyself(AnimationDirection.None, 0.2f);
@@ -287,17 +287,17 @@ public class SelectLevelNormalWindow : BaseWindow
                             StaticConstVariable.interstitialReward.wathchRewardVideo++;
                             ModuleManager.Instance.intersitialRewardMgr.Write();
                             {
-                                var tempEvent = "解锁";
+                                var scene = "解锁";
 
-                                var dic1 = new System.Collections.Generic.Dictionary<string, string>();
-                                dic1.Add("Times", StaticConstVariable.interstitialReward.wathchRewardVideo.ToString());
+                                var eventValues = new System.Collections.Generic.Dictionary<string, string>();
+                                eventValues.Add("Times", StaticConstVariable.interstitialReward.wathchRewardVideo.ToString());
 
                                 // Event scene text is built from the level set's tag and the level
                                 // number, e.g. tag "A" and level 7 give "解锁-A-L7".
-                                tempEvent = $"解锁-{levelItem.tag}-L{temp}";
-                                dic1.Add("scene", "" + tempEvent);
-                                dic1.Add("Mode", levelItem.tag);
-                                ModuleManager.Instance.uploadEventManager.UploadEvent("Show_Rewarded_Video_Scene", dic1);
+                                scene = $"解锁-{levelItem.tag}-L{levelIndex}";
+                                eventValues.Add("scene", "" + scene);
+                                eventValues.Add("Mode", levelItem.tag);
+                                ModuleManager.Instance.uploadEventManager.UploadEvent("Show_Rewarded_Video_Scene", eventValues);
                             }
                         }
                         );

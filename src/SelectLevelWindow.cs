@@ -103,23 +103,23 @@ public class SelectLevelWindow : BaseWindow
 
         for (int i = 0; i < buttonList.Length; i++)
         {
-            var b = buttonList[i];
-            switch (b.name)
+            var button = buttonList[i];
+            switch (button.name)
             {
                 case "LeftBtn":
-                    b.onClick.AddListener(() =>
+                    button.onClick.AddListener(() =>
                     {
                         LeftBtn();
                     });
                     break;
                 case "RightBtn":
-                    b.onClick.AddListener(() =>
+                    button.onClick.AddListener(() =>
                     {
                         RightBtn();
                     });
                     break;
                 case "BackBtn":
-                    b.onClick.AddListener(() =>
+                    button.onClick.AddListener(() =>
                     {
                         ModuleManager.Instance.sceneMgr.GoToHome(false);
                         CloseMyself(AnimationDirection.LeftToRight, 0.2f);
@@ -137,20 +137,20 @@ public class SelectLevelWindow : BaseWindow
         // springUnlockLevel.
         for (int i = 1; i <= 30; i++)
         {
-            var temp = i;
+            var levelIndex = i;
             ModuleManager.Instance.gameDataEvent.AddEventListener(EventId.gameData, (value) =>
             {
-                if (temp <= StaticConstVariable.gameData.springUnlockLevel)
+                if (levelIndex <= StaticConstVariable.gameData.springUnlockLevel)
                 {
-                    TransformHelper.FindChildByName(this.transform, "Level" + temp).GetComponent<SelectLevelSpringItem>().UPdateLevelType(LevelType.Unlock);
+                    TransformHelper.FindChildByName(this.transform, "Level" + levelIndex).GetComponent<SelectLevelSpringItem>().UPdateLevelType(LevelType.Unlock);
                 }
-                else if (temp == StaticConstVariable.gameData.springUnlockLevel + 1)
+                else if (levelIndex == StaticConstVariable.gameData.springUnlockLevel + 1)
                 {
-                    TransformHelper.FindChildByName(this.transform, "Level" + temp).GetComponent<SelectLevelSpringItem>().UPdateLevelType(LevelType.WatchTv);
+                    TransformHelper.FindChildByName(this.transform, "Level" + levelIndex).GetComponent<SelectLevelSpringItem>().UPdateLevelType(LevelType.WatchTv);
                 }
-                else if (temp > StaticConstVariable.gameData.springUnlockLevel + 1)
+                else if (levelIndex > StaticConstVariable.gameData.springUnlockLevel + 1)
                 {
-                    TransformHelper.FindChildByName(this.transform, "Level" + temp).GetComponent<SelectLevelSpringItem>().UPdateLevelType(LevelType.Lock);
+                    TransformHelper.FindChildByName(this.transform, "Level" + levelIndex).GetComponent<SelectLevelSpringItem>().UPdateLevelType(LevelType.Lock);
                 }
             });
 
@@ -160,8 +160,8 @@ public class SelectLevelWindow : BaseWindow
 
         for (int i = 1; i <= 30; i++)
         {
-            var temp = i;
-            var item = TransformHelper.FindChildByName(this.transform, "Level" + temp).GetComponent<SelectLevelSpringItem>();
+            var levelIndex = i;
+            var item = TransformHelper.FindChildByName(this.transform, "Level" + levelIndex).GetComponent<SelectLevelSpringItem>();
             item.GetComponent<Button>().onClick.AddListener(() =>
             {
                 Print.Log($"isSlider  {isSlider}");
@@ -179,7 +179,7 @@ public class SelectLevelWindow : BaseWindow
                             ModuleManager.Instance.windowManager.OpenWindow(WindowType.PurcahsePowerWindow, AnimationDirection.None, 0.2f);
                             break;
                         }
-                        ModuleManager.Instance.selectLevelMgr.SetCurrentLevel(temp, false);
+                        ModuleManager.Instance.selectLevelMgr.SetCurrentLevel(levelIndex, false);
                         ModuleManager.Instance.gameDataMgr.Write(true);
                         MonoSingleton<AdvManager>.Instance.AddEnterLevelTimes();
                         ModuleManager.Instance.sceneMgr.LoadLevel(false);
@@ -194,7 +194,7 @@ public class SelectLevelWindow : BaseWindow
                             break;
                         }
                         MonoSingleton<AdvManager>.Instance.ShowVideo(() => {
-                            ModuleManager.Instance.selectLevelMgr.SetCurrentLevel(temp, true);
+                            ModuleManager.Instance.selectLevelMgr.SetCurrentLevel(levelIndex, true);
                             ModuleManager.Instance.gameDataMgr.Write(true);
                             ModuleManager.Instance.sceneMgr.LoadLevel(false);
                             CloseMyself(AnimationDirection.None, 0.2f);
@@ -205,15 +205,15 @@ public class SelectLevelWindow : BaseWindow
                             StaticConstVariable.interstitialReward.wathchRewardVideo++;
                             ModuleManager.Instance.intersitialRewardMgr.Write();
                             {
-                                var tempEvent = "解锁";
+                                var scene = "解锁";
 
-                                var dic1 = new System.Collections.Generic.Dictionary<string, string>();
-                                dic1.Add("Times", StaticConstVariable.interstitialReward.wathchRewardVideo.ToString());
+                                var eventValues = new System.Collections.Generic.Dictionary<string, string>();
+                                eventValues.Add("Times", StaticConstVariable.interstitialReward.wathchRewardVideo.ToString());
 
-                                tempEvent = $"解锁-{levelItem.tag}-L{temp}";
-                                dic1.Add("scene", "" + tempEvent);
-                                dic1.Add("Mode", levelItem.tag);
-                                ModuleManager.Instance.uploadEventManager.UploadEvent("Show_Rewarded_Video_Scene", dic1);
+                                scene = $"解锁-{levelItem.tag}-L{levelIndex}";
+                                eventValues.Add("scene", "" + scene);
+                                eventValues.Add("Mode", levelItem.tag);
+                                ModuleManager.Instance.uploadEventManager.UploadEvent("Show_Rewarded_Video_Scene", eventValues);
                             }
                         }
                         );

@@ -82,15 +82,15 @@ public class ThemeSelectLevelWindow : BaseWindow
         int levelCount = ModuleManager.Instance.selectLevelMgr.GetLevelCount();
         for (int i = 0; i < levelCount; i++)
         {
-            GameObject LevelItemAgo = GameObject.Instantiate(item);
-            LevelItemAgo.gameObject.SetActive(true);
+            GameObject levelObj = GameObject.Instantiate(item);
+            levelObj.gameObject.SetActive(true);
             // Passing false keeps the clone's local layout rather than its world position, which
             // the content layout needs.
-            LevelItemAgo.transform.SetParent(content.transform, false);
+            levelObj.transform.SetParent(content.transform, false);
             // Level numbers start at 1 while i starts at 0.
             int levelIndex = i + 1;//总数
-            LevelItemAgo.transform.FindChildByName("TittleText").GetComponent<Text>().text = "" + (levelIndex).ToString();
-            SelectLevelNormalItem SelectLevelNormalItem = LevelItemAgo.GetComponent<SelectLevelNormalItem>();
+            levelObj.transform.FindChildByName("TittleText").GetComponent<Text>().text = "" + (levelIndex).ToString();
+            SelectLevelNormalItem SelectLevelNormalItem = levelObj.GetComponent<SelectLevelNormalItem>();
 
             // With unlockLevel 3 and currentLevel 2: levels 1 and 3 are Finished or Unlock, 2 is
             // Select, 4 is WatchTv, and 5 and up are Lock.
@@ -120,7 +120,7 @@ public class ThemeSelectLevelWindow : BaseWindow
             {
                 SelectLevelNormalItem.UPdateLevelType(LevelType.Lock);
             }
-            LevelItemAgo.GetComponent<Button>().onClick.AddListener(() =>
+            levelObj.GetComponent<Button>().onClick.AddListener(() =>
             {
                 // The state is read at click time, not when the item is built, so any later
                 // UPdateLevelType on the item takes effect.
@@ -176,15 +176,15 @@ public class ThemeSelectLevelWindow : BaseWindow
                             ModuleManager.Instance.intersitialRewardMgr.Write();
 
                             //上传用户看视频解锁指定主题的关卡
-                            var levelIndexStr = "解锁";
+                            var scene = "解锁";
 
                             Dictionary<string, string> dictionary = new Dictionary<string, string>();
                             // Times is the count after this view's increment.
                             dictionary.Add("Times", StaticConstVariable.interstitialReward.wathchRewardVideo.ToString());
                             // For example, tag "Spring" and level 4 give "解锁-Spring-L4".
-                            levelIndexStr = "解锁-" + levelItem.tag + "-L" + levelIndex;
+                            scene = "解锁-" + levelItem.tag + "-L" + levelIndex;
 
-                            dictionary.Add("scene", levelIndexStr);
+                            dictionary.Add("scene", scene);
                             dictionary.Add("Mode", levelItem.tag);
                             ModuleManager.Instance.uploadEventManager.UploadEvent("Show_Rewarded_Video_Scene", dictionary);
 
