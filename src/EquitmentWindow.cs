@@ -67,17 +67,17 @@ public class EquitmentWindow : BaseWindow
 
         // Clones the Item template. The clone is activated, but the playAnim argument is not used
         // in this overload.
-        var obj = GameObject.Instantiate(TransformHelper.FindChildByName(transform, "Item").gameObject);
-        obj.transform.SetParent(content, false);
+        var item = GameObject.Instantiate(TransformHelper.FindChildByName(transform, "Item").gameObject);
+        item.transform.SetParent(content, false);
 
 
 
-        obj.gameObject.SetActive(true);
+        item.gameObject.SetActive(true);
 
 
 
-        obj.GetComponentInChildren<UIBaseEquipt>().Init(equipt);
-        return obj.GetComponentInChildren<UIBaseEquipt>();
+        item.GetComponentInChildren<UIBaseEquipt>().Init(equipt);
+        return item.GetComponentInChildren<UIBaseEquipt>();
     }
 
     /// <summary>
@@ -88,24 +88,24 @@ public class EquitmentWindow : BaseWindow
         var content = TransformHelper.FindChildByName(transform, "Container");
 
         // Uses the Item2 template, not Item.
-        var obj = GameObject.Instantiate(TransformHelper.FindChildByName(transform, "Item2").gameObject);
-        obj.transform.SetParent(content, false);
-        obj.gameObject.SetActive(true);
+        var item = GameObject.Instantiate(TransformHelper.FindChildByName(transform, "Item2").gameObject);
+        item.transform.SetParent(content, false);
+        item.gameObject.SetActive(true);
 
         //强制刷新content的大小
         LayoutRebuilder.ForceRebuildLayoutImmediate(content.GetComponent<RectTransform>());
         //手动刷新后，获取到的UIEquipt
-        var uiEquit = obj.GetComponentInChildren<UiEquiptNode>();
+        var uiEquit = item.GetComponentInChildren<UiEquiptNode>();
         uiEquit.Init(equipt);
 
         if (playAnim)
         {
-            Image img = obj.GetComponent<Image>();
+            Image img = item.GetComponent<Image>();
             // Starts the item background fully transparent; it fades to white only after the move
             // finishes.
             img.color = new Color(0, 0, 0, 0);
 
-            var cloneAnim = obj.transform.GetChild(0);
+            var cloneAnim = item.transform.GetChild(0);
             // Moves the first child to the screen point of the world object. This relies on the
             // canvas using screen pixels as world units, as a Screen Space - Overlay canvas does.
             cloneAnim.position = Camera.main.WorldToScreenPoint(equipt.transform.position);
@@ -118,7 +118,7 @@ public class EquitmentWindow : BaseWindow
                   });
               });
         }
-        return obj.GetComponentInChildren<UiEquiptNode>();
+        return item.GetComponentInChildren<UiEquiptNode>();
     }
 
     /// <summary>

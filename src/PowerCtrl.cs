@@ -84,10 +84,10 @@ public class PowerCtrl : SingletonMono<PowerCtrl>
         //离线补充
         var powerTimeString = PlayerPrefs.GetString(lastPowerTime, System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
         var powerTime = System.DateTime.Parse(powerTimeString);
-        System.TimeSpan ns = System.DateTime.Now - powerTime;
-        double totalSeconds = ns.TotalSeconds;
-        Print.Log("timeSpan  " + ns.ToString());
-        Print.Log("TotalSeconds  " + ns.TotalSeconds.ToString());
+        System.TimeSpan offlineTime = System.DateTime.Now - powerTime;
+        double totalSeconds = offlineTime.TotalSeconds;
+        Print.Log("timeSpan  " + offlineTime.ToString());
+        Print.Log("TotalSeconds  " + offlineTime.TotalSeconds.ToString());
         Print.Log("yyyy-MM-dd HH:mm:ss" + "  " + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
         // Whole refill periods only. For example, 1,000 s offline with timeCD 300 gives 3 stamina,
         // and the 100 s remainder is dropped.

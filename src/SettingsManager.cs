@@ -17,13 +17,13 @@ public class SettingsManager : MonoSingleton<SettingsManager>
     /// </summary>
     public void Read()
     {
-        var gameData = MonoSingleton<ModuleManager>.Instance.iOManager.ReadToObjectFromFile<Settings>(settingsFile);
+        var settings = MonoSingleton<ModuleManager>.Instance.iOManager.ReadToObjectFromFile<Settings>(settingsFile);
         // A null read falls back to defaults, which are written back at once.
-        if (gameData == null)
+        if (settings == null)
         {
-            gameData = new Settings();
+            settings = new Settings();
         }
-        StaticConstVariable.settings = gameData;
+        StaticConstVariable.settings = settings;
 
         Write();
 

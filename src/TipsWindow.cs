@@ -51,13 +51,13 @@ public class TipsWindow : BaseWindow
                 string content = queue[0];
                 queue.RemoveAt(0);
                 GameObject item = this.transform.FindChildByName("Item").gameObject;
-                GameObject obj = ModuleManager.Instance.poolManager.CreateObject(key, item, this.transform);
-                obj.transform.FindChildByName("ContentText").GetComponent<Text>().text = content;
+                GameObject tip = ModuleManager.Instance.poolManager.CreateObject(key, item, this.transform);
+                tip.transform.FindChildByName("ContentText").GetComponent<Text>().text = content;
                 // Alpha is reset because a pooled item comes back in its faded state.
-                obj.GetComponent<CanvasGroup>().alpha = 1;
-                ModuleManager.Instance.animationManager.TipsDisable(obj.GetComponent<CanvasGroup>(), () =>
+                tip.GetComponent<CanvasGroup>().alpha = 1;
+                ModuleManager.Instance.animationManager.TipsDisable(tip.GetComponent<CanvasGroup>(), () =>
                 {
-                    ModuleManager.Instance.poolManager.CollectObject(obj, this.transform);
+                    ModuleManager.Instance.poolManager.CollectObject(tip, this.transform);
                 });
             }
             yield return wait;
