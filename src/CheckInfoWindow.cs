@@ -59,8 +59,7 @@ public class CheckInfoWindow : BaseWindow
         for (int i = 0; i < buttonList.Length; i++)
         {
             var item = buttonList[i];
-            var btnName = item.name;
-            switch (btnName)
+            switch (item.name)
             {
                 //同意
                 case "YesBtn":

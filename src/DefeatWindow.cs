@@ -65,8 +65,7 @@ public class DefeatWindow : BaseWindow
         for (int i = 0; i < buttonList.Length; i++)
         {
             var item = buttonList[i];
-            var btnName = item.name;
-            switch (btnName)
+            switch (item.name)
             {
                 //退出
                 case "QuitBtn":

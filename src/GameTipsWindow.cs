@@ -81,8 +81,7 @@ public class GameTipsWindow : BaseWindow
         for (int i = 0; i < buttonList.Length; i++)
         {
             var item = buttonList[i];
-            var btnName = item.name;
-            switch (btnName)
+            switch (item.name)
             {
                 //退出
                 case "QuitBtn":

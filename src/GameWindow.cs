@@ -93,8 +93,7 @@ public class GameWindow : BaseWindow
         for (int i = 0; i < buttonList.Length; i++)
         {
             var item = buttonList[i];
-            var btnName = item.name;
-            switch (btnName)
+            switch (item.name)
             {
                 case "ResetBtn":
                     {

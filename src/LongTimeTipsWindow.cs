@@ -41,8 +41,7 @@ public class LongTimeTipsWindow : BaseWindow
         base.RegisterUIEvent();
         for (int i = 0; i < buttonList.Length; i++)
         {
-            string buttonName = buttonList[i].name;
-            switch (buttonName)
+            switch (buttonList[i].name)
             {
                 case "EnterBtn":
                     buttonList[i].onClick.AddListener
@@ -61,8 +60,7 @@ public class LongTimeTipsWindow : BaseWindow
 
     public void Init()
     {
-        System.DateTime dateTime = System.DateTime.Now;
-        System.DateTime NextLoginTime = dateTime.AddMinutes(10);
+        System.DateTime NextLoginTime = System.DateTime.Now.AddMinutes(10);
         Helper.TransformHelper.FindChildByName(transform, "Content").GetComponent<Text>().text = string.Format("您已在线超过7小时，根据健康系统规定，您下次可登录的时间为{0}年{1}月{2}日{3}时{4}分{5}秒，请您合理安排好游戏时间。", NextLoginTime.Year, NextLoginTime.Month, NextLoginTime.Day, NextLoginTime.Hour, NextLoginTime.Minute, NextLoginTime.Second);
     }
 }

@@ -47,8 +47,7 @@ public class RealNameCertificatonWindow : BaseWindow
         base.RegisterUIEvent();
         for (int i = 0; i < buttonList.Length; i++)
         {
-            string buttonName = buttonList[i].name;
-            switch (buttonName)
+            switch (buttonList[i].name)
             {
                 case "EnterBtn":
                     buttonList[i].onClick.AddListener
