@@ -268,11 +268,11 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
     #region 广告回调
     private class RewardVideoAdListener : ABURewardVideoAdCallback
     {
-        private GromoreAdManager example;
+        private GromoreAdManager adManager;
 
-        public RewardVideoAdListener(GromoreAdManager example)
+        public RewardVideoAdListener(GromoreAdManager adManager)
         {
-            this.example = example;
+            this.adManager = adManager;
         }
 
         public void OnError(int code, string message)
@@ -295,11 +295,11 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
 
     private class RewardAdInteractionListener : ABURewardAdInteractionCallback
     {
-        private GromoreAdManager example;
+        private GromoreAdManager adManager;
 
-        public RewardAdInteractionListener(GromoreAdManager example)
+        public RewardAdInteractionListener(GromoreAdManager adManager)
         {
-            this.example = example;
+            this.adManager = adManager;
         }
 
         public void OnAdShow()
@@ -353,7 +353,7 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
                 }
             }
             rewardVideoAdShowCallback = null;
-            example.LoadVideo();
+            adManager.LoadVideo();
         }
 
         public void OnVideoComplete()
@@ -394,41 +394,41 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
 
     private class BannerAdCallback : ABUBannerAdCallback
     {
-        private GromoreAdManager example;
+        private GromoreAdManager adManager;
 
-        public BannerAdCallback(GromoreAdManager example)
+        public BannerAdCallback(GromoreAdManager adManager)
         {
-            this.example = example;
+            this.adManager = adManager;
         }
 
         public void OnError(int code, string message)
         {
-            example.isShowBanner = false;
+            adManager.isShowBanner = false;
             string errMsg = "OnError-- code : " + code + "--message : " + message;
             Print.Log("<Unity Log>..." + errMsg);
         }
 
         public void OnBannerAdLoad(ABUBannerAd ad)
         {
-            example.isShowBanner = true;
+            adManager.isShowBanner = true;
             Print.Log("<Unity Log>...OnBannerAdLoad");
         }
 
         public void OnWaterfallRitFillFail(string fillFailMessageInfo)
         {
             //网盟filluserinfo无法显示
-            example.isShowBanner = false;
+            adManager.isShowBanner = false;
             Print.Log("<Unity Log>...fillFailMessageInfo:" + fillFailMessageInfo);
         }
     }
 
     private class BannerAdInteractionCallback : ABUBannerAdInteractionCallback
     {
-        private GromoreAdManager example;
+        private GromoreAdManager adManager;
 
-        public BannerAdInteractionCallback(GromoreAdManager example)
+        public BannerAdInteractionCallback(GromoreAdManager adManager)
         {
-            this.example = example;
+            this.adManager = adManager;
         }
 
         public void OnAdClicked()
@@ -439,7 +439,7 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
         public void OnAdShow()
         {
             Print.Log("<Unity Log>...BannerAd OnAdShow");
-            example.isShowBanner = true;
+            adManager.isShowBanner = true;
 
             string Ecpm = ABUBannerAd.GetPreEcpm();
             string ritId = ABUBannerAd.GetAdNetworkRitId();
@@ -450,18 +450,18 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
         public void OnAdDismiss()
         {
             Print.Log("<Unity Log>...BannerAd OnAdDismiss");
-            example.bannerAd = null;
-            example.isShowBanner = false;
+            adManager.bannerAd = null;
+            adManager.isShowBanner = false;
         }
     }
 
     private class FullScreenVideoAdCallback : ABUFullScreenVideoAdCallback
     {
-        private GromoreAdManager example;
+        private GromoreAdManager adManager;
 
-        public FullScreenVideoAdCallback(GromoreAdManager example)
+        public FullScreenVideoAdCallback(GromoreAdManager adManager)
         {
-            this.example = example;
+            this.adManager = adManager;
         }
 
         public void OnError(int code, string message)
@@ -485,11 +485,11 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
 
     private class FullScreenVideoAdInteractionCallback : ABUFullScreenVideoAdInteractionCallback
     {
-        private GromoreAdManager example;
+        private GromoreAdManager adManager;
 
-        public FullScreenVideoAdInteractionCallback(GromoreAdManager example)
+        public FullScreenVideoAdInteractionCallback(GromoreAdManager adManager)
         {
-            this.example = example;
+            this.adManager = adManager;
         }
 
         public void OnViewRenderFail(int code, string message)
@@ -526,7 +526,7 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
             Print.Log("<Unity Log>...FullScreenVideoAd close");
             fullVideoAdLoadSuccess = false;
             fullVideoAdShowCallback = null;
-            example.LoadFullVideo();
+            adManager.LoadFullVideo();
         }
 
         public void OnVideoComplete()
@@ -560,11 +560,11 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
 
     private class SplashAdListener : ABUSplashAdListener
     {
-        private GromoreAdManager example;
+        private GromoreAdManager adManager;
 
-        public SplashAdListener(GromoreAdManager example)
+        public SplashAdListener(GromoreAdManager adManager)
         {
-            this.example = example;
+            this.adManager = adManager;
         }
 
         public void OnError(int code, string message)
@@ -582,7 +582,7 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
         {
             Print.Log("<Unity Log>...OnSplashAdLoad");
             splashAdLoadSuccess = true;
-            example.ShowSplashAd();
+            adManager.ShowSplashAd();
         }
 
         public void OnAdLoadTimeout()
@@ -598,11 +598,11 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
 
     private class SplashAdInteractionListener : ABUSplashAdInteractionListener
     {
-        private GromoreAdManager example;
+        private GromoreAdManager adManager;
 
-        public SplashAdInteractionListener(GromoreAdManager example)
+        public SplashAdInteractionListener(GromoreAdManager adManager)
         {
-            this.example = example;
+            this.adManager = adManager;
         }
 
         public void OnAdClicked(int clickType)
@@ -661,11 +661,11 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
 
     private class InterstitialAdCallback : ABUInterstitialAdCallback
     {
-        private GromoreAdManager example;
+        private GromoreAdManager adManager;
 
-        public InterstitialAdCallback(GromoreAdManager example)
+        public InterstitialAdCallback(GromoreAdManager adManager)
         {
-            this.example = example;
+            this.adManager = adManager;
         }
 
         public void OnError(int code, string message)
@@ -683,11 +683,11 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
 
     private class InterstitialAdInteractionCallback : ABUInterstitialAdInteractionCallback
     {
-        private GromoreAdManager example;
+        private GromoreAdManager adManager;
 
-        public InterstitialAdInteractionCallback(GromoreAdManager example)
+        public InterstitialAdInteractionCallback(GromoreAdManager adManager)
         {
-            this.example = example;
+            this.adManager = adManager;
         }
 
         public void OnAdClicked()
@@ -709,7 +709,7 @@ public class GromoreAdManager : SingletonMono<GromoreAdManager>, BaseAdv
         {
             Print.Log("<Unity Log>...InterstitialAd OnAdDismiss");
             interstitialAdLoadSuccess = false;
-            example.LoadInters();
+            adManager.LoadInters();
         }
 
         public void OnWaterfallRitFillFail(string fillFailMessageInfo)
