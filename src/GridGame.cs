@@ -55,7 +55,7 @@ public class GridGame : SingletonMono<GridGame>
         initPos = box.position;
         // Half a cell offsets each sprite from corner to centre, since x grows right and y grows
         // down.
-        Vector2 co = gridSize / 2;
+        Vector2 halfCell = gridSize / 2;
         for (int i = 0; i < x; i++)
         {
             for (int j = 0; j < y; j++)
@@ -63,12 +63,12 @@ public class GridGame : SingletonMono<GridGame>
                 pos.x = initPos.x + i * gridSize.x;
                 pos.y = initPos.y - j * gridSize.y;
                 gridlist[i, j] = new GridData(i, j, pos);
-                GameObject gameObject = Instantiate(boxCell, box);
-                gameObject.name = i + "|" + j;
-                gameObject.transform.position = new Vector3(pos.x+co.x,pos.y-co.y,0);
-                cellList[i, j] = gameObject.GetComponent<SpriteRenderer>();
+                GameObject cell = Instantiate(boxCell, box);
+                cell.name = i + "|" + j;
+                cell.transform.position = new Vector3(pos.x+halfCell.x,pos.y-halfCell.y,0);
+                cellList[i, j] = cell.GetComponent<SpriteRenderer>();
                 cellList[i, j].color = initColor;
-                gameObject.SetActive(true);
+                cell.SetActive(true);
             }
         }
         for (int i = 0; i < initUseList.Count; i++)

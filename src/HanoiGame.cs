@@ -39,12 +39,12 @@ public class HanoiGame : MonoBehaviour
             }
             if (hit.collider.gameObject.tag.Equals("tower"))
             {
-                var ttower = hit.collider.gameObject.GetComponent<TowerNode>();
+                var tappedTower = hit.collider.gameObject.GetComponent<TowerNode>();
                 if (currTower == null)
                 {
-                    if(ttower.getSize() > 0)
+                    if(tappedTower.getSize() > 0)
                     {
-                        currTower = ttower;
+                        currTower = tappedTower;
                         // Input stays locked until the tween callback runs, so a tap during an
                         // animation cannot start a second move on the same disc.
                         canHandle = false;
@@ -56,7 +56,7 @@ public class HanoiGame : MonoBehaviour
                 }
                 else
                 {
-                    if(ttower == currTower)
+                    if(tappedTower == currTower)
                     {                        
                         canHandle = false;
                         currTower.putDown(() =>
@@ -71,13 +71,13 @@ public class HanoiGame : MonoBehaviour
                     else
                     {
                         canHandle = false;
-                        currTower.putNodeInOther(ttower, () =>
+                        currTower.putNodeInOther(tappedTower, () =>
                         {
                             canHandle = true;
                             currTower = null;
                             // The win is checked on the receiving tower only, since that is the
                             // only tower whose contents grew.
-                            if(ttower.checkIsWin())
+                            if(tappedTower.checkIsWin())
                             {
                                 StaticConstVariable.baseLevelMgr.GameResultAction(winResult);
                             }

@@ -130,8 +130,8 @@ public class HuaRoadGame : MonoBehaviour
             }
             drag = true;
             currNode = hit.collider.GetComponent<HuaRoadNode>();
-            List<Vector2> l;
-            bool canBrea = false;
+            List<Vector2> cells;
+            bool blocked = false;
             lastMovePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             // On press, canMoveSize becomes the reachable range of the block's origin cell: x is
             // the lowest free index and y the highest.
@@ -143,36 +143,36 @@ public class HuaRoadGame : MonoBehaviour
                 // way.
                 for (int i = currNode.x - 1; i >= 0; i--)
                 {
-                    l = currNode.getMovePosList(i - currNode.x);
-                    for (int j = l.Count - 1; j >= 0; j--)
+                    cells = currNode.getMovePosList(i - currNode.x);
+                    for (int j = cells.Count - 1; j >= 0; j--)
                     {
-                        if(gridlist[(int)l[j].x, (int)l[j].y].isUse)
+                        if(gridlist[(int)cells[j].x, (int)cells[j].y].isUse)
                         {
-                            canBrea = true;
+                            blocked = true;
                             break;
                         }
                     }
-                    if(canBrea)
+                    if(blocked)
                     {
                         break;
                     }
                     canMoveSize.x = i;
                 }
-                canBrea = false;
+                blocked = false;
                 for (int i = currNode.x + (int)currNode.size.x; i < x; i++)
                 {
                     // The offset is the shift needed for the block's far edge to reach cell i.
                     // Example: x=1 with size 2 at i=3 gives a shift of 1.
-                    l = currNode.getMovePosList(i - currNode.x - (int)currNode.size.x + 1);
-                    for (int j = 0; j < l.Count; j++)
+                    cells = currNode.getMovePosList(i - currNode.x - (int)currNode.size.x + 1);
+                    for (int j = 0; j < cells.Count; j++)
                     {
-                        if (gridlist[(int)l[j].x, (int)l[j].y].isUse)
+                        if (gridlist[(int)cells[j].x, (int)cells[j].y].isUse)
                         {
-                            canBrea = true;
+                            blocked = true;
                             break;
                         }
                     }
-                    if(canBrea)
+                    if(blocked)
                     {
                         break;
                     }
@@ -188,34 +188,34 @@ public class HuaRoadGame : MonoBehaviour
                 canMoveSize.y = currNode.y;
                 for (int i = currNode.y - 1; i >= 0; i--)
                 {
-                    l = currNode.getMovePosList(i - currNode.y);
-                    for(int j = l.Count - 1; j >= 0; j--)
+                    cells = currNode.getMovePosList(i - currNode.y);
+                    for(int j = cells.Count - 1; j >= 0; j--)
                     {
-                        if(gridlist[(int)l[j].x, (int)l[j].y].isUse)
+                        if(gridlist[(int)cells[j].x, (int)cells[j].y].isUse)
                         {
-                            canBrea = true;
+                            blocked = true;
                             break;
                         }
                     }
-                    if(canBrea)
+                    if(blocked)
                     {
                         break;
                     }
                     canMoveSize.x = i;
                 }
-                canBrea = false;
+                blocked = false;
                 for (int i = currNode.y + (int)currNode.size.y; i < y; i++)
                 {
-                    l = currNode.getMovePosList(i - currNode.y - (int)currNode.size.y + 1);
-                    for (int j = 0; j < l.Count; j++)
+                    cells = currNode.getMovePosList(i - currNode.y - (int)currNode.size.y + 1);
+                    for (int j = 0; j < cells.Count; j++)
                     {
-                        if (gridlist[(int)l[j].x, (int)l[j].y].isUse)
+                        if (gridlist[(int)cells[j].x, (int)cells[j].y].isUse)
                         {
-                            canBrea = true;
+                            blocked = true;
                             break;
                         }
                     }
-                    if (canBrea)
+                    if (blocked)
                     {
                         break;
                     }

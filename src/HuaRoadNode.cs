@@ -61,7 +61,7 @@ public class HuaRoadNode : MonoBehaviour
     /// </summary>
     public List<Vector2> getMovePosList(int offset)
     {
-        List<Vector2> re = new List<Vector2>();
+        List<Vector2> cells = new List<Vector2>();
         Vector2 v;
         v = new Vector2();
         if(isHorizontal())
@@ -73,7 +73,7 @@ public class HuaRoadNode : MonoBehaviour
                     v.x = x + i+ offset;
                     v.y = y + j;
                     if(x + i + offset <= x - 1 || !(x + i + offset < x + size.x))
-                        re.Add(v);
+                        cells.Add(v);
                 }
             }
         }
@@ -86,10 +86,10 @@ public class HuaRoadNode : MonoBehaviour
                     v.y = y + j + offset;
                     v.x = x + i;
                     if(y + j + offset <= y - 1 || !(y + j + offset < y + size.y))
-                        re.Add(v);
+                        cells.Add(v);
                 }
             }
         }
-        return re;
+        return cells;
     }
 }

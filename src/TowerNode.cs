@@ -29,7 +29,7 @@ public class TowerNode : MonoBehaviour
 
     void init()
     {
-        MoveNode temp;
+        MoveNode node;
         Vector3 pos = Vector3.zero;
         currSize = 0;
         nHeight = 0;
@@ -37,12 +37,12 @@ public class TowerNode : MonoBehaviour
         // ends up on top.
         for (int i = content.childCount - 1; i >= 0; i--)
         {
-            temp = content.GetChild(i).GetComponent<MoveNode>();
+            node = content.GetChild(i).GetComponent<MoveNode>();
             // Each disc is centred half its height above the running stack height. Example:
             // heights 1 and 2 give centres at 0.5 and 2.
-            pos.y = temp.height / 2 + nHeight;
-            temp.transform.localPosition = pos;
-            push(temp);
+            pos.y = node.height / 2 + nHeight;
+            node.transform.localPosition = pos;
+            push(node);
         }
     }
 
@@ -72,34 +72,34 @@ public class TowerNode : MonoBehaviour
     {
         // A refused move, because the target is full or the disc is not lighter, puts the lifted
         // disc back down in this tower instead.
-        var m = peek();
-        if(!other.canInNode() || m == null)
+        var node = peek();
+        if(!other.canInNode() || node == null)
         {
             putDown(callback);
             return;
         }
-        var m2 = other.getTopMoveNode();
+        var otherTop = other.getTopMoveNode();
         bool canPut = false;
-        if(m2 == null)
+        if(otherTop == null)
         {
             canPut = true;
         }
         else
         {
-            if(m.weight < m2.weight)
+            if(node.weight < otherTop.weight)
             {
                 canPut = true;
             }
         }
         if(canPut)
         {
-            m = pop();
+            node = pop();
             // The disc's parent changes before the move tween, so the tween's local target is in
             // the other tower's space.
-            other.addOtherMoveNode(m);
-            Debug.Log(other.getTopY() + m.height / 2);
-            moveTo(m, 
-                new Vector3(0, other.getTopY() - m.height / 2, 0), callback);
+            other.addOtherMoveNode(node);
+            Debug.Log(other.getTopY() + node.height / 2);
+            moveTo(node, 
+                new Vector3(0, other.getTopY() - node.height / 2, 0), callback);
         }
         else
         {

@@ -371,12 +371,12 @@ public class W8Game : MonoBehaviour
     public void KnuthDurstenfeldShuffle<T>(T[] _array)
     {
         T temp;
-        int rInt;
+        int randomIdx;
         for (int i = 0; i < _array.Length; i++)
         {
-            rInt = Random.Range(0, _array.Length - i);/*产生随机数*/
-            temp = _array[rInt];
-            _array[rInt] = _array[_array.Length - 1 - i];
+            randomIdx = Random.Range(0, _array.Length - i);/*产生随机数*/
+            temp = _array[randomIdx];
+            _array[randomIdx] = _array[_array.Length - 1 - i];
             _array[_array.Length - 1 - i] = temp;
         }
     }

@@ -75,15 +75,15 @@ public class W8Player : MonoBehaviour
             card.transform.SetSiblingIndex(index);
             card.SetSortingOrder(initOrder + index);
 
-            float tempAngle = startAngle - index * angle;
+            float cardAngle = startAngle - index * angle;
 
             // Points lie on a circle of radius r centred at (0, -r), so a card at 90° sits at the
             // local origin.
             card.transform.DOLocalMove(
-                new Vector3(r * Mathf.Cos((float)tempAngle / 180 * (float)Mathf.PI),
-                    r * Mathf.Sin((float)tempAngle / 180 * (float)Mathf.PI) - r, 0), 0.8f);
+                new Vector3(r * Mathf.Cos((float)cardAngle / 180 * (float)Mathf.PI),
+                    r * Mathf.Sin((float)cardAngle / 180 * (float)Mathf.PI) - r, 0), 0.8f);
             // Tilts each card to follow the radius. The middle card, at 90°, stays upright.
-            card.transform.DOLocalRotate(Vector3.forward * (tempAngle - 90), 0.8f);
+            card.transform.DOLocalRotate(Vector3.forward * (cardAngle - 90), 0.8f);
         }
 
         showCard = true;
@@ -115,11 +115,11 @@ public class W8Player : MonoBehaviour
         // Same start-angle rule as Shuffle, using the count that includes the new card.
         var mid = Mathf.Floor((float)cards.Count / 2);
         float startAngle = cards.Count % 2 == 0 ? 90 + angle / 2 + (mid - 1) * angle : 90 + mid * angle;
-        var tempAngle = startAngle - (cards.Count - 1) * angle;
-        card.transform.DOLocalRotate(Vector3.forward * (tempAngle-90), 0.8f);
+        var cardAngle = startAngle - (cards.Count - 1) * angle;
+        card.transform.DOLocalRotate(Vector3.forward * (cardAngle-90), 0.8f);
         card.transform.DOLocalMove(
-            new Vector3(r * Mathf.Cos((float)tempAngle / 180 * (float)Mathf.PI),
-                r * Mathf.Sin((float)tempAngle / 180 * (float)Mathf.PI) - r, 0), 0.8f).onComplete = () =>
+            new Vector3(r * Mathf.Cos((float)cardAngle / 180 * (float)Mathf.PI),
+                r * Mathf.Sin((float)cardAngle / 180 * (float)Mathf.PI) - r, 0), 0.8f).onComplete = () =>
         {
             callback();
         };
@@ -158,10 +158,10 @@ public class W8Player : MonoBehaviour
     /// </summary>
     public W8Card removeCard(int idx)
     {
-        var tmp = cards[idx];
+        var card = cards[idx];
         cards.RemoveAt(idx);
         Debug.Log("remove:" + cards.Count);
-        return tmp;
+        return card;
     }
 
     /// <summary>

@@ -410,23 +410,23 @@ namespace GridColor
         {
             // gridColorLevel is 1-based and must not exceed the number of levels in the JSON.
             int level = StaticConstVariable.gameData.gridColorLevel;
-            string ta = MonoSingleton<ModuleManager>.Instance.resManager.LoadLevel("GridColorLevel");
-            LevelDataList ld = JsonUtility.FromJson<LevelDataList>(ta);
-            LevelData ldItem = ld.levels[level - 1];
-            x = ldItem.x;
-            y = ldItem.y;
+            string json = MonoSingleton<ModuleManager>.Instance.resManager.LoadLevel("GridColorLevel");
+            LevelDataList levelList = JsonUtility.FromJson<LevelDataList>(json);
+            LevelData levelData = levelList.levels[level - 1];
+            x = levelData.x;
+            y = levelData.y;
             moveStep = 0;
-            winMoveStep = ldItem.winMoveStep;
-            top = ldItem.top;
-            bottom = ldItem.bottom;
-            left = ldItem.left;
-            right = ldItem.right;
-            no = ldItem.no;
-            wno = ldItem.wno;
-            tno = ldItem.tno;
-            bno = ldItem.bno;
-            lno = ldItem.lno;
-            rno = ldItem.rno;
+            winMoveStep = levelData.winMoveStep;
+            top = levelData.top;
+            bottom = levelData.bottom;
+            left = levelData.left;
+            right = levelData.right;
+            no = levelData.no;
+            wno = levelData.wno;
+            tno = levelData.tno;
+            bno = levelData.bno;
+            lno = levelData.lno;
+            rno = levelData.rno;
             // The tip is looked up by the same level number, so the atlas needs a game_tip_grid_
             // sprite for every level.
             StaticConstVariable.baseLevelMgr.TipsData.tipsImage = spriteAltas.GetSprite("game_tip_grid_" + StaticConstVariable.gameData.gridColorLevel);

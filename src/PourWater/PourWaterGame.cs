@@ -35,8 +35,8 @@ namespace PourWater
 		public int playAnim;
 		Vector3 temp_v3;
 
-		Vector3 one;
-		Vector2 two;
+		Vector3 boxCenter;
+		Vector2 boxSize;
 		void Start()
 		{
 			// Cups reach this through Instance, so they must not call into it before Start has
@@ -90,18 +90,18 @@ namespace PourWater
 			}
 			else if (currCup != null && Input.GetMouseButtonUp(0))
 			{
-				one = (currCup.transform.position + currCup.offset);
-				two = currCup.size;
+				boxCenter = (currCup.transform.position + currCup.offset);
+				boxSize = currCup.size;
 				// Layer mask 512 is layer 9; only colliders on that layer count as drop targets.
-				Collider2D[] res = Physics2D.OverlapBoxAll(one, two, 0, 512);
+				Collider2D[] overlaps = Physics2D.OverlapBoxAll(boxCenter, boxSize, 0, 512);
 				Collider2D outCol = null;
 				float dis = 1000000;
-				for(int i = 0;i< res.Length;i++)
+				for(int i = 0;i< overlaps.Length;i++)
 				{
-					Collider2D t = res[i];
+					Collider2D t = overlaps[i];
 					// Pick the collider whose scaled offset centre is nearest the dragged cup's
 					// box centre, skipping the cup itself.
-					float tempDis = ((Vector2)t.transform.position + t.offset * t.transform.localScale.x - (Vector2)one).sqrMagnitude;
+					float tempDis = ((Vector2)t.transform.position + t.offset * t.transform.localScale.x - (Vector2)boxCenter).sqrMagnitude;
 					if(tempDis < dis && t.transform != currCup.transform)
 					{
 						dis = tempDis;
