@@ -163,8 +163,8 @@ public class BaseEquipt : MonoBehaviour
                 {
                     if (isDrag)
                     {
-                        var tagetPos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
-                        this.transform.position = Camera.main.ScreenToWorldPoint(tagetPos);
+                        var screenPos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
+                        this.transform.position = Camera.main.ScreenToWorldPoint(screenPos);
                         // Z is forced to 0 because ScreenToWorldPoint returns the camera plane's
                         // depth.
                         transform.position = new Vector3(transform.position.x, transform.position.y, 0);
@@ -235,8 +235,8 @@ public class BaseEquipt : MonoBehaviour
                    
                     // Z of 10 sets the depth ScreenToWorldPoint projects to, unlike the drag cases
                     // which pass 0.
-                    var tagetPos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10);
-                    RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(tagetPos), Vector3.forward);
+                    var screenPos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10);
+                    RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(screenPos), Vector3.forward);
                     if (hit.collider == GetComponent<Collider2D>())
                     {
                         Print.Log(hit.collider.gameObject.name);

@@ -21,13 +21,13 @@ public class Clock : MonoBehaviour
     {
         // Integer division snaps the minute hand to 5-minute steps. Negative angles turn it
         // clockwise, so 30 minutes gives -180.
-        var m = minute / 5 * -30;
-        var h = (float) minute / 60;
+        var minuteAngle = minute / 5 * -30;
+        var hourFraction = (float) minute / 60;
 
         // The hour hand moves between hours. At 8:30 it sits at 8.5 × -30 = -255.
-        var hh = (hour + h) * -30;
-        hourTransform.transform.DOLocalRotate(new Vector3(0, 0, hh), 0.5f);
-        minuteTransform.transform.DOLocalRotate(new Vector3(0, 0, m), 0.5f);
+        var hourAngle = (hour + hourFraction) * -30;
+        hourTransform.transform.DOLocalRotate(new Vector3(0, 0, hourAngle), 0.5f);
+        minuteTransform.transform.DOLocalRotate(new Vector3(0, 0, minuteAngle), 0.5f);
     }
 
     public void AddTime(int minute=30)

@@ -40,11 +40,11 @@ public class Dinner : MonoBehaviour {
         for (int i = 0; i < transform.childCount; i++) {
             Transform item = transform.GetChild (i);
             // Degrees to radians, so 90 becomes PI/2.
-            float angelPI = angle / 180 * Mathf.PI;
+            float radians = angle / 180 * Mathf.PI;
             // Oval rather than circle: R spreads x and r spreads y, so at 90 degrees the item sits
             // r straight above centre.
-            float x = centerPoint.x + R * Mathf.Cos (angelPI); // 根据角度获得圆x
-            float y = centerPoint.y + r * Mathf.Sin (angelPI); // 根据角度获得圆y
+            float x = centerPoint.x + R * Mathf.Cos (radians); // 根据角度获得圆x
+            float y = centerPoint.y + r * Mathf.Sin (radians); // 根据角度获得圆y
             item.position = new Vector3 (x, y, 0);
             // Child i sits at angle + i * perAngle; five foods at 30 span 120 degrees.
             angle += perAngle;
@@ -72,7 +72,7 @@ public class Dinner : MonoBehaviour {
     }
 
     public Food getClosest() {
-        Food min = null;
+        Food closest = null;
         // Stays null when foods is empty.
         float minSqrDis = 999999999;
         for (int i = 0; i < foods.Count; i++) {
@@ -80,10 +80,10 @@ public class Dinner : MonoBehaviour {
             float sqrDis = (item.transform.position - meTarget.position).sqrMagnitude;
             if (sqrDis < minSqrDis) {
                 minSqrDis = sqrDis;
-                min = item;
+                closest = item;
             }
         }
-        return min;
+        return closest;
     }
 
     public List<Collider2D> getCanEat(Vector2 center, float r = 3) {

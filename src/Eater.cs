@@ -32,11 +32,11 @@ public class Eater : MonoBehaviour {
             currEatTime += Time.deltaTime;
         }
         if (currEatTime >= eatTime + offset) {
-            List<Collider2D> lists = dinner.getCanEat(target.transform.position, 0.8f);
+            List<Collider2D> inReach = dinner.getCanEat(target.transform.position, 0.8f);
             // Timer is not reset, so the check repeats every frame until something is in reach.
-            if (lists.Count == 0) return;
+            if (inReach.Count == 0) return;
             // 如果有小怪，那么就随机吃
-            Collider2D hit = lists[Random.Range(0, lists.Count)];
+            Collider2D hit = inReach[Random.Range(0, inReach.Count)];
             Food food = hit.gameObject.GetComponent<Food>();
             // Only turns the plate when no hand is mid-bite, it isn't already turning and meEat is
             // false.

@@ -13,7 +13,7 @@ public class EnemyPlane : MonoBehaviour
     /// <summary>
     /// Unit x step, signed by div: -1 moves left and +1 moves right.
     /// </summary>
-    Vector3 temp = new Vector3(1, 0, 0);
+    Vector3 unitX = new Vector3(1, 0, 0);
 
 
     public int leftX = 15;//左边边界
@@ -91,14 +91,14 @@ public class EnemyPlane : MonoBehaviour
             }
         }
        
-        Vector3 speed2 = temp * div * speed*Time.deltaTime;
+        Vector3 step = unitX * div * speed*Time.deltaTime;
         // Flips x scale to face the direction of travel: div -1 gives x scale 0.5.
         transform.localScale = new Vector3(-div * 0.5f, 0.5f, 1);
         if (isDie)
         {
             // A dead plane keeps drifting sideways while it sinks at 0.6 × speed.
-            speed2.y = -speed * Time.deltaTime*0.6f;
+            step.y = -speed * Time.deltaTime*0.6f;
         }
-        transform.Translate(speed2);
+        transform.Translate(step);
     }
 }

@@ -16,7 +16,7 @@ public class GridLayout : MonoBehaviour
     /// </summary>
     private void Init()
     {
-        GameObject gameObject=new GameObject("transformsContainer");
+        GameObject transformsContainer=new GameObject("transformsContainer");
         for (int i = 0; i < rows; i++)
         {
             for (int j = 0; j < clumns; j++)
@@ -27,10 +27,10 @@ public class GridLayout : MonoBehaviour
                 vectors.Add(target); 
                 // Each position also gets an empty child transform, for use as a world-space
                 // target.
-                GameObject container = new GameObject("pos"+index);
-                container.transform.SetParent(gameObject.transform);
-                container.transform.position= target;
-                transforms.Add(container.transform); 
+                GameObject posObject = new GameObject("pos"+index);
+                posObject.transform.SetParent(transformsContainer.transform);
+                posObject.transform.position= target;
+                transforms.Add(posObject.transform); 
                 index++;
             }
         }

@@ -7,8 +7,8 @@ public class GunCtrl : MonoBehaviour
     public void Fire()
     {
         // Each Fire spawns a new bullet and places it at initPos before activating it.
-        GameObject zidan = Instantiate(bulletPre);
-        zidan.transform.position = initPos.position;
-        zidan.SetActive(true);
+        GameObject bullet = Instantiate(bulletPre);
+        bullet.transform.position = initPos.position;
+        bullet.SetActive(true);
     }
 }

@@ -21,9 +21,9 @@ public class LineNode : MonoBehaviour
     {
         completeEff.transform.localScale = Vector3.one;
         completeEff.transform.DOScale(new Vector3(3, 3, 1f),0.8f);//动画参数：动画对象、缩放后的值、时长
-        Color a = color;
+        Color faded = color;
         completeEff.color = color;
-        a.a = 0;
-        completeEff.DOColor(a, 0.8f);
+        faded.a = 0;
+        completeEff.DOColor(faded, 0.8f);
     }
 }

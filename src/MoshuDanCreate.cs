@@ -6,12 +6,12 @@ public class MoshuDanCreate : MonoBehaviour
 
     void Start()
     {
-        var mgo = Instantiate(prefab);
-        mgo.SetActive(true);
+        var effect = Instantiate(prefab);
+        effect.SetActive(true);
         // SetParent keeps the world position by default, so the next line puts the effect on this
         // object's origin.
-        mgo.transform.SetParent(this.transform);
-        mgo.transform.localPosition = Vector3.zero;
+        effect.transform.SetParent(this.transform);
+        effect.transform.localPosition = Vector3.zero;
         MonoSingleton<ModuleManager>.Instance.audioManger.Play_moshudan();
     }
 

@@ -13,13 +13,13 @@ public class MoveNode : MonoBehaviour
 
     void OnDrawGizmos ()
     {
-        var a = transform.position;
-        a.y -= height/2;
+        var end = transform.position;
+        end.y -= height/2;
         Gizmos.color = Color.green;
-        Gizmos.DrawLine(transform.position, a);
-        a = transform.position;
-        a.y += height / 2;
-        Gizmos.DrawLine(transform.position, a);
+        Gizmos.DrawLine(transform.position, end);
+        end = transform.position;
+        end.y += height / 2;
+        Gizmos.DrawLine(transform.position, end);
     }
 	
 	// Update is called once per frame

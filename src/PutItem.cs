@@ -60,11 +60,11 @@ public class PutItem : MonoBehaviour
                 // Raised sort order keeps the dragged piece drawn above every other piece; it goes
                 // back to initSort only once a move tween completes.
                 spr.sortingOrder = 20000;
-                var temp = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-                temp = Camera.main.ScreenToWorldPoint(temp);
+                var pointerPos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+                pointerPos = Camera.main.ScreenToWorldPoint(pointerPos);
                 // Keeping the grab offset stops the piece jumping so its pivot sits under the
                 // finger.
-                offset = transform.position - temp;
+                offset = transform.position - pointerPos;
                 // Cells this piece held are freed as soon as it is picked up, so its own cells
                 // never block its new placement.
                 resetPutGridList();
@@ -74,9 +74,9 @@ public class PutItem : MonoBehaviour
         {
             if(isDrag == true)
             {
-                var temp = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
-                temp = Camera.main.ScreenToWorldPoint(temp);
-                transform.position = offset + temp;
+                var pointerPos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
+                pointerPos = Camera.main.ScreenToWorldPoint(pointerPos);
+                transform.position = offset + pointerPos;
                 spr.sortingOrder = 20000;
 
                 // isPlayScaleAnim records which side of topBorder the piece is on, so the reparent

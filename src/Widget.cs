@@ -53,9 +53,9 @@ public class Widget : MonoBehaviour
         initSize = mCamera.orthographicSize;
         // Half-width is taken from a fixed 16:9 aspect instead of the camera's real aspect.
         // Example: size 5 gives leftX = -2.8125.
-        float radio = initSize / 1.7777778f;
+        float halfWidth = initSize / 1.7777778f;
         topY = mCamera.orthographicSize;
-        leftX = -radio;
+        leftX = -halfWidth;
         Debug.Log("StartInit" + topY);
         updatePos();
 	}
@@ -99,31 +99,31 @@ public class Widget : MonoBehaviour
     /// </summary>
     public void updateOffset()
     {
-        var trans = transform.localPosition;
+        var localPos = transform.localPosition;
         if (top)
         {
-            offset.y = topY - trans.y;
+            offset.y = topY - localPos.y;
         }
         else if (bottom)
         {
-            offset.y =topY + trans.y;
+            offset.y =topY + localPos.y;
         }
         else if (vertical)
         {
-            offset.y = trans.y;
+            offset.y = localPos.y;
         }
 
         if (left)
         {
-            offset.x = leftX - trans.x;
+            offset.x = leftX - localPos.x;
         }
         else if (right)
         {
-            offset.x = leftX + trans.x;
+            offset.x = leftX + localPos.x;
         }
         else if (horizontal)
         {
-            offset.x = trans.x;
+            offset.x = localPos.x;
         }
     }
 }
