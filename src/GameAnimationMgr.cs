@@ -130,7 +130,7 @@ public class GameAnimationMgr : SingletonMono<GameAnimationMgr>
     /// and end handlers are skipped if already present, otherwise they would fire again on every
     /// play.
     /// </summary>
-    void AddAnimationEvent(Animator animator, string clipName, EvnetPlace evnetPlace, string evnetFunction)
+    void AddAnimationEvent(Animator animator, string clipName, EvnetPlace eventPlace, string eventFunction)
     {
         var clips = animator.runtimeAnimatorController.animationClips;
         AnimationClip targetClip = null;
@@ -142,23 +142,23 @@ public class GameAnimationMgr : SingletonMono<GameAnimationMgr>
                 Print.Log("clip===  " + clipName);
             }
         }
-        if (evnetFunction.Equals("PlayAnimationStart") || evnetFunction.Equals("PlayAnimationEnd"))
+        if (eventFunction.Equals("PlayAnimationStart") || eventFunction.Equals("PlayAnimationEnd"))
         {
             foreach (var value in targetClip.events)
             {
-                if (value.functionName.Equals(evnetFunction))
+                if (value.functionName.Equals(eventFunction))
                 {
                     return;
                 }
             }
         }
         AnimationEvent animationEvent = new AnimationEvent();
-        animationEvent.functionName = evnetFunction;
-        if (evnetPlace == EvnetPlace.Start)
+        animationEvent.functionName = eventFunction;
+        if (eventPlace == EvnetPlace.Start)
         {
             animationEvent.time = 0f;
         }
-        else if (evnetPlace == EvnetPlace.End)
+        else if (eventPlace == EvnetPlace.End)
         {
             animationEvent.time = targetClip.length;
         }

@@ -107,38 +107,38 @@ public class LevelMgr : SingletonMono<LevelMgr>, IBaseLevelMgr
                 break;
 
             case GameResult.GameDefeat0:
-                GmaeDefeatParse(defeats[0]);
+                GameDefeatParse(defeats[0]);
                 break;
 
             case GameResult.GameDefeat1:
-                GmaeDefeatParse(defeats[1]);
+                GameDefeatParse(defeats[1]);
                 break;
 
             case GameResult.GmaeDefeat2:
-                GmaeDefeatParse(defeats[2]);
+                GameDefeatParse(defeats[2]);
                 break;
 
             case GameResult.GameDefeat3:
-                GmaeDefeatParse(defeats[3]);
+                GameDefeatParse(defeats[3]);
                 break;
 
             case GameResult.GameDefeat4:
-                GmaeDefeatParse(defeats[4]);
+                GameDefeatParse(defeats[4]);
                 break;
 
             case GameResult.GameDefeat5:
-                GmaeDefeatParse(defeats[5]);
+                GameDefeatParse(defeats[5]);
                 break;
 
             case GameResult.GameDefeat6:
-                GmaeDefeatParse(defeats[6]);
+                GameDefeatParse(defeats[6]);
                 break;
 
             case GameResult.GameDefeat7:
-                GmaeDefeatParse(defeats[7]);
+                GameDefeatParse(defeats[7]);
                 break;
             case GameResult.GameDefeat8:
-                GmaeDefeatParse(defeats[8]);
+                GameDefeatParse(defeats[8]);
                 break;
         }
     }
@@ -170,7 +170,7 @@ public class LevelMgr : SingletonMono<LevelMgr>, IBaseLevelMgr
         ModuleManager.Instance.gameDataMgr.Write(true);
     }
 
-    private void GmaeDefeatParse(GameResultMessageBody gameResultMessageBody)
+    private void GameDefeatParse(GameResultMessageBody gameResultMessageBody)
     {
         // GameOver stops the sprite buttons and drag handlers from taking further input.
         GameState = GameState.GameOver;
