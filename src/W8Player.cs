@@ -80,8 +80,8 @@ public class W8Player : MonoBehaviour
             // Points lie on a circle of radius r centred at (0, -r), so a card at 90° sits at the
             // local origin.
             card.transform.DOLocalMove(
-                new Vector3(r * Mathf.Cos((float)cardAngle / 180 * (float)Mathf.PI),
-                    r * Mathf.Sin((float)cardAngle / 180 * (float)Mathf.PI) - r, 0), 0.8f);
+                new Vector3(r * Mathf.Cos(cardAngle / 180 * Mathf.PI),
+                    r * Mathf.Sin(cardAngle / 180 * Mathf.PI) - r, 0), 0.8f);
             // Tilts each card to follow the radius. The middle card, at 90°, stays upright.
             card.transform.DOLocalRotate(Vector3.forward * (cardAngle - 90), 0.8f);
         }
@@ -118,8 +118,8 @@ public class W8Player : MonoBehaviour
         var cardAngle = startAngle - (cards.Count - 1) * angle;
         card.transform.DOLocalRotate(Vector3.forward * (cardAngle-90), 0.8f);
         card.transform.DOLocalMove(
-            new Vector3(r * Mathf.Cos((float)cardAngle / 180 * (float)Mathf.PI),
-                r * Mathf.Sin((float)cardAngle / 180 * (float)Mathf.PI) - r, 0), 0.8f).onComplete = () =>
+            new Vector3(r * Mathf.Cos(cardAngle / 180 * Mathf.PI),
+                r * Mathf.Sin(cardAngle / 180 * Mathf.PI) - r, 0), 0.8f).onComplete = () =>
         {
             callback();
         };

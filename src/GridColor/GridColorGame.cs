@@ -153,7 +153,7 @@ namespace GridColor
 
             if (Input.GetMouseButtonUp(0))
             {
-                RaycastHit2D hit = Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector3.forward);
+                RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector3.forward);
                 if (hit.collider == null)
                 {
                     return;
