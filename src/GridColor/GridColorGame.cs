@@ -308,10 +308,9 @@ namespace GridColor
                     // since the tween began. Each update paints row step - 1 of column btn.offset,
                     // so the same cell may be painted on several frames.
                     int step = (int)Mathf.Floor((startY - endY - (brush.transform.localPosition.y - offset - endY)) / gridSize.y);
-                    int _m = step;
-                    if (_m > 0)
+                    if (step > 0)
                     {
-                        int idx = (x * (_m - 1)) + btn.offset;
+                        int idx = (x * (step - 1)) + btn.offset;
                         gridItems[idx].init(btn.idx, gridDatas[btn.idx]);
                     }
                 }).onComplete = () =>
@@ -328,10 +327,10 @@ namespace GridColor
                 {
                     int step = (int)Mathf.Floor((endY - startY - (endY - brush.transform.localPosition.y - offset)) / gridSize.y);
                     // Counted from the bottom: step 1 paints row y - 1, and step y paints row 0.
-                    int _m = y - step;
-                    if (_m < y)
+                    int row = y - step;
+                    if (row < y)
                     {
-                        int idx = (x * _m) + btn.offset;
+                        int idx = (x * row) + btn.offset;
                         gridItems[idx].init(btn.idx, gridDatas[btn.idx]);
                     }
                 }).onComplete = () =>
@@ -348,10 +347,9 @@ namespace GridColor
                 {
                     // Whole cells moved rightward; step 1 paints column 0 of row btn.offset.
                     int step = (int)Mathf.Floor((endX - startX - (endX - brush.transform.localPosition.x + offset)) / gridSize.x);
-                    int _m = step;
-                    if (_m > 0)
+                    if (step > 0)
                     {
-                        int idx = (x * btn.offset) + (_m - 1);
+                        int idx = (x * btn.offset) + (step - 1);
                         gridItems[idx].init(btn.idx, gridDatas[btn.idx]);
                     }
                 }).onComplete = () =>
@@ -369,10 +367,10 @@ namespace GridColor
                     int step = (int)Mathf.Floor((startX - endX - (brush.transform.localPosition.x + offset - endX)) / gridSize.x);
                     // Counted from the right edge: step 1 paints column x - 1, and step x paints
                     // column 0.
-                    int _m = x - step;
-                    if (_m < x)
+                    int column = x - step;
+                    if (column < x)
                     {
-                        int idx = (x * btn.offset) + _m;
+                        int idx = (x * btn.offset) + column;
                         gridItems[idx].init(btn.idx, gridDatas[btn.idx]);
                     }
                 }).onComplete = () =>
