@@ -205,7 +205,7 @@ namespace GridColor
                     item.init(idx, idx == -1 ? null : gridDatas[idx]);
                     if (addItems)
                     {
-                        gridItems.Add(item); ;
+                        gridItems.Add(item);
                     }
                 }
             }
