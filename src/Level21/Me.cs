@@ -31,19 +31,19 @@ namespace Level21
             {
                 SingletonMono<Mgr>.Instance.UpdateProgress(-0.1f);
                 spriteRenderer.sprite = sad;
-                var VARIABLE = Instantiate(sadEffectPre);
+                var effect = Instantiate(sadEffectPre);
                 // The sad effect appears at the world origin. The happy effect is parented to the
                 // catcher so it follows it.
-                VARIABLE.transform.position = Vector3.zero;
-                VARIABLE.SetActive(true);
+                effect.transform.position = Vector3.zero;
+                effect.SetActive(true);
             }else if (collision.gameObject.name.Contains("Green"))
             {
                 SingletonMono<Mgr>.Instance.UpdateProgress(+0.1f);
                 spriteRenderer.sprite = happy;
-                var VARIABLE = Instantiate(happyEffectPre);
-                VARIABLE.transform.SetParent(transform, false);
-                VARIABLE.transform.localPosition = Vector3.zero;
-                VARIABLE.SetActive(true);
+                var effect = Instantiate(happyEffectPre);
+                effect.transform.SetParent(transform, false);
+                effect.transform.localPosition = Vector3.zero;
+                effect.SetActive(true);
                 
             }
 

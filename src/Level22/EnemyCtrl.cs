@@ -28,9 +28,9 @@ namespace Level22
                 // Destroy takes effect at the end of the frame, so transform.position below is
                 // still valid for placing the reward.
                 Destroy(gameObject);
-                var VARIABLE = Instantiate(rewardPre);
-                VARIABLE.gameObject.SetActive(true);
-                VARIABLE.transform.position = transform.position;
+                var reward = Instantiate(rewardPre);
+                reward.gameObject.SetActive(true);
+                reward.transform.position = transform.position;
             }
         }
 

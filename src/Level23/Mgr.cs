@@ -62,9 +62,9 @@ namespace Level23
                 return;
             }
 
-            foreach (var i in selectAnswers)
+            foreach (var selectAnswer in selectAnswers)
             {
-                if (i.isRight == false)
+                if (selectAnswer.isRight == false)
                 {
                     ModuleManager.Instance.audioManger.Play_answer_wrong();
                     wrong.gameObject.SetActive(true);
@@ -124,55 +124,55 @@ namespace Level23
             selectAnswers.Clear();
             if (index == 1)
             {
-                foreach (var VARIABLE in question1)
+                foreach (var go in question1)
                 {
-                    VARIABLE.gameObject.SetActive(true);
+                    go.gameObject.SetActive(true);
                 }
 
-                foreach (var VARIABLE in question2)
+                foreach (var go in question2)
                 {
-                    VARIABLE.gameObject.SetActive(false);
+                    go.gameObject.SetActive(false);
                 }
 
-                foreach (var VARIABLE in question3)
+                foreach (var go in question3)
                 {
-                    VARIABLE.gameObject.SetActive(false);
+                    go.gameObject.SetActive(false);
                 }
             }
             else if (index == 2)
             {
-                foreach (var VARIABLE in question1)
+                foreach (var go in question1)
                 {
-                    VARIABLE.gameObject.SetActive(false);
+                    go.gameObject.SetActive(false);
                 }
 
-                foreach (var VARIABLE in question2)
+                foreach (var go in question2)
                 {
-                    VARIABLE.gameObject.SetActive(true);
+                    go.gameObject.SetActive(true);
                 }
 
-                foreach (var VARIABLE in question3)
+                foreach (var go in question3)
                 {
-                    VARIABLE.gameObject.SetActive(false);
+                    go.gameObject.SetActive(false);
                 }
 
                 meDialog.gameObject.SetActive(false);
             }
             else if (index == 3)
             {
-                foreach (var VARIABLE in question1)
+                foreach (var go in question1)
                 {
-                    VARIABLE.gameObject.SetActive(false);
+                    go.gameObject.SetActive(false);
                 }
 
-                foreach (var VARIABLE in question2)
+                foreach (var go in question2)
                 {
-                    VARIABLE.gameObject.SetActive(false);
+                    go.gameObject.SetActive(false);
                 }
 
-                foreach (var VARIABLE in question3)
+                foreach (var go in question3)
                 {
-                    VARIABLE.gameObject.SetActive(true);
+                    go.gameObject.SetActive(true);
                 }
 
                 meDialog.gameObject.SetActive(false);
