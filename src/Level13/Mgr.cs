@@ -17,9 +17,9 @@ namespace Level13
             base.Awake();
             // The window must be opened and registered before Init so its left/right buttons can
             // call back into this object.
-            LeftRightWindow energyWindow = (LeftRightWindow)MonoSingleton<ModuleManager>.Instance.windowManager.OpenWindow(WindowType.LeftRightWindow, AnimationDirection.None, 0.2f);
+            LeftRightWindow leftRightWindow = (LeftRightWindow)MonoSingleton<ModuleManager>.Instance.windowManager.OpenWindow(WindowType.LeftRightWindow, AnimationDirection.None, 0.2f);
             StaticConstVariable.leftRightScreen = this;
-            energyWindow.Init(2, 1);
+            leftRightWindow.Init(2, 1);
             // Snaps the camera to the first screen without a tween so the stage never starts
             // mid-pan.
             Camera.main.transform.position = new Vector3(xlist[0], Camera.main.transform.position.y, Camera.main.transform.position.z);

@@ -17,10 +17,10 @@ namespace Level17
         public override void Awake()
         {
             base.Awake();
-            var temp = (LeftRightWindow)MonoSingleton<ModuleManager>.Instance.windowManager.OpenWindow(WindowType.LeftRightWindow, AnimationDirection.None, 0.2f);
+            var leftRightWindow = (LeftRightWindow)MonoSingleton<ModuleManager>.Instance.windowManager.OpenWindow(WindowType.LeftRightWindow, AnimationDirection.None, 0.2f);
             StaticConstVariable.leftRightScreen = this;
             current = 1;
-            temp.Init(2, current);
+            leftRightWindow.Init(2, current);
             // Positioned directly rather than tweened, so the level opens already on screen 1.
             Camera.main.transform.position = new(xlist[current - 1], Camera.main.transform.position.y, Camera.main.transform.position.z);
         }

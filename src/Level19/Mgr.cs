@@ -18,7 +18,7 @@ namespace Level19
 
         private void Start()
         {
-            var temp = (LeftRightWindow)MonoSingleton<ModuleManager>.Instance.windowManager.OpenWindow(WindowType.LeftRightWindow, AnimationDirection.None, 0.2f);
+            var leftRightWindow = (LeftRightWindow)MonoSingleton<ModuleManager>.Instance.windowManager.OpenWindow(WindowType.LeftRightWindow, AnimationDirection.None, 0.2f);
             StaticConstVariable.leftRightScreen = this;
         }
 
