@@ -29,7 +29,7 @@ namespace Level19
 
         public int makeDumplingsCount;
 
-        private object obj = new object();
+        private object lockObject = new object();
         public bool isJiaoZiPi;
         public bool isYanliao;
         public bool isWater;
@@ -109,9 +109,9 @@ namespace Level19
         public void add_water_animation(string animationClipName, RaycastHit2D hit, EquiptNode myself)
         {
             water_bowl.enabled = false;
-            var temp = Instantiate(wrappers_water_picuture.gameObject);
-            temp.SetActive(true);
-            temp.transform.SetParent(BG);
+            var copy = Instantiate(wrappers_water_picuture.gameObject);
+            copy.SetActive(true);
+            copy.transform.SetParent(BG);
             isWater = true;
 
             MonoSingleton<ModuleManager>.Instance.timeManager.AddSchedule(new(() =>
@@ -135,21 +135,21 @@ namespace Level19
             
             if (animationClipName == "make dumplings animation")
             {
-                var temp = Instantiate(make_dumplings_animation2);
-                temp.SetActive(true);
-                temp.transform.SetParent(BG);
+                var copy = Instantiate(make_dumplings_animation2);
+                copy.SetActive(true);
+                copy.transform.SetParent(BG);
             }
             else if (animationClipName == "make_dumplings_animation2")
             {
-                var temp = Instantiate(make_dumplings_animation3);
-                temp.SetActive(true);
-                temp.transform.SetParent(BG);
+                var copy = Instantiate(make_dumplings_animation3);
+                copy.SetActive(true);
+                copy.transform.SetParent(BG);
             }
             else if (animationClipName == "make_dumplings_animation3")
             {
-                var temp = Instantiate(wrappers_finish.gameObject);
-                temp.SetActive(true);
-                temp.transform.SetParent(BG);
+                var copy = Instantiate(wrappers_finish.gameObject);
+                copy.SetActive(true);
+                copy.transform.SetParent(BG);
             }
             isMake = true;
             // The hint waits five seconds here, not three, which leaves time for the fold clips to
@@ -171,9 +171,9 @@ namespace Level19
         /// </summary>
         public void Make_Dumplings_Animation()
         {
-            var temp = Instantiate(wrappers_finish.gameObject);
-            temp.SetActive(true);
-            temp.transform.SetParent(BG);
+            var copy = Instantiate(wrappers_finish.gameObject);
+            copy.SetActive(true);
+            copy.transform.SetParent(BG);
             isMake = true;
             MonoSingleton<ModuleManager>.Instance.timeManager.AddSchedule(new(() =>
             {
@@ -208,9 +208,9 @@ namespace Level19
 
         public void DisaleInfo()
         {
-            foreach (var v in infoTexts)
+            foreach (var infoText in infoTexts)
             {
-                v.gameObject.SetActive(false);
+                infoText.gameObject.SetActive(false);
             }
         }
 
@@ -223,7 +223,7 @@ namespace Level19
             {
                 return;
             }
-            lock(obj)
+            lock(lockObject)
             {
                 jiaozipis[index].gameObject.SetActive(false);
                 index++;
@@ -241,7 +241,7 @@ namespace Level19
             {
                 return;
             }
-            lock (obj)
+            lock (lockObject)
             {
                 finishJiaos[index-1].gameObject.SetActive(true);
             }
