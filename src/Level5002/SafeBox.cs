@@ -16,7 +16,7 @@ namespace Level5002
         /// Zoom state: 0 zoomed out, 1 camera tween running, 2 zoomed in. Clicks that would start a
         /// zoom are ignored while it is 1.
         /// </summary>
-        private int isBlowUp;
+        private int zoomState;
         private Transform currDial;
         
         public GameObject dial;
@@ -30,19 +30,19 @@ namespace Level5002
         private void Start()
         {
             initCameraPos = camera.transform.position;
-            Vector3 v3 = new Vector3();
+            Vector3 angles = new Vector3();
             for (int i = 0; i < dial.transform.childCount; i++)
             {
                 var dial = this.dial.transform.GetChild(i);
                 // Each dial child must be named by a whole number of degrees per step. A
                 // non-numeric name throws here, and a name of "0" divides by zero below.
-                var num = int.Parse(dial.gameObject.name);
-                v3.x = dial.eulerAngles.x;
-                v3.y = dial.eulerAngles.y;
+                var step = int.Parse(dial.gameObject.name);
+                angles.x = dial.eulerAngles.x;
+                angles.y = dial.eulerAngles.y;
                 // Integer division snaps the random start to a multiple of the step. For example,
                 // with step 45 and a roll of 100, 100 / 45 * 45 = 90.
-                v3.z = Random.Range(0, 360) / num * num;
-                dial.eulerAngles = v3;
+                angles.z = Random.Range(0, 360) / step * step;
+                dial.eulerAngles = angles;
             }
         }
 
@@ -56,13 +56,13 @@ namespace Level5002
                 {
                     // A click on empty space while zoomed in zooms back out. It divides by 0.6 to
                     // undo the 0.6 zoom-in factor.
-                    if (isBlowUp == 2)
+                    if (zoomState == 2)
                     {
-                        isBlowUp = 1;
+                        zoomState = 1;
                         camera.transform.DOMove(initCameraPos, 0.5f);
                         camera.DOOrthoSize(camera.orthographicSize / 0.6f, 0.5f).onComplete = () =>
                         {
-                            isBlowUp = 0;
+                            zoomState = 0;
                             // The trigger is re-enabled only after the zoom-out finishes, so it
                             // cannot be clicked again mid-tween.
                             dialTrigger.gameObject.SetActive(true);
@@ -73,14 +73,14 @@ namespace Level5002
                 }
                 // Zooming in is allowed only from the fully zoomed-out state. The trigger is
                 // hidden once the camera arrives so that later clicks reach the dials behind it.
-                if (hit.collider.transform.gameObject.name.Equals("dialTrigger") && isBlowUp == 0)
+                if (hit.collider.transform.gameObject.name.Equals("dialTrigger") && zoomState == 0)
                 {
-                    isBlowUp = 1;
+                    zoomState = 1;
                     dialTrigger = hit.collider.transform;
                     camera.transform.DOMove(new Vector3(hit.collider.transform.position.x, hit.collider.transform.position.y, camera.transform.position.z), 0.5f);
                     camera.DOOrthoSize(camera.orthographicSize * 0.6f, 0.5f).onComplete = () =>
                     {
-                        isBlowUp = 2;
+                        zoomState = 2;
                         dialTrigger.gameObject.SetActive(false);
                     };
                     return;
@@ -110,31 +110,31 @@ namespace Level5002
             }
         }
 
-        private void turnDail(int offset)
+        private void turnDail(int step)
         {
             var angle = Vector2.SignedAngle(dial.transform.position - Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.up) - startAngle;
             // Casting to int truncates toward zero, so the turn snaps to whole steps. For example,
             // with step 30, 75 becomes 60 and -75 becomes -60.
-            angle = (int)(angle / offset) * offset;
+            angle = (int)(angle / step) * step;
             currDial.eulerAngles = -currDial.forward * angle;
         }
 
         private void check()
         {
-            bool isTrue = true;
+            bool allAtZero = true;
             for (int i = 0; i < dial.transform.childCount; i++)
             {
                 // A dial counts as correct only when its z angle rounds to 0. With snapped steps,
                 // a dial sitting just below 360 rounds to 360, which is 0 as well.
-                int value = (int) Mathf.Abs(Mathf.Round(dial.transform.GetChild(i).eulerAngles.z) % 360);
-                if (value != 0)
+                int angle = (int) Mathf.Abs(Mathf.Round(dial.transform.GetChild(i).eulerAngles.z) % 360);
+                if (angle != 0)
                 {
-                    isTrue = false;
+                    allAtZero = false;
                     break;
                 }
             }
 
-            if (isTrue)
+            if (allAtZero)
             {
                 anim.Play("open_right");
                 gameOver = true;
