@@ -36,12 +36,12 @@ namespace Level3001
             aimNode.eulerAngles = new Vector3(aimNode.eulerAngles.x, aimNode.eulerAngles.y,180- Vector2.SignedAngle(wpos - startPos, Vector3.up));
             handNode.eulerAngles = aimNode.eulerAngles;
             handNode.transform.position = transform.position;
-            var pos = aimNode.GetChild(0).localScale;
-            var value = (Vector2)(startPos - wpos);
+            var scale = aimNode.GetChild(0).localScale;
+            var drag = (Vector2)(startPos - wpos);
             // Arrow length grows with the squared drag distance. A 3-unit drag gives 0.5 + 9/100 =
             // 0.59.
-            pos.x = 0.5f + value.sqrMagnitude / 100;
-            aimNode.GetChild(0).localScale = pos;
+            scale.x = 0.5f + drag.sqrMagnitude / 100;
+            aimNode.GetChild(0).localScale = scale;
         }
 
         void Update()
@@ -116,10 +116,10 @@ namespace Level3001
                 canShot = false;
                 shotNum -= 1;
                 aimNode.gameObject.SetActive(false);
-                Vector2 value = (Vector2)(startPos - wpos);
+                Vector2 drag = (Vector2)(startPos - wpos);
                 // Force equals direction times force times squared distance over 100. A 2-unit
                 // drag at force 1000 gives 40.
-                rig2d.AddForce(value.normalized * force * value.sqrMagnitude /100);
+                rig2d.AddForce(drag.normalized * force * drag.sqrMagnitude /100);
                 handNode.GetChild(0).gameObject.SetActive(false);
                 handNode.GetChild(1).gameObject.SetActive(true);
                 handNode.GetChild(2).gameObject.SetActive(true);
