@@ -15,7 +15,7 @@ namespace Level7
         public int total = 12;
         //多少组，每组里面的图片都是唯一的
         public int chushu =3;
-        private List<GameObject> tempGOs = new List<GameObject>();
+        private List<GameObject> pickedGos = new List<GameObject>();
         private void Start()
         {
             // Pick total / chushu distinct pictures at random; this never ends if gos holds fewer
@@ -24,31 +24,31 @@ namespace Level7
             {
                 int rand = UnityEngine.Random.Range(0, gos.Count);
                 GameObject go = gos[rand];
-                if (!tempGOs.Contains(go))
+                if (!pickedGos.Contains(go))
                 {
-                    tempGOs.Add(go);
+                    pickedGos.Add(go);
                 }
-                if(tempGOs.Count == total / chushu)
+                if(pickedGos.Count == total / chushu)
                 {
                     break;
                 }
             }
             List<GameObject> allGos = gos;
-            gos = tempGOs;
-            GameObject tempGameObject = null;
+            gos = pickedGos;
+            GameObject fixedPicture = null;
             // In Level9 a fixed picture always comes first, taken from all the pictures when the
             // random pick left it out.
             if (SceneManager.GetActiveScene().name == "Level9")
             {
-                foreach (GameObject temp in allGos)
+                foreach (GameObject picture in allGos)
                 {
-                    if (temp.gameObject.name == "couplet_an_01")
+                    if (picture.gameObject.name == "couplet_an_01")
                     {
-                        tempGameObject = temp;
+                        fixedPicture = picture;
                     }
                 }
-                gos.Remove(tempGameObject);
-                gos.Insert(0, tempGameObject);
+                gos.Remove(fixedPicture);
+                gos.Insert(0, fixedPicture);
             }
             ShowGo(0);
         }
