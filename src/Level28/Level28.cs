@@ -93,16 +93,16 @@ namespace Level28
                         }
                         else
                         {
-                            // lastSelect is cleared at once but kept in cur, so both cards turn
+                            // lastSelect is cleared at once but kept in lastCard, so both cards turn
                             // back 0.3 s after the second one finishes showing.
-                            var cur = SingletonMono<CardItemMgr>.Instance.lastSelect;
+                            var lastCard = SingletonMono<CardItemMgr>.Instance.lastSelect;
                             SingletonMono<CardItemMgr>.Instance.lastSelect = null;
                             ShowFront(() =>
                             {
                                 MonoSingleton<ModuleManager>.Instance.timeManager.AddSchedule(new TimeManager.TaskEvent(() =>
                                 {
                                     ShowBack();
-                                    cur.ShowBack();
+                                    lastCard.ShowBack();
                                 }), 300);
                             });
                         }
