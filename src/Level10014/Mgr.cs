@@ -146,7 +146,7 @@ namespace Level10014
 
         void itemInToBox(Item item, GameObject box)
         {
-            Vector3 temp = item.transform.localPosition;
+            Vector3 slotPos = item.transform.localPosition;
 
             // Dropping into the box it is already in just sends it back.
             if (item.box != null && item.box == box)
@@ -166,9 +166,9 @@ namespace Level10014
 
             // Slot x is the centre of cell childCount-1; with size.x 3 and 2 children it gives 1.5
             // + 3 = 4.5.
-            temp.x = size.x / 2 + (box.transform.childCount - 1) * size.x;
-            temp.y = 0;
-            item.toBox(temp, box);
+            slotPos.x = size.x / 2 + (box.transform.childCount - 1) * size.x;
+            slotPos.y = 0;
+            item.toBox(slotPos, box);
         }
 
         void showNext()
@@ -181,14 +181,14 @@ namespace Level10014
 
         void refreshBox(GameObject box)
         {
-            int childCount = box.transform.childCount; Vector3 temp;
+            int childCount = box.transform.childCount; Vector3 slotPos;
             for (int i = 0; i < childCount; i++)
             {
                 var child = box.transform.GetChild(i);
-                temp = child.localPosition;
-                temp.x = size.x / 2 + i * size.x;
-                temp.y = 0;
-                child.GetComponent<Item>().toPos(temp);
+                slotPos = child.localPosition;
+                slotPos.x = size.x / 2 + i * size.x;
+                slotPos.y = 0;
+                child.GetComponent<Item>().toPos(slotPos);
             }
 
             // Beyond 4 pieces the box shrinks to fit the width of 4; 6 pieces give a scale of 4/6.

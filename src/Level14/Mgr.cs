@@ -19,7 +19,7 @@ namespace Level14
 
         public float width = 0.35f;
         public float z = 0;
-        private Vector3 temp;
+        private Vector3 fingerPoint;
         void Start()
         {
             int key = 0;
@@ -70,27 +70,27 @@ namespace Level14
                         // Shows a rubber-band segment to the finger: the point is added, drawn,
                         // then removed from the list at once, so it lives only in the rendered
                         // line.
-                        temp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                        temp = new(temp.x, temp.y, z);
-                        AddPoint(temp);
+                        fingerPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                        fingerPoint = new(fingerPoint.x, fingerPoint.y, z);
+                        AddPoint(fingerPoint);
                         DrawLine();
-                        RemovePoint(temp);
+                        RemovePoint(fingerPoint);
                     }
                 }
                 else
                 {
-                    temp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                    temp = new(temp.x, temp.y, z);
-                    AddPoint(temp);
+                    fingerPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                    fingerPoint = new(fingerPoint.x, fingerPoint.y, z);
+                    AddPoint(fingerPoint);
                     DrawLine();
-                    RemovePoint(temp);
+                    RemovePoint(fingerPoint);
                 }
 
             }
             else if (Input.GetMouseButtonUp(0))
             {
                 // On release the drawn tail is dropped, leaving only points on houses.
-                RemovePoint(temp);
+                RemovePoint(fingerPoint);
                 DrawLine();
             }
         }
