@@ -46,21 +46,21 @@ namespace Level10019
 
         void showResult(bool isRight, Vector3 pos)
         {
-            GameObject g;
+            GameObject mark;
             if (isRight)
             {
-                g = right;
+                mark = right;
             }
             else
             {
-                g = wrong;
+                mark = wrong;
             }
 
-            GameObject res = Instantiate(g, pos, Quaternion.identity);
-            res.SetActive(true);
+            GameObject effect = Instantiate(mark, pos, Quaternion.identity);
+            effect.SetActive(true);
             // Input stops only when the spawned effect marks itself as a victory; a wrong answer
             // lets the player try again.
-            if (res.GetComponent<ShowBigToSmallEffect>().isVictory)
+            if (effect.GetComponent<ShowBigToSmallEffect>().isVictory)
             {
                 gameOver = true;
             }

@@ -20,10 +20,10 @@ namespace Level26
             go.transform.SetParent(transform, false);
             go.transform.localPosition = Vector3.zero;
             go.SetActive(true);
-            var par = go.GetComponentsInChildren<ParticleSystem>();
-            for (int i = 0; i < par.Length; i++)
+            var particleSystems = go.GetComponentsInChildren<ParticleSystem>();
+            for (int i = 0; i < particleSystems.Length; i++)
             {
-                par[i].Play();
+                particleSystems[i].Play();
             }
             // The item hides itself after `time` seconds (3 by default) unless isHide has been
             // cleared.
