@@ -48,7 +48,7 @@ namespace Level1007
             }
         }
 
-        public void clickBall(UiEquiptNode hit, EquiptNode equiptNode)
+        public void clickBall(UiEquiptNode uiEquiptNode, EquiptNode equiptNode)
         {
             ball.SetActive(false);
         }
