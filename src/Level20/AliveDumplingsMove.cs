@@ -33,7 +33,7 @@ namespace Level20
                 GetComponent<SpriteRenderer>().sprite = cookedSprite;
                 this.enabled = false;
                 this.gameObject.GetComponent<CookedDumplingsMove>().enabled = true;
-            }), (long)(int)(Random.Range(5f, 8f) * 1000f));
+            }), (int)(Random.Range(5f, 8f) * 1000f));
         }
         void Update()
         {

@@ -116,7 +116,7 @@ namespace Level3001
                 canShot = false;
                 shotNum -= 1;
                 aimNode.gameObject.SetActive(false);
-                Vector2 drag = (Vector2)(startPos - wpos);
+                Vector2 drag = startPos - wpos;
                 // Force equals direction times force times squared distance over 100. A 2-unit
                 // drag at force 1000 gives 40.
                 rig2d.AddForce(drag.normalized * force * drag.sqrMagnitude /100);
